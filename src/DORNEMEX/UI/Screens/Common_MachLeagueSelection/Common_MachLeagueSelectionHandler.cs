@@ -1,0 +1,78 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DORNEMEX.Types;
+using DORNEMEX.UI;
+using DORNEMEX.GameState;
+using DORNEMEX.UI.MachUI;
+
+namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
+//================================================================================
+    public class Common_MachLeagueSelectionHandler : AMachScreenHandler<Common_MachLeagueSelectionReturn> {
+//================================================================================
+        public Common_MachLeagueSelectionHandler() : 
+            base( typeof(Common_MachLeagueSelection).ToString() ) 
+        { }
+
+        protected override void mach_init()
+        {
+            List<ButtonInfo> list_of_buttons = new List<ButtonInfo>();
+            for (int playerL = 0; playerL < 3 ; playerL++)
+            {
+                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)playerL);
+                Sprite logo = info.logo;
+                string label = info.shortName;
+                // All three leagues are listed, and only those matching the current league are
+                // enabled. The fifth argument marks every button as start, so the last one, index
+                // 2, ends up as the initial selection.
+                bool is_enabled = LeagueManager.Instance.CurrentLeagueMatches((LeagueType)playerL);
+
+                list_of_buttons.Add(new ButtonInfo(logo, label, convert_league_to_return_value((LeagueType)playerL), is_enabled, true)); 
+            }
+            m_screen.DoImmediateAction("SetButtons", list_of_buttons);
+        }
+
+        protected override IEnumerator mach_update() {
+            bool should_exit = false;
+
+            while(!should_exit) {
+                if(m_input_state.ACCEPT_BTN) {
+                    ClearInput();
+                    
+                    Common_MachLeagueSelectionReturn return_value = new Common_MachLeagueSelectionReturn();
+                    return_value.selection = m_screen.GetValue<Common_MachLeagueSelectionReturnValue>("GetSelectedPayload");
+                    SetReturnValue(return_value);
+
+                    should_exit = true;
+                } else if(m_input_state.CANCEL_BTN) {
+                    ClearInput();
+                    SetReturnValue(new Common_MachLeagueSelectionReturn());
+                    should_exit = true;
+                } else if(m_input_state.UP) {
+                    ClearInput();
+                    yield return m_screen.DoAction("SelectUp");
+                } else if(m_input_state.DOWN) {
+                    ClearInput();
+                    yield return m_screen.DoAction("SelectDown");
+                } else {
+                    yield return null;
+                }
+            }
+            yield break;
+        }
+
+        public override Common_MachLeagueSelectionReturn GetExitValue() {
+            return new Common_MachLeagueSelectionReturn();
+        }
+
+        private Common_MachLeagueSelectionReturnValue convert_league_to_return_value(LeagueType type) {
+            switch(type) {
+            case LeagueType.CUP:    return Common_MachLeagueSelectionReturnValue.CUP;
+            case LeagueType.XFINITY: return Common_MachLeagueSelectionReturnValue.XFINITY;
+            case LeagueType.TRUCK:   return Common_MachLeagueSelectionReturnValue.TRUCK;
+            default: break;
+            }
+            return Common_MachLeagueSelectionReturnValue.NONE;
+        }
+    }
+}

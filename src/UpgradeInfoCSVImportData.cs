@@ -1,0 +1,43 @@
+using DORNEMEX.UpgradeData;
+
+/// <summary>
+/// One row of upgrade CSV import data. Names match the UpgradeInfo fields, and the upg_ values
+/// match the CarUpgradeDeltas fields one-for-one.
+/// </summary>
+public class UpgradeInfoCSVImportData
+{
+    public string id;
+    public UpgradeType type;
+    public int sortValue;
+    /// <summary>
+    /// Holds an upgrade id as text and must be resolved to an UpgradeId before use.
+    /// </summary>
+    public string prerequisiteId;
+    public int price;
+    public string upgradeName;
+    public string shortName;
+    public string displayBenefit;
+    public string displayDescription;
+    public float upg_powerFactor;
+    public float upg_redlineFactor;
+    public float upg_torquePeakRpmFactor;
+    public float upg_powerPeakRpmFactor;
+    public float upg_massFactor;
+    public float upg_dragFactor;
+    public float upg_frontGrip;
+    public float upg_rearGrip;
+    public float upg_frontDownforce;
+    public float upg_rearDownforce;
+    public float upg_frontCompliance;
+    public float upg_rearCompliance;
+    public float upg_brakeForce;
+    public float upg_damageFactor;
+    public float upg_breakdownFactor;
+    public float upg_pitcrewSpeed;
+    public float upg_pitcrewMistakeFactor;
+    public float upg_ss_dragFactor;
+    public float upg_ss_powerFactor;
+    public float upg_dirt_powerFactor;
+    public float upg_dirt_frontGrip;
+    public float upg_dirt_rearGrip;
+}
