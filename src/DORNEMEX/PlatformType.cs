@@ -1,6 +1,5 @@
 using DORNEMEX.Debug;
 using DORNEMEX.Platform;
-using DORNEMEX.Script;
 using DORNEMEX.Types;
 using DORNEMEX.Utility.Coroutines;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using DORNEMEX.Utility;
 
 namespace DORNEMEX.UI
 {

@@ -4,6 +4,7 @@ using UnityEngine;
 using System.IO;
 using DORNEMEX.Platform;
 using UnityEngine.SceneManagement;
+using DORNEMEX.Utility;
 using DORNEMEX.Utility.Coroutines;
 
 namespace DORNEMEX.Platform.PC

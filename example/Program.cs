@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Example
+{
+    /// <summary>
+    /// Starts the game as Unity would: loads the boot scene and runs the player loop, pressing
+    /// the keys given on the command line one at a time, each once the screen has settled.
+    /// </summary>
+    public static class Program
+    {
+        const int IDLE_FRAMES = 180;
+        const int MAX_FRAMES = 60 * 60 * 10;
+
+        public static int Main( string[] args )
+        {
+            var keys = new List<KeyCode>();
+            for ( int i = 0; i < args.Length; ++i )
+            {
+                if ( args[i] == "--data" && i + 1 < args.Length ) { Application.persistentDataPath = args[++i]; }
+                else if ( args[i] == "--release" ) { UnityEngine.Debug.isDebugBuild = false; }
+                else if ( args[i].StartsWith( "-" ) ) { }
+                else if ( Enum.TryParse( args[i], out KeyCode key ) ) { keys.Add( key ); }
+                else
+                {
+                    Console.Error.WriteLine( "unknown key: " + args[i] );
+                    return 2;
+                }
+            }
+
+            Scenes.RegisterAll();
+            SceneManager.LoadScene( Scenes.BOOT );
+            foreach ( KeyCode key in keys )
+            {
+                run_until_idle();
+                if ( PlayerLoop.quitRequested ) { return 0; }
+                PlayerLoop.Output( "[key] " + key );
+                Input.Press( key );
+            }
+            run_until_idle();
+            if ( !PlayerLoop.quitRequested ) { PlayerLoop.Quit(); }
+            return 0;
+        }
+
+        static void run_until_idle()
+        {
+            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= IDLE_FRAMES, MAX_FRAMES );
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections;
+
+namespace DORNEMEX.Platform
+{
+	/// <summary>
+	/// What the platform offers the signed-in user.
+	/// </summary>
+	public interface IPlatformUserFeatures
+	{
+		IEnumerator UserBegin();
+		IEnumerator UserEnd();
+	}
+}

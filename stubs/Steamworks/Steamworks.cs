@@ -1,0 +1,35 @@
+// Stand-in for the Steamworks SDK (Steamworks.NET) and its sample SteamManager script.
+// Steam is not on this machine: the stand-in keeps what it is sent in memory.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SteamManager : MonoBehaviour
+{
+    public static bool Initialized { get; private set; }
+
+    void Awake()
+    {
+        DontDestroyOnLoad( gameObject );
+        Initialized = true;
+    }
+
+    void OnDestroy()
+    {
+        Initialized = false;
+    }
+}
+
+namespace Steamworks
+{
+    public static class SteamUserStats
+    {
+        static readonly HashSet<string> s_set = new HashSet<string>();
+
+        /// <summary>Achievements that have been set and stored.</summary>
+        public static readonly HashSet<string> Stored = new HashSet<string>();
+
+        public static void RequestCurrentStats() { s_set.Clear(); s_set.UnionWith( Stored ); }
+        public static void SetAchievement( string name ) { s_set.Add( name ); }
+        public static void StoreStats() { Stored.UnionWith( s_set ); }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for Unity's value types.
+namespace UnityEngine
+{
+    public struct Vector2
+    {
+        public float x;
+        public float y;
+        public Vector2( float x, float y ) { this.x = x; this.y = y; }
+    }
+
+    public struct Vector3
+    {
+        public float x;
+        public float y;
+        public float z;
+        public Vector3( float x, float y, float z ) { this.x = x; this.y = y; this.z = z; }
+        public static Vector3 zero { get { return new Vector3( 0, 0, 0 ); } }
+        public static Vector3 one { get { return new Vector3( 1, 1, 1 ); } }
+        public static Vector3 operator +( Vector3 a, Vector3 b ) { return new Vector3( a.x + b.x, a.y + b.y, a.z + b.z ); }
+        public static Vector3 operator -( Vector3 a, Vector3 b ) { return new Vector3( a.x - b.x, a.y - b.y, a.z - b.z ); }
+    }
+
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+        public Color( float r, float g, float b, float a ) { this.r = r; this.g = g; this.b = b; this.a = a; }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
+
+namespace Game.Tests
+{
+    /// <summary>A fresh program for each test: the example's scenes, a private save folder, the output kept.</summary>
+    public abstract class Host : IDisposable
+    {
+        protected readonly List<string> Output = new List<string>();
+        protected readonly string DataDir = Path.Combine( Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString( "N" ) );
+
+        protected Host()
+        {
+            PlayerLoop.Reset();
+            PlayerLoop.Output = Output.Add;
+            UnityEngine.Debug.isDebugBuild = true;
+            Application.persistentDataPath = DataDir;
+            Application.streamingAssetsPath = Path.Combine( DataDir, "StreamingAssets" );
+            Example.Scenes.RegisterAll();
+        }
+
+        protected void Boot() { SceneManager.LoadScene( Example.Scenes.BOOT ); }
+
+        protected bool RunUntilLoaded( string scene ) { return PlayerLoop.RunUntil( () => SceneManager.GetSceneByName( scene ).isLoaded ); }
+
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            PlayerLoop.Output = Console.WriteLine;
+            UnityEngine.Debug.isDebugBuild = true;
+            if ( Directory.Exists( DataDir ) ) { Directory.Delete( DataDir, true ); }
+        }
+    }
+}
