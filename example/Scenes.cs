@@ -29,6 +29,7 @@ namespace Example
             SceneManager.Register( INTRO, build_intro );
             SceneManager.Register( MOVIE_PLAYER, build_movie_player );
             SceneManager.Register( UI, build_ui );
+            Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
         }
 
         /// <summary>Makes an object inactive, lets setup fill it, then activates it, so Awake sees the values.</summary>

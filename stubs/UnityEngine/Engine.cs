@@ -15,7 +15,7 @@ namespace UnityEngine
         public static float deltaTime { get { return FRAME; } }
         public static float realtimeSinceStartup { get { return time; } }
 
-        internal static void advance() { frameCount++; time = frameCount * FRAME; }
+        internal static void advance() { frameCount++; time = (float)( frameCount / 60.0 ); }
         internal static void reset() { frameCount = 0; time = 0; }
     }
 

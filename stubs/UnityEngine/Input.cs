@@ -45,6 +45,53 @@ namespace UnityEngine
         public static bool anyKey { get { return s_now.Count > 0; } }
         public static bool anyKeyDown { get { return s_now.Any( k => !s_before.Contains( k ) ); } }
 
+        static readonly List<string> s_joystick_names = new List<string>();
+        static readonly Dictionary<(int, int), bool> s_joystick_buttons = new Dictionary<(int, int), bool>();
+        static readonly Dictionary<(int, int), float> s_joystick_axes = new Dictionary<(int, int), float>();
+
+        /// <summary>Host side: plugs a joystick in; gives its number (1 for the first slot).</summary>
+        public static int ConnectJoystick( string name )
+        {
+            int slot = s_joystick_names.IndexOf( "" );
+            if ( slot < 0 ) { slot = s_joystick_names.Count; s_joystick_names.Add( name ); }
+            else { s_joystick_names[slot] = name; }
+            return slot + 1;
+        }
+
+        /// <summary>Host side: unplugs a joystick; its slot reads "" as in Unity.</summary>
+        public static void DisconnectJoystick( int joystick )
+        {
+            s_joystick_names[joystick - 1] = "";
+            foreach ( var k in s_joystick_buttons.Keys.Where( k => k.Item1 == joystick ).ToList() ) { s_joystick_buttons.Remove( k ); }
+            foreach ( var k in s_joystick_axes.Keys.Where( k => k.Item1 == joystick ).ToList() ) { s_joystick_axes.Remove( k ); }
+        }
+
+        public static void SetJoystickButton( int joystick, int button, bool down ) { s_joystick_buttons[( joystick, button )] = down; }
+        public static void SetJoystickAxis( int joystick, int axis, float value ) { s_joystick_axes[( joystick, axis )] = value; }
+
+        public static string[] GetJoystickNames() { return s_joystick_names.ToArray(); }
+
+        /// <summary>Reads "joystick N button M".</summary>
+        public static bool GetKey( string name )
+        {
+            var (joystick, index) = parse( name, "button" );
+            return s_joystick_buttons.TryGetValue( ( joystick, index ), out bool down ) && down;
+        }
+
+        /// <summary>Reads "joystick N analog M".</summary>
+        public static float GetAxisRaw( string name )
+        {
+            var (joystick, index) = parse( name, "analog" );
+            return s_joystick_axes.TryGetValue( ( joystick, index ), out float value ) ? value : 0f;
+        }
+
+        static (int, int) parse( string name, string kind )
+        {
+            string[] parts = name.Split( ' ' );
+            if ( parts.Length != 4 || parts[0] != "joystick" || parts[2] != kind ) { throw new ArgumentException( "Input " + name + " is not set up" ); }
+            return ( int.Parse( parts[1] ), int.Parse( parts[3] ) );
+        }
+
         internal static void advance()
         {
             foreach ( var release in s_release_at.Where( r => r.Value < Time.frameCount ).ToList() )
@@ -58,6 +105,9 @@ namespace UnityEngine
 
         internal static void reset()
         {
+            s_joystick_names.Clear();
+            s_joystick_buttons.Clear();
+            s_joystick_axes.Clear();
             s_held.Clear();
             s_release_at.Clear();
             s_now = new HashSet<KeyCode>();

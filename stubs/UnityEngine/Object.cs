@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Object
+    public partial class Object
     {
         public string name = "";
         internal bool m_destroyed;
@@ -114,6 +114,12 @@ namespace UnityEngine
             SerializedFields.fill_placeholders( c );
             if ( c is Behaviour b && activeInHierarchy ) { b.active_changed( true ); }
             return c;
+        }
+
+        internal void add_component_raw( Component c )
+        {
+            c.m_game_object = this;
+            m_components.Add( c );
         }
 
         internal void remove_component( Component c )

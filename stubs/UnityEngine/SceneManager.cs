@@ -31,6 +31,16 @@ namespace UnityEngine.SceneManagement
         internal static readonly List<SceneData> s_loaded = new List<SceneData>();
         static SceneData s_persistent = new SceneData { name = "DontDestroyOnLoad" };
         static SceneData s_building;
+        static readonly SceneData s_assets = new SceneData { name = "Assets" };
+
+        /// <summary>Builds an asset (a prefab) outside every scene, so it never runs.</summary>
+        internal static Object build_asset( Func<Object> build )
+        {
+            SceneData outer = s_building;
+            s_building = s_assets;
+            try { return build(); }
+            finally { s_building = outer; }
+        }
 
         /// <summary>Host side: what a scene file holds, built when the scene loads.</summary>
         public static void Register( string name, Action build ) { s_builders[name] = build; }

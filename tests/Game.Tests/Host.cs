@@ -23,11 +23,21 @@ namespace Game.Tests
             Application.persistentDataPath = DataDir;
             Application.streamingAssetsPath = Path.Combine( DataDir, "StreamingAssets" );
             Example.Scenes.RegisterAll();
+            DORNEMEX.GameState.GSProxy.playerState = new DORNEMEX.GameState.PlayerState();
+            DORNEMEX.Platform.PC.DirectInputFFImport.DevicesPresent = 0;
         }
 
         protected void Boot() { SceneManager.LoadScene( Example.Scenes.BOOT ); }
 
         protected bool RunUntilLoaded( string scene ) { return PlayerLoop.RunUntil( () => SceneManager.GetSceneByName( scene ).isLoaded ); }
+
+        /// <summary>Boots the program until the UI scene is up and the app has inited.</summary>
+        protected void BootToUI()
+        {
+            Boot();
+            Assert.True( RunUntilLoaded( Example.Scenes.UI ) );
+            PlayerLoop.RunFrames( 2 );
+        }
 
         public void Dispose()
         {

@@ -1,4 +1,5 @@
 using System.Collections;
+using DORNEMEX.Platform.PC;
 using UnityEngine;
 
 namespace DORNEMEX.Globals
@@ -34,6 +35,7 @@ namespace DORNEMEX.Globals
 		IEnumerator Start()
 		{
 			yield return PlatformProxy.PlatformInit();
+			yield return PCInputDevices.Init();
 			s_inited = true;
 		}
 	}

@@ -1,4 +1,5 @@
 using System.Collections;
+using DORNEMEX.Input;
 using DORNEMEX.Utility;
 using UnityEngine;
 using UnityEngine.Video;
@@ -14,7 +15,7 @@ namespace DORNEMEX.Platform.PC
 		VideoPlayer m_video;
 
 		/// <summary>
-		/// Plays to the end; with ALLOW_SKIP a key press ends it early.
+		/// Plays to the end; with ALLOW_SKIP a press of accept on any device ends it early.
 		/// </summary>
 		public IEnumerator PlayMovie(string path, MoviePlaybackFlags flags)
 		{
@@ -23,7 +24,7 @@ namespace DORNEMEX.Platform.PC
 			yield return null;
 			while (m_video.isPlaying)
 			{
-				if (flags == MoviePlaybackFlags.ALLOW_SKIP && Input.anyKeyDown)
+				if (flags == MoviePlaybackFlags.ALLOW_SKIP && InputSys.Global().FindDevicePressingButton(ControllerDigitalControlType.SOUTH) != null)
 				{
 					Stop();
 				}
