@@ -44,9 +44,11 @@ namespace Example
             return 0;
         }
 
+        /// <summary>Runs until the screen has been still for IDLE_FRAMES, counting from now at the earliest.</summary>
         static void run_until_idle()
         {
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= IDLE_FRAMES, MAX_FRAMES );
+            int start = Time.frameCount;
+            PlayerLoop.RunUntil( () => Time.frameCount - Math.Max( start, PlayerLoop.lastChangeFrame ) >= IDLE_FRAMES, MAX_FRAMES );
         }
     }
 }

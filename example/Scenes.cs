@@ -3,9 +3,19 @@ using DORNEMEX;
 using DORNEMEX.Globals;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.UI;
+using DORNEMEX.UI.ElementControllers.MachElementControllers;
+using DORNEMEX.UI.Elements;
+using DORNEMEX.UI.Elements.MachElements;
+using DORNEMEX.UI.Screens.Common_MachMainMenu;
+using DORNEMEX.UI.Screens.Common_MachTitle;
+using DORNEMEX.UI.Screens.Intro_UnknownController;
+using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.UI.Screens.Start;
+using DORNEMEX.UI.UIStateMachine;
+using DORNEMEX.UI.UIWorld;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityEngine.Video;
 
 namespace Example
@@ -30,6 +40,50 @@ namespace Example
             SceneManager.Register( MOVIE_PLAYER, build_movie_player );
             SceneManager.Register( UI, build_ui );
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
+            screen<Common_MachTitle>( build_title );
+            screen<Common_MachMainMenu>( build_main_menu );
+            screen<MachPopup>( go => { } );
+            screen<Intro_UnknownController>( go => label( field<Text>( go, "m_main_text" ).gameObject,
+                "UNKNOWN CONTROLLER. A PROFILE FOR IT WAS WRITTEN TO:" ) );
+        }
+
+        /// <summary>A screen's prefab, named by its type's full name as the window manager looks it up.</summary>
+        static void screen<T>( Action<GameObject> setup ) where T : Component
+        {
+            Resources.Register( typeof( T ).ToString(), () => make( typeof( T ).Name, go =>
+            {
+                go.AddComponent<T>();
+                setup( go );
+            } ) );
+        }
+
+        static T field<T>( GameObject go, string name ) where T : class
+        {
+            foreach ( Component c in go.GetComponents<Component>() )
+            {
+                if ( c is MonoBehaviour ) { return (T)SerializedFields.Get( c, name ); }
+            }
+            return null;
+        }
+
+        static void label( GameObject go, string text )
+        {
+            ( go.GetComponent<Text>() ?? go.AddComponent<Text>() ).text = text;
+        }
+
+        static void build_title( GameObject go )
+        {
+            label( field<GameObject>( go, "m_accept_button" ), "PRESS ACCEPT TO START" );
+            label( field<GameObject>( go, "m_exit_button" ), "BACK TO QUIT" );
+            label( field<GameObject>( go, "m_no_valid_controller_msg" ), "NO CONTROLLER CONNECTED" );
+        }
+
+        static void build_main_menu( GameObject go )
+        {
+            var button = make( "MenuButton", b => b.AddComponent<MachVerticalMenuButtonVisualElement>() );
+            var menu = field<MachBasicVerticalMenuController>( go, "m_vertical_menu" );
+            SerializedFields.Set( go.GetComponent<Common_MachMainMenu>(), "m_button_prefab", button.GetComponent<MachVerticalMenuButtonVisualElement>() );
+            SerializedFields.Set( go.GetComponent<Common_MachMainMenu>(), "m_button_attach_point", SerializedFields.Get( menu, "m_button_container" ) );
         }
 
         /// <summary>Makes an object inactive, lets setup fill it, then activates it, so Awake sees the values.</summary>
@@ -82,6 +136,12 @@ namespace Example
 
         static void build_ui()
         {
+            make( "UI", go =>
+            {
+                go.AddComponent<UISceneWrangler>();
+                go.AddComponent<UIW_UIWorld>();
+                go.AddComponent<MachUIStateMachine>();
+            } );
             make( "Trackers", go =>
             {
                 var disabler = go.AddComponent<DORNEMEXTrackerDisabler>();

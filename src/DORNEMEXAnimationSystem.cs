@@ -114,7 +114,7 @@ public class DORNEMEXAnimationSystem
     }
 
     // Play animation, but have the state machine controlling the game wait for it to complete before moving on
-    public System.Collections.IEnumerator PlayTransition(IAnimatable anim, bool allows_skipping)
+    public System.Collections.IEnumerator PlayTransition(IAnimatable anim, bool allows_skipping = false)
     {
         yield return play_transition(anim, allows_skipping, 0.0f);
     }

@@ -14,7 +14,7 @@ class DORNEMEXAnimator : IAnimatable
 
     #region Public API
     
-    public DORNEMEXAnimator(Animator animator, string state_name, bool loop)
+    public DORNEMEXAnimator(Animator animator, string state_name, bool loop = false)
     {
         m_animator = animator;
         m_anim_hash = Animator.StringToHash(state_name);

@@ -79,6 +79,6 @@ namespace UnityEngine
 
         public static string streamingAssetsPath = Path.Combine( AppContext.BaseDirectory, "StreamingAssets" );
 
-        public static void Quit() { PlayerLoop.Quit(); }
+        public static void Quit() { PlayerLoop.QuitAtEndOfFrame(); }
     }
 }

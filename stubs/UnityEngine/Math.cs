@@ -29,3 +29,13 @@ namespace UnityEngine
         public Color( float r, float g, float b, float a ) { this.r = r; this.g = g; this.b = b; this.a = a; }
     }
 }
+
+namespace UnityEngine
+{
+    public static class Mathf
+    {
+        public static int Max( int a, int b ) { return a > b ? a : b; }
+        public static float Max( float a, float b ) { return a > b ? a : b; }
+        public static int RoundToInt( float f ) { return (int)System.Math.Round( f, System.MidpointRounding.ToEven ); }
+    }
+}

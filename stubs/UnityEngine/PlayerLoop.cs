@@ -99,7 +99,9 @@ namespace UnityEngine
             while ( m_stack.Count > 0 )
             {
                 IEnumerator top = m_stack.Peek();
-                if ( !top.MoveNext() )
+                bool more = top.MoveNext();
+                if ( m_done ) { return false; }
+                if ( !more )
                 {
                     m_stack.Pop();
                     continue;
@@ -163,6 +165,7 @@ namespace UnityEngine
             Input.reset();
             UnityEngine.Screen.reset();
             quitRequested = false;
+            s_quit_at_end_of_frame = false;
             lastChangeFrame = 0;
             s_last_screen = "";
         }
@@ -209,11 +212,19 @@ namespace UnityEngine
             }
             send_all( "LateUpdate" );
             print_screen();
+            if ( s_quit_at_end_of_frame ) { Quit(); }
         }
+
+        static bool s_quit_at_end_of_frame;
+
+        /// <summary>As Unity does, Application.Quit ends the program at the end of the frame.</summary>
+        internal static void QuitAtEndOfFrame() { s_quit_at_end_of_frame = true; }
 
         /// <summary>Ends the program as Unity does on quit: OnApplicationQuit, then every object is destroyed.</summary>
         public static void Quit()
         {
+            s_quit_at_end_of_frame = false;
+            Output( "[app] quit" );
             send_all( "OnApplicationQuit" );
             foreach ( GameObject go in SceneManagement.SceneManager.all_roots().ToList() ) { go.destroy(); }
             quitRequested = true;

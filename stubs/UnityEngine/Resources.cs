@@ -117,7 +117,8 @@ namespace UnityEngine
         {
             foreach ( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
             {
-                if ( f.IsInitOnly ) { continue; }
+                // As in Unity, only serialized fields are copied; the rest keep their initial values.
+                if ( f.IsInitOnly || f.IsNotSerializedField() ) { continue; }
                 f.SetValue( dst, copy_value( f.GetValue( src ), map ) );
             }
         }

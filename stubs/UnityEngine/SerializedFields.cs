@@ -7,6 +7,15 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    static class FieldInfoExtensions
+    {
+        /// <summary>Unity serializes public fields and [SerializeField] ones, unless [NonSerialized].</summary>
+        internal static bool IsNotSerializedField( this FieldInfo f )
+        {
+            return f.GetCustomAttribute<NonSerializedAttribute>() != null || ( !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null );
+        }
+    }
+
     public static class SerializedFields
     {
         const int MAX_DEPTH = 3;
@@ -52,8 +61,7 @@ namespace UnityEngine
             {
                 foreach ( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
                 {
-                    if ( f.IsInitOnly || f.GetCustomAttribute<NonSerializedAttribute>() != null ) { continue; }
-                    if ( !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null ) { continue; }
+                    if ( f.IsInitOnly || f.IsNotSerializedField() ) { continue; }
                     if ( f.GetValue( target ) is object existing && !( existing is Object o && !o ) ) { continue; }
                     object value = placeholder( f.FieldType, f.Name, parent );
                     if ( value != null ) { f.SetValue( target, value ); }

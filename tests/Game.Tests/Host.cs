@@ -39,6 +39,25 @@ namespace Game.Tests
             PlayerLoop.RunFrames( 2 );
         }
 
+        protected bool RunUntilScreen( string text, int max_frames = 6000 )
+        {
+            return PlayerLoop.RunUntil( () => PlayerLoop.Screen().Contains( text ), max_frames );
+        }
+
+        /// <summary>Presses the key for a few frames and lets the program take it.</summary>
+        protected void Press( UnityEngine.KeyCode key, int frames_after = 30 )
+        {
+            UnityEngine.Input.Press( key );
+            PlayerLoop.RunFrames( frames_after );
+        }
+
+        protected void BootToTitle()
+        {
+            BootToUI();
+            Assert.True( RunUntilScreen( "PRESS ACCEPT TO START" ) );
+            PlayerLoop.RunFrames( 30 );
+        }
+
         public void Dispose()
         {
             PlayerLoop.Reset();

@@ -1,4 +1,5 @@
 using System.Collections;
+using DORNEMEX.Input;
 
 namespace DORNEMEX.Platform
 {
@@ -9,5 +10,6 @@ namespace DORNEMEX.Platform
 	{
 		IEnumerator UserBegin();
 		IEnumerator UserEnd();
+		IDisconnectedControllerMonitor GetDisconnectedControllerMonitor();
 	}
 }

@@ -1,10 +1,14 @@
 using System.Collections;
+using DORNEMEX.Input;
 
 namespace DORNEMEX.Platform.Steam
 {
 	public class SteamPlatformUserFeatures : IPlatformUserFeatures
 	{
 		readonly SteamAchievements m_achievements = new SteamAchievements();
+		readonly IDisconnectedControllerMonitor m_controller_monitor = new DisconnectedControllerMonitor();
+
+		IDisconnectedControllerMonitor IPlatformUserFeatures.GetDisconnectedControllerMonitor() { return m_controller_monitor; }
 
 		IEnumerator IPlatformUserFeatures.UserBegin()
 		{

@@ -2,7 +2,6 @@ using System.Collections;
 
 using DORNEMEX.Input;
 using DORNEMEX.Platform;
-using DORNEMEX.UI.Screens.Common_MachUpdateUser;
 
 using UnityEngine;
 
@@ -10,7 +9,7 @@ namespace DORNEMEX.UI.Screens.Common_MachTitle
 {
 	public class Common_MachTitleHandler : DORNEMEX.UI.MachUI.AMachScreenHandler<Common_MachTitleReturn>
 	{
-		private bool has_valid_controller = false;
+		private bool has_valid_controller = true;
 
 		public Common_MachTitleHandler() : base( typeof( Common_MachTitle ).ToString() ) {}
 

@@ -32,6 +32,10 @@ namespace DORNEMEX.UI.Screens.Intro_UnknownController
         }
         protected override IEnumerator SS_HandleCommand( ScreenCommand command )
 		{
+			if ( command is UpdateFilename )
+			{
+				m_file_location_text.text = ( (UpdateFilename)command ).m_location_name;
+			}
 			yield return base.SS_HandleCommand( command );
 		}
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.UIStateMachine;
-using Core.UserSettings;
-using DORNEMEX.Core.UI;
 
 namespace DORNEMEX.UI.Screens.Popups.MachPopup
 {

@@ -5,11 +5,9 @@ using DORNEMEX;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.UIStateMachine;
 using DORNEMEX.UI.Elements;
-using Core.UserSettings;
 using DORNEMEX.GameState.Settings;
 
 using DORNEMEX.Input;
-using DORNEMEX.Core.UI;
 
 namespace DORNEMEX.UI.Screens.Popups.MachPopup
 {

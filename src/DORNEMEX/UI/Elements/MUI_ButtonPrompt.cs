@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DORNEMEX.UI.Elements
+{
+	public enum CONTROLLER_BUTTONS
+	{
+		ACCEPT,
+		CANCEL,
+		ALT1,
+		ALT2,
+	}
+
+	/// <summary>
+	/// A button's icon with what the button does; the settings take effect on UpdateData.
+	/// </summary>
+	public class MUI_ButtonPrompt : MonoBehaviour
+	{
+		public CONTROLLER_BUTTONS buttonPromptButton;
+		public string buttonPromptText = "";
+
+		[SerializeField]
+		Text m_text;
+
+		bool m_hidden;
+
+		public void SetButtonPromptText(string text) { buttonPromptText = text; }
+
+		public void SetHidden(bool hidden) { m_hidden = hidden; }
+
+		public void UpdateData()
+		{
+			m_text.text = buttonPromptText;
+			gameObject.SetActive(!m_hidden);
+		}
+	}
+}
