@@ -6,9 +6,23 @@ using DORNEMEX.UI;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;
+using DORNEMEX.UI.Screens.Common_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Common_MachMainMenu;
 using DORNEMEX.UI.Screens.Common_MachTitle;
 using DORNEMEX.UI.Screens.Intro_UnknownController;
+using DORNEMEX.UI.Screens.Options_AgeVerification;
+using DORNEMEX.UI.Screens.Options_ControllerMapping;
+using DORNEMEX.UI.Screens.Options_ControllerSettings;
+using DORNEMEX.UI.Screens.Options_ControllerSettingsWheel;
+using DORNEMEX.UI.Screens.Options_InputSelection;
+using DORNEMEX.UI.Screens.Options_MachLegal;
+using DORNEMEX.UI.Screens.Options_MachMainMenu;
+using DORNEMEX.UI.Screens.Options_MachMusicCredits;
+using DORNEMEX.UI.Screens.Options_MachSoundSettings;
+using DORNEMEX.UI.Screens.Options_MachVisualSettings;
+using DORNEMEX.UI.Screens.Popups.Intro_WheelSetup;
+using DORNEMEX.UI.Screens.Popups.Options_MapAxis_Popup;
+using DORNEMEX.UI.Screens.Popups.Options_MapButton_Popup;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.UI.Screens.Start;
 using DORNEMEX.UI.UIStateMachine;
@@ -41,7 +55,25 @@ namespace Example
             SceneManager.Register( UI, build_ui );
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
             screen<Common_MachTitle>( build_title );
-            screen<Common_MachMainMenu>( build_main_menu );
+            screen<Common_MachMainMenu>( build_menu );
+            screen<Options_MachMainMenu>( build_menu );
+            screen<Options_MachSoundSettings>( go => { } );
+            screen<Options_MachVisualSettings>( go => { } );
+            screen<Options_AgeVerification>( go => { } );
+            screen<Options_MachLegal>( go =>
+            {
+                SerializedFields.Set( go.GetComponent<Options_MachLegal>(), "m_legal1_document", Resources.Load<TextAsset>( "Legal/Legal1" ) );
+                SerializedFields.Set( go.GetComponent<Options_MachLegal>(), "m_legal2_document", Resources.Load<TextAsset>( "Legal/Legal2" ) );
+            } );
+            screen<Options_MachMusicCredits>( go => make( "Credits", c => label( c, "MUSIC CREDITS" ), go.transform ) );
+            screen<Options_InputSelection>( go => { } );
+            screen<Options_ControllerSettings>( go => { } );
+            screen<Options_ControllerSettingsWheel>( go => { } );
+            screen<Options_ControllerMapping>( build_controller_mapping );
+            screen<Options_MapButton_Popup>( go => { } );
+            screen<Options_MapAxis_Popup>( go => { } );
+            screen<Intro_WheelSetup>( go => { } );
+            screen<Common_MachAdjustSettings_Popup>( go => { } );
             screen<MachPopup>( go => { } );
             screen<Intro_UnknownController>( go => label( field<Text>( go, "m_main_text" ).gameObject,
                 "UNKNOWN CONTROLLER. A PROFILE FOR IT WAS WRITTEN TO:" ) );
@@ -78,12 +110,22 @@ namespace Example
             label( field<GameObject>( go, "m_no_valid_controller_msg" ), "NO CONTROLLER CONNECTED" );
         }
 
-        static void build_main_menu( GameObject go )
+        /// <summary>A menu screen: its buttons are made from a button prefab under the menu's container.</summary>
+        static void build_menu( GameObject go )
         {
             var button = make( "MenuButton", b => b.AddComponent<MachVerticalMenuButtonVisualElement>() );
+            var screen = go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>();
             var menu = field<MachBasicVerticalMenuController>( go, "m_vertical_menu" );
-            SerializedFields.Set( go.GetComponent<Common_MachMainMenu>(), "m_button_prefab", button.GetComponent<MachVerticalMenuButtonVisualElement>() );
-            SerializedFields.Set( go.GetComponent<Common_MachMainMenu>(), "m_button_attach_point", SerializedFields.Get( menu, "m_button_container" ) );
+            SerializedFields.Set( screen, "m_button_prefab", button.GetComponent<MachVerticalMenuButtonVisualElement>() );
+            SerializedFields.Set( screen, "m_button_attach_point", SerializedFields.Get( menu, "m_button_container" ) );
+        }
+
+        static void build_controller_mapping( GameObject go )
+        {
+            var button = make( "MappingButton", b => b.AddComponent<ControllerMappingButton>() );
+            var screen = go.GetComponent<Options_ControllerMapping>();
+            SerializedFields.Set( field<ControllerMappingVerticalMenuController>( go, "m_vertical_menu" ), "m_visible_list_size", 6 );
+            SerializedFields.Set( screen, "m_button_prefab", button.GetComponent<ControllerMappingButton>() );
         }
 
         /// <summary>Makes an object inactive, lets setup fill it, then activates it, so Awake sees the values.</summary>
@@ -103,6 +145,7 @@ namespace Example
             {
                 go.AddComponent<AppManager>();
                 go.AddComponent<MessageRelay>();
+                go.AddComponent<DORNEMEXAudioMixerManager>();
             } );
             make( "Loader", go => SerializedFields.Set( go.AddComponent<LoadAfterAppManagerInits>(), "m_startUiScene", START ) );
         }

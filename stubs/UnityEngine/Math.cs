@@ -39,3 +39,14 @@ namespace UnityEngine
         public static int RoundToInt( float f ) { return (int)System.Math.Round( f, System.MidpointRounding.ToEven ); }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Seeded, so runs and tests are repeatable.</summary>
+    public static class Random
+    {
+        static readonly System.Random s_random = new System.Random( 0 );
+
+        public static int Range( int min, int max_exclusive ) { return s_random.Next( min, max_exclusive ); }
+    }
+}

@@ -270,4 +270,11 @@ namespace UnityEngine
 
     [AttributeUsage( AttributeTargets.Field )]
     public class SerializeField : Attribute { }
+
+    /// <summary>An inspector heading; it changes nothing.</summary>
+    [AttributeUsage( AttributeTargets.Field )]
+    public class HeaderAttribute : Attribute
+    {
+        public HeaderAttribute( string header ) { }
+    }
 }

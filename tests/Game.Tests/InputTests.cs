@@ -159,8 +159,8 @@ namespace Game.Tests
         [Fact]
         public void Wheel_steering_and_pedals_follow_the_wheel_settings_and_the_clutch_needs_a_shifter()
         {
-            GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint = true;
             BootToUI();
+            GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint = true;
             int wheel = UInput.ConnectJoystick( TX );
             PlayerLoop.RunFrames( 2 );
             Player0.AssociateDevice( InputSys.Global().GetRegisteredDevices().Single( d => d.IsWheel() ) );

@@ -12,9 +12,9 @@ namespace DORNEMEX.GameState
 
 	public class SettingsAddenda
 	{
-		readonly SettingsAddendum1Data m_addendum1 = new SettingsAddendum1Data();
+		public SettingsAddendum1Data addendum1 = new SettingsAddendum1Data();
 
-		public SettingsAddendum1Data GetSettingsAddendum1Data() { return m_addendum1; }
+		public SettingsAddendum1Data GetSettingsAddendum1Data() { return addendum1; }
 	}
 
 	/// <summary>
@@ -22,11 +22,11 @@ namespace DORNEMEX.GameState
 	/// </summary>
 	public class PlayerState
 	{
-		readonly Data m_settings = Defaults.MakeDefaults(Experience.NORMAL);
-		readonly SettingsAddenda m_settings_addenda = new SettingsAddenda();
+		public Data settings = Defaults.MakeDefaults(Experience.NORMAL);
+		public SettingsAddenda settingsAddenda = new SettingsAddenda();
 
-		public Data GetSettingsData() { return m_settings; }
+		public Data GetSettingsData() { return settings; }
 
-		public SettingsAddenda GetSettingsAddenda() { return m_settings_addenda; }
+		public SettingsAddenda GetSettingsAddenda() { return settingsAddenda; }
 	}
 }

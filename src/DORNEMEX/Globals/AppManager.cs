@@ -1,5 +1,7 @@
 using System.Collections;
+using DORNEMEX.GameState;
 using DORNEMEX.Platform.PC;
+using DORNEMEX.Utility.MemCard;
 using UnityEngine;
 
 namespace DORNEMEX.Globals
@@ -35,8 +37,20 @@ namespace DORNEMEX.Globals
 		IEnumerator Start()
 		{
 			yield return PlatformProxy.PlatformInit();
+			yield return MemCardSystem.Load();
+			apply_settings();
 			yield return PCInputDevices.Init();
 			s_inited = true;
+		}
+
+		/// <summary>
+		/// The loaded settings that take effect outside the screens: the volumes.
+		/// </summary>
+		static void apply_settings()
+		{
+			var settings = GSProxy.playerState.GetSettingsData();
+			DORNEMEXAudioMixerManager.SetVolume(DORNEMEXAudioMixerManager.Mixer.MAIN_MUSIC, settings.musicVolume);
+			DORNEMEXAudioMixerManager.SetVolume(DORNEMEXAudioMixerManager.Mixer.MAIN_EFFECTS, settings.sfxVolume);
 		}
 	}
 }

@@ -11,5 +11,6 @@ namespace DORNEMEX.Platform
 		IEnumerator UserBegin();
 		IEnumerator UserEnd();
 		IDisconnectedControllerMonitor GetDisconnectedControllerMonitor();
+		IPlatformAgeGate GetAgeGate();
 	}
 }

@@ -7,6 +7,9 @@ namespace DORNEMEX.Platform.Steam
 	{
 		readonly SteamAchievements m_achievements = new SteamAchievements();
 		readonly IDisconnectedControllerMonitor m_controller_monitor = new DisconnectedControllerMonitor();
+		readonly IPlatformAgeGate m_age_gate = new SteamAgeGate();
+
+		IPlatformAgeGate IPlatformUserFeatures.GetAgeGate() { return m_age_gate; }
 
 		IDisconnectedControllerMonitor IPlatformUserFeatures.GetDisconnectedControllerMonitor() { return m_controller_monitor; }
 

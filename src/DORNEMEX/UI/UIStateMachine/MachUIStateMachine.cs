@@ -4,7 +4,18 @@ using DORNEMEX.Platform.PC;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Common_MachMainMenu;
 using DORNEMEX.UI.Screens.Common_MachTitle;
+using DORNEMEX.UI.Screens.Common_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Intro_UnknownController;
+using DORNEMEX.UI.Screens.Options_AgeVerification;
+using DORNEMEX.UI.Screens.Options_ControllerMapping;
+using DORNEMEX.UI.Screens.Options_ControllerSettings;
+using DORNEMEX.UI.Screens.Options_ControllerSettingsWheel;
+using DORNEMEX.UI.Screens.Options_InputSelection;
+using DORNEMEX.UI.Screens.Options_MachLegal;
+using DORNEMEX.UI.Screens.Options_MachMainMenu;
+using DORNEMEX.UI.Screens.Options_MachMusicCredits;
+using DORNEMEX.UI.Screens.Options_MachSoundSettings;
+using DORNEMEX.UI.Screens.Options_MachVisualSettings;
 using UnityEngine;
 
 namespace DORNEMEX.UI.UIStateMachine
@@ -53,6 +64,73 @@ namespace DORNEMEX.UI.UIStateMachine
 				{
 					case Common_MachMainMenuReturn.ReturnValue.NONE:
 						yield break;
+					case Common_MachMainMenuReturn.ReturnValue.OPTIONS:
+						yield return options();
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Until cancel goes back to the main menu.
+		/// </summary>
+		IEnumerator options()
+		{
+			while (true)
+			{
+				var menu = new Options_MachMainMenuHandler();
+				yield return MachUIWindowManager.DoScreen(menu);
+				switch (menu.GetReturnValue().selection)
+				{
+					case Options_MachMainMenuReturn.ReturnValue.NONE:
+						yield break;
+					case Options_MachMainMenuReturn.ReturnValue.RACE_SETTINGS:
+						yield return MachUIWindowManager.DoScreen(new Common_MachAdjustSettingsHandler(ScreenSource.OPTIONS, typeof(Common_MachAdjustSettings_Popup).ToString()));
+						break;
+					case Options_MachMainMenuReturn.ReturnValue.CONTROLLER:
+						yield return controls();
+						break;
+					case Options_MachMainMenuReturn.ReturnValue.VISUALS:
+						yield return MachUIWindowManager.DoScreen(new Options_MachVisualSettingsHandler());
+						break;
+					case Options_MachMainMenuReturn.ReturnValue.SOUND:
+						yield return MachUIWindowManager.DoScreen(new Options_MachSoundSettingsHandler());
+						break;
+					case Options_MachMainMenuReturn.ReturnValue.BIRTH_DATE:
+						yield return MachUIWindowManager.DoScreen(new Options_AgeVerificationHandler());
+						break;
+					case Options_MachMainMenuReturn.ReturnValue.MUSIC_CREDITS:
+						yield return MachUIWindowManager.DoScreen(new Options_MachMusicCreditsHandler());
+						break;
+					case Options_MachMainMenuReturn.ReturnValue.LEGAL:
+						yield return MachUIWindowManager.DoScreen(new Options_MachLegalHandler());
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The input device, then its settings; until cancel goes back to the options.
+		/// </summary>
+		IEnumerator controls()
+		{
+			while (true)
+			{
+				var selection = new Options_InputSelectionHandler();
+				yield return MachUIWindowManager.DoScreen(selection);
+				switch (selection.GetReturnValue().selection)
+				{
+					case Options_InputSelectionReturn.ReturnValue.EXIT:
+						yield break;
+					case Options_InputSelectionReturn.ReturnValue.CONTROLLER:
+						yield return MachUIWindowManager.DoScreen(new Options_ControllerSettingsHandler());
+						break;
+					case Options_InputSelectionReturn.ReturnValue.WHEEL:
+						yield return MachUIWindowManager.DoScreen(new Options_ControllerSettingsWheelHandler());
+						break;
+					case Options_InputSelectionReturn.ReturnValue.CONFIG:
+						yield return MachUIWindowManager.DoScreen(new Options_ControllerMappingHandler());
+						break;
 				}
 			}
 		}

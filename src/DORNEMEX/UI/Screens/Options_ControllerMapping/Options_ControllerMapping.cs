@@ -10,8 +10,6 @@ using DORNEMEX.GameState;
 using System;
 using DORNEMEX.Utility;
 using DORNEMEX.Utility.MemCard;
-using DORNEMEX.UI.Screens.Settings_ControllerMapping;
-using DORNEMEX.UI.Screens.MainCabinetMenus.CabMenuPopup;
 
 namespace DORNEMEX.UI.Screens.Options_ControllerMapping
 {

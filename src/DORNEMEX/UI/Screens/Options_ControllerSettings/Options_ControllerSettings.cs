@@ -1,7 +1,5 @@
 using System.Collections;
 
-using DORNEMEX.Common.Sys;
-using DORNEMEX.Core.UI;
 using DORNEMEX.GameState;
 using DORNEMEX.GameState.Settings;
 using DORNEMEX.Input;

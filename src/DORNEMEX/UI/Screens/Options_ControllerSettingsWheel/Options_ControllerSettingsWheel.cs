@@ -6,7 +6,6 @@ using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.GameState.Settings;
 using DORNEMEX.GameState;
 using DORNEMEX.Input;
-using DORNEMEX.Common.DataModel;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.Utility.MemCard;

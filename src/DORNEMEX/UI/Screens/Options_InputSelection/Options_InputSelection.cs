@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using DORNEMEX.Utility.MemCard;
-using DORNEMEX.Common.DataModel;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.Utility;
@@ -25,7 +24,7 @@ namespace DORNEMEX.UI.Screens.Options_InputSelection
         [SerializeField] Sprite m_config_logo;
 
         const string TITLE = "CHOOSE YOUR INPUT DEVICE";
-        const string CONTOLLER_TITLE = "CONTOLLER";
+        const string CONTOLLER_TITLE = "CONTROLLER";
         const string WHEEL_TITLE = "WHEEL";
         const string CONFIG_TITLE = "LAUNCH CONFIG TOOL";
 

@@ -3,14 +3,10 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DORNEMEX.UI.Screens.HUD;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
-using DORNEMEX.UI.MachUI.Hints;
 using DORNEMEX.GameState;
-using DORNEMEX.GameState.Progression;
-using DORNEMEX.GameState.Career;
 using DORNEMEX.Utility.MemCard;
 
 namespace DORNEMEX.UI.Screens.Options_MachSoundSettings

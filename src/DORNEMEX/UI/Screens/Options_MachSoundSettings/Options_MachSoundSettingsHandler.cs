@@ -3,8 +3,6 @@ using System.Collections;
 
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.GameState;
-using DORNEMEX.GameState.Career;
-using DORNEMEX.GameState.Progression;
 using DORNEMEX.Utility.MemCard;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 

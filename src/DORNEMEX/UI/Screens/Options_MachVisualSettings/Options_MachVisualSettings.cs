@@ -6,10 +6,7 @@ using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.MachUI.Hints;
 using DORNEMEX.GameState;
-using DORNEMEX.GameState.Progression;
-using DORNEMEX.GameState.Career;
 using DORNEMEX.Types;
 
 namespace DORNEMEX.UI.Screens.Options_MachVisualSettings

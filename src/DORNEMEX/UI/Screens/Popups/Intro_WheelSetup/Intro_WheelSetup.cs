@@ -9,7 +9,6 @@ using DORNEMEX.GameState;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.Screens.Options_ControllerSettingsWheel;
-using DORNEMEX.Types.Networking.UI;
 
 namespace DORNEMEX.UI.Screens.Popups.Intro_WheelSetup
 {

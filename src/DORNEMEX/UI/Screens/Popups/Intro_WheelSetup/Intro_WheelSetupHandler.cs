@@ -6,8 +6,6 @@ using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Popups;
 using DORNEMEX.UI.Screens.Options_ControllerSettingsWheel;
 using DORNEMEX.GameState.Settings;
-using DORNEMEX.Types.Authentication;
-using DORNEMEX.Types.Networking.UI;
 using DORNEMEX.Utility;
 using DORNEMEX.Utility.MemCard;
 
