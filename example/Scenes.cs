@@ -67,6 +67,7 @@ namespace Example
             } );
             screen<Options_MachMusicCredits>( go => make( "Credits", c => label( c, "MUSIC CREDITS" ), go.transform ) );
             screen<Options_InputSelection>( go => { } );
+            screen<DORNEMEX.UI.Screens.Options_ControllerGamepadOrWheel.Options_ControllerGamepadOrWheel>( go => { } );
             screen<Options_ControllerSettings>( go => { } );
             screen<Options_ControllerSettingsWheel>( go => { } );
             screen<Options_ControllerMapping>( build_controller_mapping );

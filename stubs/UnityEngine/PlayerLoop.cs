@@ -104,7 +104,10 @@ namespace UnityEngine
                 if ( !more )
                 {
                     m_stack.Pop();
-                    continue;
+                    if ( m_stack.Count == 0 ) { break; }
+                    // As in Unity, the routine that waited on a nested one goes on the next frame.
+                    m_wait = wait_for( null );
+                    return true;
                 }
                 object y = top.Current;
                 if ( y is IEnumerator nested && !( y is CustomYieldInstruction ) )

@@ -44,11 +44,12 @@ namespace Game.Tests
             return PlayerLoop.RunUntil( () => PlayerLoop.Screen().Contains( text ), max_frames );
         }
 
-        /// <summary>Presses the key for a few frames and lets the program take it.</summary>
+        /// <summary>Presses the key and lets the program take it: at least the given frames, then until the screen is still.</summary>
         protected void Press( UnityEngine.KeyCode key, int frames_after = 30 )
         {
             UnityEngine.Input.Press( key );
             PlayerLoop.RunFrames( frames_after );
+            PlayerLoop.RunUntil( () => UnityEngine.Time.frameCount - PlayerLoop.lastChangeFrame >= 20, 600 );
         }
 
         protected void BootToTitle()

@@ -164,7 +164,7 @@ namespace Game.Tests
             boot_to_main_menu();
             UInput.ConnectJoystick( "X999" );
             Assert.True( RunUntilScreen( "UNKNOWN CONTROLLER" ) );
-            Assert.Contains( Path.Combine( DataDir, "DeviceProfiles", "X999.txt" ), screen() );
+            Assert.True( RunUntilScreen( Path.Combine( DataDir, "DeviceProfiles", "X999.txt" ), 10 ) );
             Press( KeyCode.Return, 60 );
             Assert.DoesNotContain( "UNKNOWN CONTROLLER", screen() );
             Assert.Equal( "QUICK RACE", selected() );

@@ -60,7 +60,6 @@ namespace DORNEMEX.UI.MachUI
 		protected void ClearInput()
 		{
 			m_input_state.Clear();
-			MachUIWindowManager.ClearFocusPlayerHits();
 		}
 
 		/// <summary>
