@@ -44,12 +44,6 @@ namespace Game.Tests
         /// <summary>The text of the row with that label ("Music: 80").</summary>
         static string row( string label ) { return screen().Split( '\n' ).First( l => l.StartsWith( label + ": " ) ); }
 
-        static string selected()
-        {
-            var lines = screen().Split( '\n' ).ToList();
-            return lines[lines.IndexOf( "[Selected]" ) + 1];
-        }
-
         [Fact]
         public void Options_menu_lists_seven_entries_and_cancel_goes_back()
         {

@@ -34,9 +34,9 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 			{
 				var go = new GameObject(card.GetId());
 				go.transform.SetParent(m_card_container);
-				go.AddComponent<Animator>();
 				go.AddComponent<Image>().sprite = card.logo;
 				go.AddComponent<Text>().text = card.GetLabel();
+				go.AddComponent<Animator>();
 				m_card_objects.Add(go);
 			}
 			m_selected = m_cards.FindIndex(c => c.GetId() == selected_id);

@@ -39,8 +39,8 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 			{
 				var go = new GameObject(row.GetId());
 				go.transform.SetParent(m_row_container);
-				go.AddComponent<Animator>();
 				go.AddComponent<Text>();
+				go.AddComponent<Animator>();
 				m_row_objects.Add(go);
 			}
 			m_selected = find(selected_id);
