@@ -24,12 +24,10 @@ namespace Steamworks
     public static class SteamUserStats
     {
         static readonly HashSet<string> s_set = new HashSet<string>();
+        static readonly HashSet<string> s_stored = new HashSet<string>();
 
-        /// <summary>Achievements that have been set and stored.</summary>
-        public static readonly HashSet<string> Stored = new HashSet<string>();
-
-        public static void RequestCurrentStats() { s_set.Clear(); s_set.UnionWith( Stored ); }
+        public static void RequestCurrentStats() { s_set.Clear(); s_set.UnionWith( s_stored ); }
         public static void SetAchievement( string name ) { s_set.Add( name ); }
-        public static void StoreStats() { Stored.UnionWith( s_set ); }
+        public static void StoreStats() { s_stored.UnionWith( s_set ); }
     }
 }
