@@ -31,9 +31,9 @@ namespace DORNEMEX.UI.MachUI
 			mach_init();
 		}
 
-		internal IEnumerator transition_on() { return mach_transition_on(); }
+		internal IEnumerator run_transition_on() { return mach_transition_on(); }
 
-		internal IEnumerator transition_off() { return m_skip_transition_off ? null : mach_transition_off(); }
+		internal IEnumerator run_transition_off() { return m_skip_transition_off ? null : mach_transition_off(); }
 	}
 
 	/// <summary>
@@ -57,7 +57,7 @@ namespace DORNEMEX.UI.MachUI
 		/// </summary>
 		public void SetSkipTransitionOff(bool skip) { m_screen.m_skip_transition_off = skip; }
 
-		internal IEnumerator transition_on() { return m_screen.transition_on(); }
-		internal IEnumerator transition_off() { return m_screen.transition_off(); }
+		internal IEnumerator run_transition_on() { return m_screen.run_transition_on(); }
+		internal IEnumerator run_transition_off() { return m_screen.run_transition_off(); }
 	}
 }

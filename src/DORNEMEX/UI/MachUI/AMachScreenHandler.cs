@@ -73,9 +73,9 @@ namespace DORNEMEX.UI.MachUI
 
 		protected virtual void mach_init() { }
 
-		protected virtual IEnumerator mach_transition_on() { yield return m_screen.transition_on(); }
+		protected virtual IEnumerator mach_transition_on() { yield return m_screen.run_transition_on(); }
 
-		protected virtual IEnumerator mach_transition_off() { yield return m_screen.transition_off(); }
+		protected virtual IEnumerator mach_transition_off() { yield return m_screen.run_transition_off(); }
 
 		protected abstract IEnumerator mach_update();
 

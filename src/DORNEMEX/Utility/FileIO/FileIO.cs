@@ -46,7 +46,7 @@ namespace DORNEMEX.Utility.FileIO
 		public byte[] GetBytes()
 		{
 			var bytes = new byte[m_stream.Length];
-			m_stream.Read(bytes, 0, bytes.Length);
+			m_stream.ReadExactly(bytes);
 			return bytes;
 		}
 
