@@ -212,5 +212,30 @@ namespace Game.Tests
         }
 
         static void run( IEnumerator e ) { while ( e.MoveNext() ) { } }
+
+        [Fact]
+        public void Transitions_skip_only_when_allowed_and_decorations_clear_when_done()
+        {
+            var animator = new GameObject( "Anim" ).AddComponent<Animator>();
+            var system = new DORNEMEXAnimationSystem();
+            var skippable = new DORNEMEXAnimator( animator, "On" );
+            DORNEMEXCoroutine.StartCoroutine( system.PlayTransition( skippable, true ) );
+            PlayerLoop.RunFrames( 2 );
+            Assert.True( system.PressSkipButton() );
+            Assert.True( animator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime >= 1f );
+
+            var fixed_length = new DORNEMEXAnimator( animator, "Off" );
+            DORNEMEXCoroutine.StartCoroutine( system.PlayTransition( fixed_length ) );
+            PlayerLoop.RunFrames( 2 );
+            Assert.False( system.PressSkipButton() );
+
+            var decoration = new DORNEMEXAnimator( animator, "Glow" );
+            system.PlayDecoration( decoration );
+            system.AnimationUpdate();
+            Assert.True( system.IsDecorationPlaying( decoration ) );
+            PlayerLoop.RunFrames( 20 );
+            system.AnimationUpdate();
+            Assert.False( system.IsDecorationPlaying( decoration ) );
+        }
     }
 }

@@ -90,12 +90,10 @@ namespace DORNEMEX.UI.MachUI
 
 		/// <summary>
 		/// Each frame, before the handlers run: the top handler reads the focused player's
-		/// presses, the ones below read none, a skip press skips the screens' transitions, and
-		/// every screen's animations are kept up.
+		/// presses, the ones below read none, and every screen's animations are kept up.
 		/// </summary>
 		internal static void update()
 		{
-			bool skip = InputSys.Global().GetPlayerControls(s_focus_player).ButtonHit(DORNEMEX.Input.GameDigitalControlType.UI_SKIP_ANIMATION);
 			for (int i = 0; i < s_stack.Count; ++i)
 			{
 				if (i == s_stack.Count - 1)
@@ -109,10 +107,6 @@ namespace DORNEMEX.UI.MachUI
 			}
 			foreach (AMachScreen screen in s_screens)
 			{
-				if (skip)
-				{
-					screen.anim_system.PressSkipButton();
-				}
 				screen.anim_system.AnimationUpdate();
 			}
 		}
