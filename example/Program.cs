@@ -17,10 +17,12 @@ namespace Example
         public static int Main( string[] args )
         {
             var keys = new List<KeyCode>();
+            var joysticks = new List<string>();
             for ( int i = 0; i < args.Length; ++i )
             {
                 if ( args[i] == "--data" && i + 1 < args.Length ) { Application.persistentDataPath = args[++i]; }
                 else if ( args[i] == "--release" ) { UnityEngine.Debug.isDebugBuild = false; }
+                else if ( args[i] == "--joystick" && i + 1 < args.Length ) { joysticks.Add( args[++i] ); }
                 else if ( args[i].StartsWith( "-" ) ) { }
                 else if ( Enum.TryParse( args[i], out KeyCode key ) ) { keys.Add( key ); }
                 else
@@ -32,6 +34,12 @@ namespace Example
 
             Scenes.RegisterAll();
             SceneManager.LoadScene( Scenes.BOOT );
+            if ( joysticks.Count > 0 )
+            {
+                // Plugged in at the title, as a player would.
+                run_until_idle();
+                foreach ( string name in joysticks ) { PlayerLoop.Output( "[joystick] " + Input.ConnectJoystick( name ) + " " + name ); }
+            }
             foreach ( KeyCode key in keys )
             {
                 run_until_idle();

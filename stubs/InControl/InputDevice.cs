@@ -136,8 +136,8 @@ namespace InControl
 		/// <summary>A wheel turns as far as the player set it up to (the wheel setup screen).</summary>
 		float IMGIInputDevice.GetWheelSteeringRange() { return IsWheel ? GSProxy.playerState.GetSettingsData().steeringRange : 0f; }
 
-		/// <summary>The keyboard stays with its player.</summary>
-		bool IMGIInputDevice.DoesPersistAssociation() { return IsKeyboard; }
+		/// <summary>The keyboard, and a device made of others, stay with their player; a joystick does not.</summary>
+		bool IMGIInputDevice.DoesPersistAssociation() { return !( this is UnityInputDevice u ) || u.JoystickId == 0; }
 
 		void IMGIInputDevice.SetForceFeedback( float force ) { SetConstantForceFeedback( force ); }
 

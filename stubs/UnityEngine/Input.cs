@@ -17,6 +17,14 @@ namespace UnityEngine
         PageUp = 280, PageDown,
         F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
         RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+        Joystick1Button0 = 350, Joystick1Button1, Joystick1Button2, Joystick1Button3, Joystick1Button4, Joystick1Button5,
+        Joystick1Button6, Joystick1Button7, Joystick1Button8, Joystick1Button9, Joystick1Button10, Joystick1Button11,
+        Joystick1Button12, Joystick1Button13, Joystick1Button14, Joystick1Button15, Joystick1Button16, Joystick1Button17,
+        Joystick1Button18, Joystick1Button19,
+        Joystick2Button0, Joystick2Button1, Joystick2Button2, Joystick2Button3, Joystick2Button4, Joystick2Button5,
+        Joystick2Button6, Joystick2Button7, Joystick2Button8, Joystick2Button9, Joystick2Button10, Joystick2Button11,
+        Joystick2Button12, Joystick2Button13, Joystick2Button14, Joystick2Button15, Joystick2Button16, Joystick2Button17,
+        Joystick2Button18, Joystick2Button19,
     }
 
     public static class Input
@@ -71,11 +79,12 @@ namespace UnityEngine
 
         public static string[] GetJoystickNames() { return s_joystick_names.ToArray(); }
 
-        /// <summary>Reads "joystick N button M".</summary>
+        /// <summary>Reads "joystick N button M": set by the host, or pressed as its KeyCode (JoystickNButtonM).</summary>
         public static bool GetKey( string name )
         {
             var (joystick, index) = parse( name, "button" );
-            return s_joystick_buttons.TryGetValue( ( joystick, index ), out bool down ) && down;
+            return s_joystick_buttons.TryGetValue( ( joystick, index ), out bool down ) && down
+                || index < 20 && s_now.Contains( KeyCode.Joystick1Button0 + ( joystick - 1 ) * 20 + index );
         }
 
         /// <summary>Reads "joystick N analog M".</summary>

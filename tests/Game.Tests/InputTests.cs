@@ -86,7 +86,7 @@ namespace Game.Tests
             BootToUI();
             int wheel = UInput.ConnectJoystick( TX );
             PlayerLoop.RunFrames( 2 );
-            IMGIInputDevice wheel_device = InputSys.Global().GetRegisteredDevices().Single( d => !( (InputDevice)d ).IsKeyboard );
+            IMGIInputDevice wheel_device = InputSys.Global().GetRegisteredDevices().Single( d => d.IsWheel() );
             Assert.Null( InputSys.Global().FindDevicePressingButton( ControllerDigitalControlType.SOUTH ) );
 
             UInput.SetJoystickButton( wheel, 4, true );
@@ -224,6 +224,40 @@ namespace Game.Tests
             Assert.DoesNotContain( merged, InputSys.Global().GetRegisteredDevices() );
         }
 
+        [Fact]
+        public void Player0_reads_the_keyboard_a_pad_and_the_active_wheel_through_its_one_device()
+        {
+            write_pad_profile( "PAD1" );
+            int pad = UInput.ConnectJoystick( "PAD1" );
+            DirectInputFFImport.DevicesPresent = 1;
+            BootToTitle();
+            Press( KeyCode.Return );
+            for ( int i = 0; i < 9; ++i ) { Press( KeyCode.DownArrow ); }
+            Press( KeyCode.Joystick1Button3 );
+            Assert.True( RunUntilScreen( "GAME SETTINGS" ) );
+
+            UInput.SetJoystickAxis( pad, 0, 1f );
+            PlayerLoop.RunFrames( 10 );
+            Assert.True( analog( GameAnalogControlType.STEER ) > 0.5f );
+
+            int wheel = UInput.ConnectJoystick( TX );
+            PlayerLoop.RunFrames( 2 );
+            Player0.SetForceFeedback( 0.3f );
+            Assert.Equal( 0f, DirectInputFFImport.GetForce( 0 ) );
+            UInput.SetJoystickAxis( wheel, 0, 0.5f );
+            PlayerLoop.RunFrames( 2 );
+            Player0.SetForceFeedback( 0.7f );
+            Assert.Equal( 0.7f, DirectInputFFImport.GetForce( 0 ) );
+
+            // Split screen: the pad that player 1 has no longer reaches player 0.
+            IMGIInputDevice pad_device = InputSys.Global().GetRegisteredDevices().Single( d => ( (InputDevice)d ).Name == "My Pad" );
+            InputSys.Global().GetPlayerControls( 1 ).AssociateDevice( pad_device );
+            UInput.SetJoystickButton( pad, 3, true );
+            PlayerLoop.RunFrames( 3 );
+            Assert.True( InputSys.Global().GetPlayerControls( 1 ).ButtonDown( GameDigitalControlType.UI_ACCEPT ) );
+            Assert.False( Player0.ButtonDown( GameDigitalControlType.UI_ACCEPT ) );
+        }
+
         string pad_profile_path( string id ) { return Path.Combine( DataDir, "DeviceProfiles", id + ".txt" ); }
 
         void write_pad_profile( string id )
@@ -253,7 +287,7 @@ namespace Game.Tests
             Assert.Contains( "DeviceId: X999", template );
             Assert.Contains( "IsWheel: No", template );
             Assert.Null( CustomDORNEMEXUnityInputDeviceProfileLoader.LoadDeviceProfileFromFile( pad_profile_path( "X999" ) ) );
-            Assert.Equal( new[] { "KeyboardAndMouse", "My Pad" }, InputSys.Global().GetRegisteredDevices().Select( d => ( (InputDevice)d ).Name ) );
+            Assert.Equal( new[] { "KeyboardAndMouse", "My Pad", "DORNEMEXAdditiveInputDevice" }, InputSys.Global().GetRegisteredDevices().Select( d => ( (InputDevice)d ).Name ) );
         }
 
         [Fact]

@@ -28,7 +28,7 @@ namespace Game.Tests
             Assert.DoesNotContain( "NO CONTROLLER CONNECTED", screen() );
             Assert.Contains( "Built: ", screen() );
 
-            IMGIInputDevice keyboard = InputSys.Global().GetRegisteredDevices().Single();
+            IMGIInputDevice keyboard = InputSys.Global().GetRegisteredDevices().Single( d => d is InControl.UnityInputDevice );
             InputSys.Global().DeregisterDevice( keyboard );
             PlayerLoop.RunFrames( 2 );
             Assert.Contains( "NO CONTROLLER CONNECTED", screen() );

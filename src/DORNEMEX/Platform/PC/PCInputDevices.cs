@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using DORNEMEX.Globals;
 using DORNEMEX.Input;
 using InControl;
@@ -9,8 +10,8 @@ namespace DORNEMEX.Platform.PC
 {
 	/// <summary>
 	/// Joins InControl's devices to the game's input system: profiles from the user's profile
-	/// folder, each attached device registered, the keyboard given to player 0, and a template
-	/// profile written for a joystick that no profile matches.
+	/// folder, each attached device registered, player 0's one device merged from all of them,
+	/// and a template profile written for a joystick that no profile matches.
 	/// </summary>
 	public static class PCInputDevices
 	{
@@ -22,6 +23,9 @@ namespace DORNEMEX.Platform.PC
 		/// </summary>
 		public static event Action<string> e_OnUnknownDevice;
 
+		static DORNEMEXAdditiveInputDevice s_player0_device;
+		static InputDevice s_player0_active;
+
 		public static string GetProfileFolder()
 		{
 			return Path.Combine(AppManager.GetApplicationUserDirectoryPath(), PROFILE_FOLDER);
@@ -29,7 +33,7 @@ namespace DORNEMEX.Platform.PC
 
 		public static IEnumerator Init()
 		{
-			yield return PCIncontrol.InstantiateIncontrol();
+			s_player0_device = null;
 			PCForceFeedbackDevice.InitDirectInput();
 			InputManager.OnDeviceAttached -= on_device_attached;
 			InputManager.OnDeviceAttached += on_device_attached;
@@ -46,6 +50,35 @@ namespace DORNEMEX.Platform.PC
 						InputManager.AddProfile(profile);
 					}
 				}
+			}
+			// InControl comes up last, so that a joystick plugged in before the start meets the
+			// handlers and the player's profiles.
+			yield return PCIncontrol.InstantiateIncontrol();
+			s_player0_device = new DORNEMEXAdditiveInputDevice();
+			s_player0_active = InputDevice.Null;
+			MessageRelay.Instance.e_OnLateUpdate += update_player0_device;
+		}
+
+		/// <summary>
+		/// Before the next read, hands player 0's device InControl's active device and the other
+		/// attached devices, less those that player 1 has (split screen).
+		/// </summary>
+		static void update_player0_device()
+		{
+			IPlayerControls player1 = InputSys.Global().GetPlayerControls(1);
+			InputDevice active = InputManager.ActiveDevice;
+			if (player1.HasAssociatedDevice(active))
+			{
+				// Player 1's press leaves player 0 on the device it last used.
+				active = s_player0_active.IsAttached && !player1.HasAssociatedDevice(s_player0_active) ? s_player0_active : InputDevice.Null;
+			}
+			s_player0_device.UpdateDeviceList(active, InputManager.Devices.Where(d => d != active && !player1.HasAssociatedDevice(d)).ToArray());
+			if (active != s_player0_active)
+			{
+				// Player 0 reads whether its device is primary or a wheel when it is associated.
+				s_player0_active = active;
+				InputSys.Global().ClearDeviceAssociations(s_player0_device);
+				InputSys.Global().GetPlayerControls(0).AssociateDevice(s_player0_device);
 			}
 		}
 
@@ -67,9 +100,13 @@ namespace DORNEMEX.Platform.PC
 				d.ForceFeedbackDevice = ff;
 			}
 			InputSys.Global().RegisterDevice(d);
-			if (d.IsKeyboard)
+			if (s_player0_device != null)
 			{
-				InputSys.Global().GetPlayerControls(0).AssociateDevice(d);
+				// Made anew so that it stays after the real devices, and a press is found on the
+				// device that made it.
+				s_player0_device.Destroy();
+				s_player0_device = new DORNEMEXAdditiveInputDevice();
+				s_player0_active = InputDevice.Null;
 			}
 		}
 
