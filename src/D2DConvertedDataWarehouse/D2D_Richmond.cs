@@ -1,6 +1,4 @@
 using SharedData;
-using PhysicsNameSpace;
-using Helpers;
 
 namespace D2DConvertedDataWarehouse
 {

@@ -1,8 +1,3 @@
-using I2.Loc;
-using ELBETIA.Util;
-using ELBETIA.Client;
-using ELBETIA.Util.Enum;
-using ELBETIA.Lib.Constants;
 
 namespace D2DConvertedDataWarehouse
 {

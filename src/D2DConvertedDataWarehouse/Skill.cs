@@ -1,0 +1,9 @@
+namespace D2DConvertedDataWarehouse
+{
+	public enum Skill
+	{
+		Easy,
+		Medium,
+		Hard,
+	}
+}
