@@ -147,6 +147,7 @@ namespace Example
                 go.AddComponent<AppManager>();
                 go.AddComponent<MessageRelay>();
                 go.AddComponent<DORNEMEXAudioMixerManager>();
+                go.AddComponent<LeagueManager>();
             } );
             make( "Loader", go => SerializedFields.Set( go.AddComponent<LoadAfterAppManagerInits>(), "m_startUiScene", START ) );
         }

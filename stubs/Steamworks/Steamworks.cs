@@ -21,6 +21,12 @@ public class SteamManager : MonoBehaviour
 
 namespace Steamworks
 {
+    /// <summary>The signed-in user is the one running the program.</summary>
+    public static class SteamFriends
+    {
+        public static string GetPersonaName() { return System.Environment.UserName; }
+    }
+
     public static class SteamUserStats
     {
         static readonly HashSet<string> s_set = new HashSet<string>();

@@ -277,4 +277,12 @@ namespace UnityEngine
     {
         public HeaderAttribute( string header ) { }
     }
+
+    /// <summary>An editor menu entry that makes the asset; it changes nothing.</summary>
+    [AttributeUsage( AttributeTargets.Class )]
+    public class CreateAssetMenuAttribute : Attribute
+    {
+        public string fileName { get; set; }
+        public string menuName { get; set; }
+    }
 }

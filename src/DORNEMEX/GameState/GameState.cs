@@ -11,12 +11,18 @@ namespace DORNEMEX.GameState
 	}
 
 	/// <summary>
-	/// What the game keeps beyond the player's settings: the race settings.
+	/// What the game keeps beyond the player's settings: the race settings and the drivers the
+	/// players chose. The game data itself is not saved.
 	/// </summary>
 	public class GameState
 	{
 		public TrackSettings.Data trackSettings = new TrackSettings.Data();
 		public GameStatePolicy policy = new GameStatePolicy();
+		public SelectedDrivers selectedDrivers = new SelectedDrivers();
+
+		public GameDataProvider GetGameDataProvider() { return GameDataProvider.loaded; }
+
+		public SelectedDrivers GetSelectedDrivers() { return selectedDrivers; }
 
 		public TrackSettings.Data GetTrackSettingsData() { return trackSettings; }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DORNEMEX.GameState.Settings;
 
 namespace DORNEMEX.GameState
@@ -18,12 +19,33 @@ namespace DORNEMEX.GameState
 	}
 
 	/// <summary>
-	/// What the game keeps about the player: settings and their addenda.
+	/// What the game keeps about the player: settings and their addenda, track records and the
+	/// tweets already shown.
 	/// </summary>
 	public class PlayerState
 	{
 		public Data settings = Defaults.MakeDefaults(Experience.NORMAL);
 		public SettingsAddenda settingsAddenda = new SettingsAddenda();
+		public List<TrackRecord> trackRecords = new List<TrackRecord>();
+		public List<int> viewedTweets = new List<int>();
+
+		/// <summary>
+		/// The record for the track in the series, made empty the first time it is asked for.
+		/// </summary>
+		public TrackRecord GetTrackRecord(LeagueType league, TrackId track, TrackRecordIDs record_id)
+		{
+			TrackRecord record = trackRecords.Find(r => r.league == league && r.trackId == track && r.recordId == record_id);
+			if (record == null)
+			{
+				record = new TrackRecord { league = league, trackId = track, recordId = record_id };
+				trackRecords.Add(record);
+			}
+			return record;
+		}
+
+		public List<int> GetViewedTweets() { return viewedTweets; }
+
+		public void AddViewedTweet(int id) { viewedTweets.Add(id); }
 
 		public Data GetSettingsData() { return settings; }
 

@@ -37,6 +37,7 @@ namespace DORNEMEX.Globals
 		IEnumerator Start()
 		{
 			yield return PlatformProxy.PlatformInit();
+			GameDataProvider.Load();
 			yield return MemCardSystem.Load();
 			apply_settings();
 			yield return PCInputDevices.Init();

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using DORNEMEX.GameState;
+
+namespace DORNEMEX
+{
+	/// <summary>
+	/// The drivers' paint schemes, from the game data.
+	/// </summary>
+	public static class CarAppearanceManager
+	{
+		public static List<CarAppearanceId> GetCarAppearancesForPersona(PersonaId id)
+		{
+			Persona persona = GameDataProvider.loaded.GetPersona(id);
+			return persona == null ? new List<CarAppearanceId>() : persona.appearances.ConvertAll(a => a.id);
+		}
+
+		public static CarAppearanceId GetDefaultCarAppearanceForPersona(PersonaId id)
+		{
+			List<CarAppearanceId> ids = GetCarAppearancesForPersona(id);
+			return ids.Count > 0 ? ids[0] : CarAppearanceId.INVALID_ID;
+		}
+
+		public static ICarAppearance GetCarAppearance(CarAppearanceId id)
+		{
+			foreach (LeagueInfo league in GameDataProvider.loaded.leagues)
+			{
+				foreach (Persona persona in league.personas)
+				{
+					CarAppearance appearance = persona.appearances.Find(a => a.id == id);
+					if (appearance != null)
+					{
+						return appearance;
+					}
+				}
+			}
+			return null;
+		}
+	}
+}

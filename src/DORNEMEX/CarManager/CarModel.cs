@@ -1,0 +1,9 @@
+namespace DORNEMEX.CarManager
+{
+	public enum CarModel
+	{
+		FORD,
+		CHEVY,
+		TOYOTA,
+	}
+}

@@ -1,0 +1,7 @@
+namespace DORNEMEX
+{
+	public interface IDataList<T, TId>
+	{
+		T GetById(TId id);
+	}
+}

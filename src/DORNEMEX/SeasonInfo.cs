@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.Text.Json.Serialization;
+
+namespace DORNEMEX
+{
+	public interface ISeasonBracket
+	{
+		bool isChase { get; }
+		int numChaseDrivers { get; }
+	}
+
+	/// <summary>
+	/// A run of the season's races: the regular season, or a round of the chase with the drivers
+	/// that are still in it.
+	/// </summary>
+	public class SeasonBracket : ISeasonBracket
+	{
+		public bool isChase { get; set; }
+		public int numChaseDrivers { get; set; }
+	}
+
+	/// <summary>
+	/// Month (1-based) and day.
+	/// </summary>
+	public class SeasonDate
+	{
+		public int month { get; set; }
+		public int day { get; set; }
+	}
+
+	public class SeasonEvent
+	{
+		[JsonIgnore] public IEventInfo eventInfo;
+		[JsonInclude] public EventId eventId;
+		[JsonInclude] public int seasonBracketIdx;
+		[JsonInclude] public SeasonDate date;
+	}
+
+	public interface ISeasonInfo
+	{
+		string seasonName { get; }
+		List<SeasonEvent> seasonEventList { get; }
+		List<SeasonBracket> seasonBracketList { get; }
+		bool hasChase { get; }
+	}
+
+	public class SeasonInfo : ISeasonInfo
+	{
+		public SeasonId id { get; set; }
+		public string seasonName { get; set; }
+		public List<SeasonEvent> seasonEventList { get; set; }
+		public List<SeasonBracket> seasonBracketList { get; set; }
+		[JsonIgnore] public bool hasChase { get { return seasonBracketList.Exists(b => b.isChase); } }
+	}
+}
