@@ -56,6 +56,7 @@ namespace Example
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
             screen<Common_MachTitle>( build_title );
             screen<Common_MachMainMenu>( build_menu );
+            screen<DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection>( go => { } );
             screen<Options_MachMainMenu>( build_menu );
             screen<Options_MachSoundSettings>( go => { } );
             screen<Options_MachVisualSettings>( go => { } );

@@ -28,5 +28,10 @@ namespace DORNEMEX
 		public static void SetErrorState(ErrorState state) { s_error_state = state; }
 
 		public static void ClearErrorState() { s_error_state = ErrorState.NONE; }
+
+		/// <summary>
+		/// An error is waiting to be told, so the flow goes back to the screen that tells it.
+		/// </summary>
+		public static bool ShouldReturnToScreen() { return s_error_state != ErrorState.NONE; }
 	}
 }

@@ -8,6 +8,25 @@ namespace DORNEMEX.GameState
 		public static PlayerState playerState = new PlayerState();
 		public static GameState gameState = new GameState();
 
+		static TrackRecord s_cached_track_record;
+
+		/// <summary>
+		/// Keeps a copy of the record as it is before a race, so the screens after it can count up
+		/// from it.
+		/// </summary>
+		public static void CacheTrackRecord(LeagueType league, TrackId track)
+		{
+			TrackRecord record = playerState.GetTrackRecord(league, track, TrackRecordIDs.RACE);
+			s_cached_track_record = new TrackRecord { league = league, trackId = track, rating = record.rating, races = record.races, win_badge_count = record.win_badge_count, fastest_lap = record.fastest_lap };
+		}
+
+		/// <summary>
+		/// Null when no race has been cached.
+		/// </summary>
+		public static TrackRecord GetCachedTrackRecord() { return s_cached_track_record; }
+
+		public static void ClearCacheWinsAtCurrentTrack() { s_cached_track_record = null; }
+
 		/// <summary>
 		/// The race run when none was chosen: the first event of the game data.
 		/// </summary>

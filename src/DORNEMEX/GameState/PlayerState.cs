@@ -20,7 +20,7 @@ namespace DORNEMEX.GameState
 
 	/// <summary>
 	/// What the game keeps about the player: settings and their addenda, track records and the
-	/// tweets already shown.
+	/// tweets already shown, the challenges unlocked.
 	/// </summary>
 	public class PlayerState
 	{
@@ -28,6 +28,7 @@ namespace DORNEMEX.GameState
 		public SettingsAddenda settingsAddenda = new SettingsAddenda();
 		public List<TrackRecord> trackRecords = new List<TrackRecord>();
 		public List<int> viewedTweets = new List<int>();
+		public List<int> unlockedScenarios = new List<int>();
 
 		/// <summary>
 		/// The record for the track in the series, made empty the first time it is asked for.

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.UI.MachUI;
+using DORNEMEX.UI.Screens.Common_MachDriverSelection;
 using DORNEMEX.UI.Screens.Common_MachMainMenu;
 using DORNEMEX.UI.Screens.Common_MachTitle;
 using DORNEMEX.UI.Screens.Common_MachAdjustSettings;
@@ -64,9 +65,28 @@ namespace DORNEMEX.UI.UIStateMachine
 				{
 					case Common_MachMainMenuReturn.ReturnValue.NONE:
 						yield break;
+					case Common_MachMainMenuReturn.ReturnValue.RACE:
+						yield return quick_race();
+						break;
 					case Common_MachMainMenuReturn.ReturnValue.OPTIONS:
 						yield return options();
 						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The driver, then the races; until cancel on the driver goes back to the main menu.
+		/// </summary>
+		IEnumerator quick_race()
+		{
+			while (true)
+			{
+				var driver = new Common_MachDriverSelectionHandler(0);
+				yield return MachUIWindowManager.DoScreen(driver);
+				if (driver.GetReturnValue().selection != Common_MachDriverSelectionReturn.ReturnValue.FORWARD)
+				{
+					yield break;
 				}
 			}
 		}

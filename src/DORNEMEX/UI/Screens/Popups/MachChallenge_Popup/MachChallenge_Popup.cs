@@ -5,7 +5,6 @@ using DORNEMEX.UI.Elements;
 using UnityEngine;
 using UnityEngine.UI;
 
-using DORNEMEX.Core.UI;
 using DORNEMEX.GameState;
 
 namespace DORNEMEX.UI.Screens.Popups.MachChallenge_Popup

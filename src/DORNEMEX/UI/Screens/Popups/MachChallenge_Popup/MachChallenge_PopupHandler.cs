@@ -3,7 +3,6 @@ using System.Collections;
 using DORNEMEX;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.UIStateMachine;
-using Core.UserSettings;
 
 namespace DORNEMEX.UI.Screens.Popups.MachChallenge_Popup
 {
