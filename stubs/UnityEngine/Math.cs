@@ -48,5 +48,7 @@ namespace UnityEngine
         static readonly System.Random s_random = new System.Random( 0 );
 
         public static int Range( int min, int max_exclusive ) { return s_random.Next( min, max_exclusive ); }
+
+        public static float Range( float min, float max ) { return min + (float)s_random.NextDouble() * ( max - min ); }
     }
 }

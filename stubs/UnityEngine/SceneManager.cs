@@ -27,7 +27,8 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
-        static readonly List<(string, LoadSceneMode)> s_pending = new List<(string, LoadSceneMode)>();
+        // Loads and unloads (unload true), in the order they were asked for.
+        static readonly List<(string name, LoadSceneMode mode, bool unload, AsyncOperation op)> s_pending = new List<(string, LoadSceneMode, bool, AsyncOperation)>();
         internal static readonly List<SceneData> s_loaded = new List<SceneData>();
         static SceneData s_persistent = new SceneData { name = "DontDestroyOnLoad" };
         static SceneData s_building;
@@ -48,11 +49,26 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene( string name ) { LoadScene( name, LoadSceneMode.Single ); }
 
         /// <summary>As in Unity, the load happens at the start of the next frame.</summary>
-        public static void LoadScene( string name, LoadSceneMode mode )
+        public static void LoadScene( string name, LoadSceneMode mode ) { LoadSceneAsync( name, mode ); }
+
+        public static AsyncOperation LoadSceneAsync( string name, LoadSceneMode mode )
         {
             if ( !s_builders.ContainsKey( name ) ) { throw new ArgumentException( "Scene '" + name + "' is not registered" ); }
-            s_pending.Add( ( name, mode ) );
+            if ( !AssetBundle.scene_available( name ) ) { throw new ArgumentException( "Scene '" + name + "' is in an asset bundle that is not loaded" ); }
+            var op = new AsyncOperation { isDone = false };
+            s_pending.Add( ( name, mode, false, op ) );
+            return op;
         }
+
+        /// <summary>As a load, the unload happens at the start of the next frame; its objects are destroyed.</summary>
+        public static AsyncOperation UnloadSceneAsync( string name )
+        {
+            var op = new AsyncOperation { isDone = false };
+            s_pending.Add( ( name, LoadSceneMode.Additive, true, op ) );
+            return op;
+        }
+
+        public static int sceneCount { get { return s_loaded.Count; } }
 
         public static Scene GetSceneByName( string name )
         {
@@ -65,8 +81,14 @@ namespace UnityEngine.SceneManagement
         {
             var pending = s_pending.ToList();
             s_pending.Clear();
-            foreach ( var (name, mode) in pending )
+            foreach ( var (name, mode, unload, op) in pending )
             {
+                op.isDone = true;
+                if ( unload )
+                {
+                    unload_scene( name );
+                    continue;
+                }
                 if ( mode == LoadSceneMode.Single )
                 {
                     foreach ( SceneData s in s_loaded )
@@ -84,6 +106,16 @@ namespace UnityEngine.SceneManagement
                 try { s_builders[name](); }
                 finally { s_building = outer; }
             }
+        }
+
+        static void unload_scene( string name )
+        {
+            SceneData data = s_loaded.LastOrDefault( s => s.name == name );
+            if ( data == null ) { return; }
+            foreach ( GameObject go in data.roots.ToList() ) { go.destroy(); }
+            s_loaded.Remove( data );
+            PlayerLoop.lastChangeFrame = Time.frameCount;
+            PlayerLoop.Output( "[scene] unloaded " + name );
         }
 
         internal static Scene scene_for_new_objects()
@@ -126,6 +158,7 @@ namespace UnityEngine.SceneManagement
             s_loaded.Clear();
             s_pending.Clear();
             s_builders.Clear();
+            AssetBundle.reset();
             s_persistent = new SceneData { name = "DontDestroyOnLoad" };
         }
     }
