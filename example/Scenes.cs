@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Text.Json;
 using DORNEMEX;
+using DORNEMEX.GameState;
 using DORNEMEX.Globals;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.UI;
@@ -24,10 +27,13 @@ using DORNEMEX.UI.Screens.Popups.Intro_WheelSetup;
 using DORNEMEX.UI.Screens.Popups.Options_MapAxis_Popup;
 using DORNEMEX.UI.Screens.Popups.Options_MapButton_Popup;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
+using DORNEMEX.UI.Screens.RaceLoader;
 using DORNEMEX.UI.Screens.Start;
 using DORNEMEX.UI.UIStateMachine;
 using DORNEMEX.UI.UIWorld;
+using DORNEMEX.Utility.AssetBundles;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -53,6 +59,8 @@ namespace Example
             SceneManager.Register( INTRO, build_intro );
             SceneManager.Register( MOVIE_PLAYER, build_movie_player );
             SceneManager.Register( UI, build_ui );
+            SceneManager.Register( RaceLauncher.RACE_LOADER_SCENE, build_race_loader );
+            register_tracks();
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
             screen<Common_MachTitle>( build_title );
             screen<Common_MachMainMenu>( build_menu );
@@ -193,6 +201,32 @@ namespace Example
                 SerializedFields.Set( disabler, "m_fpsTracker", make( "FPSTracker", t => { }, go.transform ) );
                 SerializedFields.Set( disabler, "m_memTracker", make( "MemTracker", t => { }, go.transform ) );
             } );
+        }
+
+        /// <summary>Once the track scene is in, the loader hides the UI, stops the music and brings in the race camera.</summary>
+        static void build_race_loader()
+        {
+            make( "RaceLoader", go =>
+            {
+                var loader = go.AddComponent<AssetBundleAdditiveSceneLoader>();
+                SerializedFields.Set( go.AddComponent<RaceLoaderConfigurator>(), "m_loader", loader );
+                var on_loaded = (UnityEvent)SerializedFields.Get( loader, "m_on_loaded" );
+                on_loaded.AddListener( go.AddComponent<UIDisabler>().DisableUI );
+                on_loaded.AddListener( go.AddComponent<MusicStopper>().StopMusic );
+                on_loaded.AddListener( go.AddComponent<LoadPhysCam>().LoadPhysCamToScene );
+            } );
+        }
+
+        /// <summary>Each track's scene, in the bundle the game data names ("Tracks/" + its day assets' bundle).</summary>
+        static void register_tracks()
+        {
+            string json = Resources.Load<TextAsset>( "GameData/Tracks" ).text;
+            foreach ( TrackInfo track in JsonSerializer.Deserialize<List<TrackInfo>>( json, GameDataProvider.OPTIONS ) )
+            {
+                string scene = track.dayAssets.sceneName;
+                AssetBundle.Register( "Tracks/" + track.dayAssets.assetBundle, scene );
+                SceneManager.Register( scene, () => make( scene, go => { } ) );
+            }
         }
     }
 }

@@ -10,12 +10,13 @@ namespace DORNEMEX
 	}
 
 	/// <summary>
-	/// A challenge: an event to race against a driver, with its introduction.
+	/// A challenge: an event to race against a driver over its own laps, with its introduction.
 	/// </summary>
 	public class DORNEMEXScenario
 	{
 		public PersonaId m_challengingDriver;
 		public EventId m_eventId;
+		public int m_laps;
 		public ScenarioDisplay m_display;
 
 		public EventId GetEventId() { return m_eventId; }

@@ -19,6 +19,7 @@ namespace DORNEMEX.GameState
 		public TrackSettings.Data trackSettings = new TrackSettings.Data();
 		public GameStatePolicy policy = new GameStatePolicy();
 		public SelectedDrivers selectedDrivers = new SelectedDrivers();
+		ScenarioManager m_scenario_manager = new ScenarioManager();
 
 		public GameDataProvider GetGameDataProvider() { return GameDataProvider.loaded; }
 
@@ -27,5 +28,12 @@ namespace DORNEMEX.GameState
 		public TrackSettings.Data GetTrackSettingsData() { return trackSettings; }
 
 		public GameStatePolicy GetGameStatePolicy() { return policy; }
+
+		public ScenarioManager GetScenarioManager() { return m_scenario_manager; }
+
+		/// <summary>
+		/// Online play is not there yet: no net game model, so every race is single player.
+		/// </summary>
+		public INetGameModel GetNetGameModel() { return null; }
 	}
 }

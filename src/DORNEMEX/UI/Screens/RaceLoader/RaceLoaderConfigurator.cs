@@ -1,8 +1,6 @@
 using DORNEMEX.GameState;
 using DORNEMEX.GameState.Settings;
 using DORNEMEX.Globals;
-using DORNEMEX.PhysicsDotNet;
-using DORNEMEX.Refactor.Net;
 using DORNEMEX.Types;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.Utility.AssetBundles;

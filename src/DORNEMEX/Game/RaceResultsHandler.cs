@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using DORNEMEX.GameState;
+
+namespace DORNEMEX.Game
+{
+	/// <summary>
+	/// The results of one race: the cars in the order they finished, and what the race did to
+	/// player 0's record at the track.
+	/// </summary>
+	public class RaceResultsHandler
+	{
+		struct Finish
+		{
+			public int player;
+			public PersonaId driver;
+		}
+
+		public TrackId TrackId;
+		public EventId EventId;
+		TrackRecord m_track_record;
+		readonly List<Finish> m_finishes = new List<Finish>();
+		PlayerRaceResult m_player_result;
+
+		public RaceResultsHandler(TrackId track_id, EventId event_id, TrackRecord track_record)
+		{
+			TrackId = track_id;
+			EventId = event_id;
+			m_track_record = track_record;
+		}
+
+		/// <summary>
+		/// The physics calls this as each car takes the flag; player is -1 for an AI car.
+		/// </summary>
+		public void OnCarFinished(int player, PersonaId driver)
+		{
+			m_finishes.Add(new Finish { player = player, driver = driver });
+		}
+
+		/// <summary>
+		/// Once every car is in: player 0's race goes into the track record. Each car beaten is a
+		/// rating point, and a win a win badge.
+		/// </summary>
+		public void OnRaceOver()
+		{
+			int rating_increase = m_finishes.Count - GetPlace(0);
+			m_track_record.rating += rating_increase;
+			m_track_record.races += 1;
+			if (GetPlace(0) == 1)
+			{
+				m_track_record.win_badge_count += 1;
+			}
+			m_player_result = new PlayerRaceResult(m_track_record.rating, rating_increase, 1);
+		}
+
+		public bool IsRaceOver() { return m_player_result != null; }
+
+		/// <summary>
+		/// Player 0's result; null until the race is over.
+		/// </summary>
+		public PlayerRaceResult GetPlayerResult() { return m_player_result; }
+
+		/// <summary>
+		/// 1 for the winner.
+		/// </summary>
+		public int GetPlace(int player)
+		{
+			return m_finishes.FindIndex(f => f.player == player) + 1;
+		}
+
+		/// <summary>
+		/// As the Cup series counts them: 40 for a win, 35 for second, then one fewer a place
+		/// down to 1.
+		/// </summary>
+		public int GetPoints(int player)
+		{
+			int place = GetPlace(player);
+			return place == 1 ? 40 : System.Math.Max(1, 37 - place);
+		}
+
+		/// <summary>
+		/// Won when player 0 finishes ahead of the scenario's challenging driver (or the driver
+		/// did not race).
+		/// </summary>
+		public bool IsChallengeWon(DORNEMEXScenario scenario)
+		{
+			int rival = m_finishes.FindIndex(f => f.player < 0 && f.driver == scenario.m_challengingDriver);
+			return rival < 0 || GetPlace(0) <= rival;
+		}
+	}
+}

@@ -1,0 +1,100 @@
+// Stand-in for the physics DLL (DORNEMEX.Types.PhysDLL): the race itself is not rebuilt. A race
+// runs from its own inputs to its end: the laps come from the options hub, each AI car's pace is
+// drawn from the track's skill table for the set AI skill (through the series' tweaker), and each
+// player's pace is their THROTTLE minus BRAKE in every frame. The finishes go to the game's race
+// results handler in the order the cars cross the line.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using D2DConvertedDataWarehouse;
+using DORNEMEX.Game;
+using DORNEMEX.GameState;
+using DORNEMEX.GameState.Settings;
+using DORNEMEX.Input;
+using RaceCameras;
+using UnityEngine;
+
+namespace DORNEMEX.Types
+{
+    public static class PhysDLL
+    {
+        // A pace of 1 is 200 mph; the race runs 180 times faster than real time (10 miles a
+        // second), so a race of the default settings ends in a few seconds.
+        const float TOP_SPEED_MPH = 200f;
+        const float TIME_SCALE = 180f;
+        const float MILES_PER_SECOND = TOP_SPEED_MPH * TIME_SCALE / 3600f;
+        // With the brake held a player's car still crawls on, so every race ends.
+        const float CRAWL_PACE = 0.2f;
+
+        class Car
+        {
+            public int player = -1;
+            public PersonaId driver;
+            public float pace;
+            public float miles;
+            public bool finished;
+        }
+
+        static readonly List<Car> s_cars = new List<Car>();
+        static RaceResultsHandler s_results;
+        static float s_race_miles;
+
+        internal static void StartRace( VIEW_MODE view )
+        {
+            DORNEMEXOptionsHub hub = DORNEMEXOptionsHub.GetGlobal();
+            s_results = hub.GetRaceResultsHandler();
+            IEventInfo info = EventListUtil.GetEventInfo( s_results.EventId );
+            s_race_miles = hub.GetRaceLaps() * info.track.trackLength;
+            s_cars.Clear();
+            for ( int i = 0; i < hub.GetNumberPlayers(); ++i )
+            {
+                s_cars.Add( new Car { player = i, driver = GSProxy.gameState.GetSelectedDrivers()[i].base_persona_id } );
+            }
+
+            Skill skill = hub.GetAISkill();
+            ID2DConvertedTrackData data = TrackDataLookup.Get( info.track.id );
+            SkillTable table = data.GetSkillTable( skill );
+            ID2DTrackDataTweaker tweaker = data.GetTweaker( hub.GetLeague() );
+            if ( tweaker != null ) { table = tweaker.TweakSkillTable( skill, table ); }
+            LeagueInfo league = GameDataProvider.loaded.leagues.Find( l => l.leagueType == hub.GetLeague() );
+            foreach ( Persona persona in league.personas.Where( p => !s_cars.Any( c => c.driver == p.id ) ) )
+            {
+                s_cars.Add( new Car { driver = persona.id, pace = UnityEngine.Random.Range( table.Min, table.Max ) } );
+            }
+
+            PlayerLoop.Output( "[race] " + s_results.EventId + ": " + hub.GetRaceLaps() + " laps, " + s_cars.Count + " cars, "
+                + hub.GetLeague() + " AI " + skill + ", " + hub.GetDamageMode() + ", " + hub.GetRules() + ", " + hub.GetWearFactor() + ", "
+                + hub.GetStageConfiguration().stage_cnt + " stages, practice " + ( hub.GetPracticeEnabled() ? "on" : "off" ) + ", "
+                + hub.GetQualifyType() + ", " + view + ( hub.GetScenario() != null ? ", challenge by " + hub.GetScenario().m_challengingDriver : "" ) );
+        }
+
+        internal static void Step( float dt )
+        {
+            if ( s_results == null ) { return; }
+            foreach ( Car car in s_cars.Where( c => !c.finished ) )
+            {
+                car.miles += ( car.player < 0 ? car.pace : player_pace( car.player ) ) * MILES_PER_SECOND * dt;
+            }
+            // Cars that reach the line in the same frame finish in the order of how far they got.
+            foreach ( Car car in s_cars.Where( c => !c.finished && c.miles >= s_race_miles ).OrderByDescending( c => c.miles ).ToList() )
+            {
+                car.finished = true;
+                s_results.OnCarFinished( car.player, car.driver );
+            }
+            if ( s_cars.All( c => c.finished ) )
+            {
+                s_results.OnRaceOver();
+                var places = s_cars.Where( c => c.player >= 0 ).Select( c => s_results.GetPlace( c.player ) );
+                PlayerLoop.Output( "[race] finished: place " + string.Join( ", ", places ) + " of " + s_cars.Count );
+                s_results = null;
+            }
+        }
+
+        static float player_pace( int player )
+        {
+            IGameControllerState state = InputSys.Global().GetPlayerControls( player ).GetGameControllerState();
+            float input = state.GetAnalog( GameAnalogControlType.THROTTLE ) - state.GetAnalog( GameAnalogControlType.BRAKE );
+            return Math.Clamp( input, CRAWL_PACE, 1f );
+        }
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for the physics DLL's types (DORNEMEX.Types.PhysType): the race rules the game hands
+// to the physics. Only what the game's code names.
+namespace DORNEMEX.Types
+{
+    public class PhysType
+    {
+        public enum DamageMode { DMG_OFF, DMG_NORMAL, DMG_FULL }
+
+        public enum QualifyType { QT_DISABLED, QT_CLASSIC_2002_STYLE, QT_NEW_STYLE }
+
+        public enum Rules { FLAGS_NONE, FLAGS_BLACK_ONLY, FLAGS_ALL }
+
+        public class StageConfiguration
+        {
+            // The stages a race is split into, the last one ending with the race; 0 for none.
+            public int stage_cnt;
+
+            public static StageConfiguration CreateEmpty() { return new StageConfiguration(); }
+
+            /// <summary>Two stages and the final one, as a race has; fewer when it has fewer laps.</summary>
+            public static StageConfiguration CreateFromEventInfo( IEventInfo info, int laps )
+            {
+                return new StageConfiguration { stage_cnt = System.Math.Min( 3, laps ) };
+            }
+        }
+    }
+}
