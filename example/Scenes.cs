@@ -64,7 +64,15 @@ namespace Example
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
             screen<Common_MachTitle>( build_title );
             screen<Common_MachMainMenu>( build_menu );
-            screen<DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection>( go => { } );
+            screen<DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection>( go =>
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_split_screen_displays", new[] { field<Text>( go, "m_split_screen_title" ).gameObject } ) );
+            screen<DORNEMEX.UI.Screens.Common_MachTrackSelection.Common_MachTrackSelection>( go =>
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_split_screen_displays", new[] { field<Text>( go, "m_split_screen_title" ).gameObject } ) );
+            screen<DORNEMEX.UI.Screens.Popups.MachChallenge_Popup.MachChallenge_Popup>( go =>
+            {
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "mainTitle", new[] { make( "Title", t => t.AddComponent<Text>(), go.transform ).GetComponent<Text>() } );
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "subTitle", new[] { make( "SubTitle", t => t.AddComponent<Text>(), go.transform ).GetComponent<Text>() } );
+            } );
             screen<Options_MachMainMenu>( build_menu );
             screen<Options_MachSoundSettings>( go => { } );
             screen<Options_MachVisualSettings>( go => { } );

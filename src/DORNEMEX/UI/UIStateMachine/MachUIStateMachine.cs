@@ -1,10 +1,13 @@
 using System.Collections;
 using System.Collections.Generic;
+using DORNEMEX.GameState;
+using DORNEMEX.GameState.Settings;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Common_MachDriverSelection;
 using DORNEMEX.UI.Screens.Common_MachMainMenu;
 using DORNEMEX.UI.Screens.Common_MachTitle;
+using DORNEMEX.UI.Screens.Common_MachTrackSelection;
 using DORNEMEX.UI.Screens.Common_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Intro_UnknownController;
 using DORNEMEX.UI.Screens.Options_AgeVerification;
@@ -17,6 +20,8 @@ using DORNEMEX.UI.Screens.Options_MachMainMenu;
 using DORNEMEX.UI.Screens.Options_MachMusicCredits;
 using DORNEMEX.UI.Screens.Options_MachSoundSettings;
 using DORNEMEX.UI.Screens.Options_MachVisualSettings;
+using DORNEMEX.UI.Screens.RaceLoader;
+using DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate;
 using UnityEngine;
 
 namespace DORNEMEX.UI.UIStateMachine
@@ -68,6 +73,9 @@ namespace DORNEMEX.UI.UIStateMachine
 					case Common_MachMainMenuReturn.ReturnValue.RACE:
 						yield return quick_race();
 						break;
+					case Common_MachMainMenuReturn.ReturnValue.RACE_SPLITSCREEN:
+						yield return split_screen();
+						break;
 					case Common_MachMainMenuReturn.ReturnValue.OPTIONS:
 						yield return options();
 						break;
@@ -88,7 +96,89 @@ namespace DORNEMEX.UI.UIStateMachine
 				{
 					yield break;
 				}
+				yield return races(1);
 			}
+		}
+
+		/// <summary>
+		/// Each player's driver, then the races for both; cancel on player 1's driver goes back to
+		/// player 0's, and on player 0's to the main menu.
+		/// </summary>
+		IEnumerator split_screen()
+		{
+			while (true)
+			{
+				var driver = new Common_MachDriverSelectionHandler(0, true);
+				yield return MachUIWindowManager.DoScreen(driver);
+				if (driver.GetReturnValue().selection != Common_MachDriverSelectionReturn.ReturnValue.FORWARD)
+				{
+					yield break;
+				}
+				driver = new Common_MachDriverSelectionHandler(1, true);
+				yield return MachUIWindowManager.DoScreen(driver);
+				if (driver.GetReturnValue().selection == Common_MachDriverSelectionReturn.ReturnValue.FORWARD)
+				{
+					yield return races(2);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Track selection and the races chosen there, each coming back to track selection with
+		/// its results; until cancel. In split screen the players take turns to choose, and the
+		/// rolling season shows after each race.
+		/// </summary>
+		IEnumerator races(int number_players)
+		{
+			bool is_split_screen = number_players > 1;
+			DORNEMEX.Game.RaceResultsHandler results = null;
+			int chooser = 0;
+			while (true)
+			{
+				var tracks = new Common_MachTrackSelectionHandler(results, is_split_screen, chooser);
+				yield return MachUIWindowManager.DoScreen(tracks);
+				Common_MachTrackSelectionReturn choice = tracks.GetReturnValue();
+				DORNEMEXScenario scenario = null;
+				EventId event_id = choice.eventID;
+				if (choice.next_state == Common_MachTrackSelectionReturn.STATE.CHALLENGE)
+				{
+					scenario = ScenarioWarehouse.GetDefaultPack().GetScenario(choice.scenarioIdx);
+					event_id = scenario.GetEventId();
+				}
+				else if (choice.next_state != Common_MachTrackSelectionReturn.STATE.ACCEPT)
+				{
+					yield break;
+				}
+				yield return race(event_id, number_players, scenario);
+				results = DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler();
+				if (is_split_screen)
+				{
+					for (int player = 0; player < number_players; ++player)
+					{
+						GSProxy.gameState.GetRollingSeasonTracker().AddRace(ParticipantId.QUICKRACE_PLAYER_ID[player], results.TrackId, results.GetPlace(player), results.GetPoints(player));
+					}
+					yield return MachUIWindowManager.DoScreen(new SplitScreen_RollingSeasonUpdateHandler());
+					chooser = (chooser + 1) % number_players;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The event's race in the current series; the record at its track is kept from before,
+		/// for track selection to count up from.
+		/// </summary>
+		IEnumerator race(EventId event_id, int number_players, DORNEMEXScenario scenario)
+		{
+			IEventInfo event_info = EventListUtil.GetEventInfo(event_id);
+			LeagueType league = LeagueManager.Instance.GetCurrentLeagueInfo().leagueType;
+			DORNEMEXOptionsHub hub = DORNEMEXOptionsHub.GetGlobal();
+			hub.SetEventInfo(event_info);
+			hub.SetLeague(league);
+			hub.SetNumberPlayers(number_players);
+			GSProxy.gameState.GetScenarioManager().SetCurrentScenario(scenario);
+			GSProxy.CacheTrackRecord(league, event_info.track.id);
+			yield return RaceLauncher.RunRace();
+			GSProxy.gameState.GetScenarioManager().SetCurrentScenario(null);
 		}
 
 		/// <summary>
