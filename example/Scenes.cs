@@ -77,6 +77,7 @@ namespace Example
             screen<Intro_WheelSetup>( go => { } );
             screen<Common_MachAdjustSettings_Popup>( go => { } );
             screen<MachPopup>( go => { } );
+            screen<DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate.SplitScreen_RollingSeasonUpdate>( go => SerializedFields.Set( go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>(), "m_season_displays", Array.ConvertAll( new[] { "Player1", "Player2" }, n => make( n, p => p.AddComponent<RollingSeasonPointsDisplay>(), go.transform ).GetComponent<RollingSeasonPointsDisplay>() ) ) );
             screen<Intro_UnknownController>( go => label( field<Text>( go, "m_main_text" ).gameObject,
                 "UNKNOWN CONTROLLER. A PROFILE FOR IT WAS WRITTEN TO:" ) );
         }

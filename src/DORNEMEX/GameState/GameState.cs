@@ -11,14 +11,15 @@ namespace DORNEMEX.GameState
 	}
 
 	/// <summary>
-	/// What the game keeps beyond the player's settings: the race settings and the drivers the
-	/// players chose. The game data itself is not saved.
+	/// What the game keeps beyond the player's settings: the race settings, the drivers the
+	/// players chose and the split-screen rolling season. The game data itself is not saved.
 	/// </summary>
 	public class GameState
 	{
 		public TrackSettings.Data trackSettings = new TrackSettings.Data();
 		public GameStatePolicy policy = new GameStatePolicy();
 		public SelectedDrivers selectedDrivers = new SelectedDrivers();
+		public RollingSeasonTracker rollingSeasons = new RollingSeasonTracker();
 
 		public GameDataProvider GetGameDataProvider() { return GameDataProvider.loaded; }
 
@@ -27,5 +28,7 @@ namespace DORNEMEX.GameState
 		public TrackSettings.Data GetTrackSettingsData() { return trackSettings; }
 
 		public GameStatePolicy GetGameStatePolicy() { return policy; }
+
+		public IRollingSeasonTracker GetRollingSeasonTracker() { return rollingSeasons; }
 	}
 }

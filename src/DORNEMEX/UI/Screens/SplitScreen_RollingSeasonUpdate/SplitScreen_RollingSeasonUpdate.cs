@@ -72,20 +72,20 @@ namespace DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate
                     player_lists[player_index].Add(make_rolling_card_element(rolling_event));
                     if(rolling_event != null)
                     {
-                        // The first event counts only toward Old, middle events only toward New,
-                        // and the last toward both. For points 5, 3, 4, 6 that gives Old 5+6=11
-                        // and New 3+4+6=13. A single event counts only toward Old.
+                        // The first event counts only toward Old, middle events toward both,
+                        // and the last only toward New. For points 5, 3, 4, 6 that gives Old
+                        // 5+3+4=12 and New 3+4+6=13. A single event counts only toward Old.
                         if(event_index == 0)
                         {
                             m_totals[player_index].Old += rolling_event.Points;
                         }
                         else if(event_index < (event_list.Count - 1))
                         {
+                            m_totals[player_index].Old += rolling_event.Points;
                             m_totals[player_index].New += rolling_event.Points;
                         }
                         else
                         {
-                            m_totals[player_index].Old += rolling_event.Points;
                             m_totals[player_index].New += rolling_event.Points;
                         }
                     }
