@@ -11,8 +11,8 @@ namespace DORNEMEX.GameState
 	}
 
 	/// <summary>
-	/// What the game keeps beyond the player's settings: the race settings and the drivers the
-	/// players chose. The game data itself is not saved.
+	/// What the game keeps beyond the player's settings: the race settings, the drivers the
+	/// players chose and the split-screen rolling season. The game data itself is not saved.
 	/// </summary>
 	public class GameState
 	{
@@ -20,6 +20,7 @@ namespace DORNEMEX.GameState
 		public GameStatePolicy policy = new GameStatePolicy();
 		public SelectedDrivers selectedDrivers = new SelectedDrivers();
 		ScenarioManager m_scenario_manager = new ScenarioManager();
+		public RollingSeasonTracker rollingSeasons = new RollingSeasonTracker();
 
 		public GameDataProvider GetGameDataProvider() { return GameDataProvider.loaded; }
 
@@ -35,5 +36,7 @@ namespace DORNEMEX.GameState
 		/// Online play is not there yet: no net game model, so every race is single player.
 		/// </summary>
 		public INetGameModel GetNetGameModel() { return null; }
+
+		public IRollingSeasonTracker GetRollingSeasonTracker() { return rollingSeasons; }
 	}
 }
