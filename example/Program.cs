@@ -16,7 +16,7 @@ namespace Example
 
         public static int Main( string[] args )
         {
-            var keys = new List<KeyCode>();
+            var keys = new List<(KeyCode key, bool hold)>();
             var joysticks = new List<string>();
             for ( int i = 0; i < args.Length; ++i )
             {
@@ -24,7 +24,7 @@ namespace Example
                 else if ( args[i] == "--release" ) { UnityEngine.Debug.isDebugBuild = false; }
                 else if ( args[i] == "--joystick" && i + 1 < args.Length ) { joysticks.Add( args[++i] ); }
                 else if ( args[i].StartsWith( "-" ) ) { }
-                else if ( Enum.TryParse( args[i], out KeyCode key ) ) { keys.Add( key ); }
+                else if ( Enum.TryParse( args[i].TrimStart( '+' ), out KeyCode key ) ) { keys.Add( ( key, args[i].StartsWith( "+" ) ) ); }
                 else
                 {
                     Console.Error.WriteLine( "unknown key: " + args[i] );
@@ -40,12 +40,13 @@ namespace Example
                 run_until_idle();
                 foreach ( string name in joysticks ) { PlayerLoop.Output( "[joystick] " + Input.ConnectJoystick( name ) + " " + name ); }
             }
-            foreach ( KeyCode key in keys )
+            foreach ( var (key, hold) in keys )
             {
                 run_until_idle();
                 if ( PlayerLoop.quitRequested ) { return 0; }
-                PlayerLoop.Output( "[key] " + key );
-                Input.Press( key );
+                PlayerLoop.Output( ( hold ? "[hold] " : "[key] " ) + key );
+                if ( hold ) { Input.KeyDown( key ); }
+                else { Input.Press( key ); }
             }
             run_until_idle();
             if ( !PlayerLoop.quitRequested ) { PlayerLoop.Quit(); }

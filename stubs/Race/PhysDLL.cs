@@ -38,13 +38,15 @@ namespace DORNEMEX.Types
         static readonly List<Car> s_cars = new List<Car>();
         static RaceResultsHandler s_results;
         static float s_race_miles;
+        static int s_laps;
 
         internal static void StartRace( VIEW_MODE view )
         {
             DORNEMEXOptionsHub hub = DORNEMEXOptionsHub.GetGlobal();
             s_results = hub.GetRaceResultsHandler();
             IEventInfo info = EventListUtil.GetEventInfo( s_results.EventId );
-            s_race_miles = hub.GetRaceLaps() * info.track.trackLength;
+            s_laps = hub.GetRaceLaps();
+            s_race_miles = s_laps * info.track.trackLength;
             s_cars.Clear();
             for ( int i = 0; i < hub.GetNumberPlayers(); ++i )
             {
@@ -88,6 +90,13 @@ namespace DORNEMEX.Types
                 PlayerLoop.Output( "[race] finished: place " + string.Join( ", ", places ) + " of " + s_cars.Count );
                 s_results = null;
             }
+        }
+
+        /// <summary>What the race shows: player 0's lap.</summary>
+        internal static string Hud()
+        {
+            Car car = s_cars.FirstOrDefault( c => c.player == 0 );
+            return s_results == null || car == null ? "" : "LAP " + Math.Min( s_laps, (int)( car.miles * s_laps / s_race_miles ) + 1 ) + " OF " + s_laps;
         }
 
         static float player_pace( int player )

@@ -1,9 +1,10 @@
-// Stand-in for the race camera package of the physics prefabs (RaceCameras): it shows nothing.
-// As the physics prefab does in the game, it runs the race: it starts it once it is in the scene
-// and steps it each frame.
+// Stand-in for the race camera package of the physics prefabs (RaceCameras): it shows only the
+// player's lap. As the physics prefab does in the game, it runs the race: it starts it once it is
+// in the scene and steps it each frame.
 using DORNEMEX.GameState.Settings;
 using DORNEMEX.Types;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace RaceCameras
 {
@@ -24,6 +25,7 @@ namespace RaceCameras
     public class RaceCameraPackage : MonoBehaviour
     {
         VIEW_MODE m_mode;
+        Text m_hud;
 
         public void SetMode( VIEW_MODE mode ) { m_mode = mode; }
 
@@ -32,8 +34,13 @@ namespace RaceCameras
             // Two players share the screen.
             if ( DORNEMEXOptionsHub.GetGlobal().GetNumberPlayers() == 2 ) { SetMode( VIEW_MODE.SPLIT ); }
             PhysDLL.StartRace( m_mode );
+            m_hud = gameObject.AddComponent<Text>();
         }
 
-        void Update() { PhysDLL.Step( Time.deltaTime ); }
+        void Update()
+        {
+            PhysDLL.Step( Time.deltaTime );
+            m_hud.text = PhysDLL.Hud();
+        }
     }
 }

@@ -21,7 +21,8 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 		const string ANIM_TRANSITION_OFF = "TransitionOff";
 
 		List<MachBasicMenuDataElement> m_data_elements = new List<MachBasicMenuDataElement>();
-		DORNEMEXAnimationSystem m_anim_system;
+		// After a race the menu comes on before its tracks are set.
+		DORNEMEXAnimationSystem m_anim_system = new DORNEMEXAnimationSystem();
 		int m_selected;
 
 		public void Initialize(List<MachBasicMenuDataElement> data_elements, string selected_id, DORNEMEXAnimationSystem anim_system)
