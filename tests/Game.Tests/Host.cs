@@ -25,6 +25,7 @@ namespace Game.Tests
             Example.Scenes.RegisterAll();
             DORNEMEX.GameState.GSProxy.playerState = new DORNEMEX.GameState.PlayerState();
             DORNEMEX.Platform.PC.DirectInputFFImport.DevicesPresent = 0;
+            DORNEMEX.UI.MachUI.MachUIWindowManager.SetFocusPlayer( 0 );
         }
 
         protected void Boot() { SceneManager.LoadScene( Example.Scenes.BOOT ); }

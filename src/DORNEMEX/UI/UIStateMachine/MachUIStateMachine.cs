@@ -147,6 +147,8 @@ namespace DORNEMEX.UI.UIStateMachine
 				}
 				else if (choice.next_state != Common_MachTrackSelectionReturn.STATE.ACCEPT)
 				{
+					// Split screen hands the screens to each player in turn; player 0 has them back.
+					MachUIWindowManager.SetFocusPlayer(0);
 					yield break;
 				}
 				yield return race(event_id, number_players, scenario);

@@ -1,0 +1,133 @@
+using System.IO;
+using DORNEMEX;
+using DORNEMEX.GameState;
+using DORNEMEX.Input;
+using UnityEngine;
+using Xunit;
+using UInput = UnityEngine.Input;
+
+namespace Game.Tests
+{
+    public class QuickRaceTests : Host
+    {
+        static ISelectedDriverInfo driver( int player ) { return GSProxy.gameState.GetSelectedDrivers()[player]; }
+
+        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
+        void until( string text )
+        {
+            Assert.True( RunUntilScreen( text ) );
+            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
+        }
+
+        void open_quick_race()
+        {
+            BootToTitle();
+            Press( KeyCode.Return );
+            until( "QUICK RACE" );
+            Press( KeyCode.Return );
+            until( "ACE ASHFORD" );
+        }
+
+        /// <summary>Holds the throttle through the race the press starts, until track selection is back and still.</summary>
+        void race( KeyCode start, string back = "Laps" )
+        {
+            UInput.KeyDown( KeyCode.LeftControl );
+            Press( start );
+            Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] finished" ) ) ) );
+            UInput.KeyUp( KeyCode.LeftControl );
+            until( back );
+            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 120 );
+        }
+
+        [Fact]
+        public void Driver_selection_changes_driver_and_scheme_and_only_accept_stores_them()
+        {
+            open_quick_race();
+            Assert.Contains( "FORD CUP_01_A", PlayerLoop.Screen() );
+            Press( KeyCode.Space );
+            Assert.Contains( "CHEVY CUP_01_B", PlayerLoop.Screen() );
+            Press( KeyCode.Space );
+            Assert.Contains( "FORD CUP_01_A", PlayerLoop.Screen() );
+            Press( KeyCode.LeftArrow );
+            Assert.Contains( "REX RUSK", PlayerLoop.Screen() );
+            Press( KeyCode.RightArrow );
+            Press( KeyCode.RightArrow );
+            Assert.Contains( "BO BRANDT", PlayerLoop.Screen() );
+            Press( KeyCode.Return );
+            until( "Laps" );
+            Assert.Equal( new PersonaId( "CUP_02" ), driver( 0 ).base_persona_id );
+            Assert.Equal( new CarAppearanceId( "CUP_02_A" ), driver( 0 ).appearance_id );
+
+            Press( KeyCode.Escape );
+            until( "BO BRANDT" );
+            Press( KeyCode.RightArrow );
+            Press( KeyCode.Escape );
+            until( "QUICK RACE" );
+            Assert.Equal( new PersonaId( "CUP_02" ), driver( 0 ).base_persona_id );
+        }
+
+        [Fact]
+        public void Track_selection_shows_the_tracks_events_and_record_and_a_race_comes_back_counted_up()
+        {
+            open_quick_race();
+            Press( KeyCode.Return );
+            until( "Laps" );
+            string screen = PlayerLoop.Screen();
+            Assert.Contains( "Charlotte", screen );
+            Assert.Contains( "DAY", screen );
+            Assert.Contains( "--", screen );
+            Press( KeyCode.Space );
+            Assert.Contains( "NIGHT", PlayerLoop.Screen() );
+            Press( KeyCode.Tab );
+            until( "Damage" );
+            Press( KeyCode.Escape );
+            Press( KeyCode.LeftArrow );
+            Assert.Contains( "Talladega", PlayerLoop.Screen() );
+
+            race( KeyCode.Return );
+            Assert.Contains( Output, l => l.StartsWith( "[race] TALLADEGA_DAY:" ) );
+            TrackRecord record = GSProxy.playerState.GetTrackRecord( LeagueType.CUP, new TrackId( "Talladega" ), TrackRecordIDs.RACE );
+            Assert.Equal( 1, record.races );
+            Assert.Contains( record.rating.ToString(), PlayerLoop.Screen() );
+            Assert.True( File.Exists( Path.Combine( DataDir, "SaveData", "savedata.dat" ) ) );
+
+            // A win at Talladega unlocks its challenge; Play Now runs it.
+            Assert.Equal( 1, record.win_badge_count );
+            Assert.Contains( "Draft Duel", PlayerLoop.Screen() );
+            Assert.Contains( "BO BRANDT CHALLENGES YOU", PlayerLoop.Screen() );
+            race( KeyCode.Return );
+            Assert.Contains( Output, l => l.StartsWith( "[race] TALLADEGA_DAY: 4 laps" ) && l.EndsWith( "challenge by CUP_02" ) );
+            Assert.Equal( new[] { 0 }, GSProxy.playerState.unlockedScenarios );
+        }
+
+        [Fact]
+        public void Split_screen_gives_player_2_a_pad_races_both_and_shows_the_rolling_season()
+        {
+            string profiles = Path.Combine( DataDir, "DeviceProfiles" );
+            Directory.CreateDirectory( profiles );
+            File.WriteAllText( Path.Combine( profiles, "PAD1.txt" ), "Name: My Pad\nDeviceId: PAD1\nControl: Accept/Race Info (A)\n Source: Button3\nEnd Control\n" );
+            BootToTitle();
+            Press( KeyCode.Return );
+            until( "QUICK RACE" );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.Return );
+            until( "ACE ASHFORD" );
+            Press( KeyCode.Return );
+            until( "PLAYER 2" );
+            UInput.ConnectJoystick( "PAD1" );
+            PlayerLoop.RunFrames( 2 );
+            Press( KeyCode.Joystick1Button3 );
+            until( "Player 2" );
+            Press( KeyCode.Joystick1Button3 );
+            until( "Laps" );
+
+            race( KeyCode.Return, "[LEADER]" );
+            Assert.Contains( Output, l => l.StartsWith( "[race] CHARLOTTE_DAY:" ) && l.Contains( "SPLIT" ) );
+            Assert.Contains( "PLAYER 2", PlayerLoop.Screen() );
+            Assert.Contains( "[LEADER]", PlayerLoop.Screen() );
+            Press( KeyCode.Return );
+            until( "PLAYER 2'S CHOICE" );
+            Assert.Single( GSProxy.gameState.GetRollingSeasonTracker().GetList( ParticipantId.QUICKRACE_PLAYER_ID[1] ), e => e != null );
+        }
+    }
+}
