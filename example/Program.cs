@@ -16,15 +16,18 @@ namespace Example
 
         public static int Main( string[] args )
         {
-            var keys = new List<(KeyCode key, bool hold)>();
+            var keys = new List<(KeyCode key, bool hold, string button)>();
             var joysticks = new List<string>();
+            var buttons = new HashSet<string> { "TRACK1", "TRACK2", "TRACK3", "EXIT_GAME" };
             for ( int i = 0; i < args.Length; ++i )
             {
                 if ( args[i] == "--data" && i + 1 < args.Length ) { Application.persistentDataPath = args[++i]; }
                 else if ( args[i] == "--release" ) { UnityEngine.Debug.isDebugBuild = false; }
                 else if ( args[i] == "--joystick" && i + 1 < args.Length ) { joysticks.Add( args[++i] ); }
+                else if ( args[i] == "--demo" ) { Scenes.demo = true; }
+                else if ( buttons.Contains( args[i] ) ) { keys.Add( ( KeyCode.None, false, args[i] ) ); }
                 else if ( args[i].StartsWith( "-" ) ) { }
-                else if ( Enum.TryParse( args[i].TrimStart( '+' ), out KeyCode key ) ) { keys.Add( ( key, args[i].StartsWith( "+" ) ) ); }
+                else if ( Enum.TryParse( args[i].TrimStart( '+' ), out KeyCode key ) ) { keys.Add( ( key, args[i].StartsWith( "+" ), null ) ); }
                 else
                 {
                     Console.Error.WriteLine( "unknown key: " + args[i] );
@@ -40,10 +43,17 @@ namespace Example
                 run_until_idle();
                 foreach ( string name in joysticks ) { PlayerLoop.Output( "[joystick] " + Input.ConnectJoystick( name ) + " " + name ); }
             }
-            foreach ( var (key, hold) in keys )
+            foreach ( var (key, hold, button) in keys )
             {
                 run_until_idle();
                 if ( PlayerLoop.quitRequested ) { return 0; }
+                if ( button != null )
+                {
+                    // A click on the demo screen's button of that id.
+                    PlayerLoop.Output( "[button] " + button );
+                    UnityEngine.Object.FindObjectOfType<DORNEMEX.UI.Screens.StandardScreen>().HandleButton( button );
+                    continue;
+                }
                 PlayerLoop.Output( ( hold ? "[hold] " : "[key] " ) + key );
                 if ( hold ) { Input.KeyDown( key ); }
                 else { Input.Press( key ); }

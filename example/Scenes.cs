@@ -50,6 +50,10 @@ namespace Example
         public const string START = "Start";
         public const string INTRO = "Intro";
         public const string UI = "UI";
+        public const string DEMO = "UI_CommonDemo";
+
+        /// <summary>The demo kiosk's build: the intro scene goes on to the demo scene.</summary>
+        public static bool demo;
         public const string MOVIE_PLAYER = "PCMoviePlayer";
 
         public static void RegisterAll()
@@ -59,10 +63,12 @@ namespace Example
             SceneManager.Register( INTRO, build_intro );
             SceneManager.Register( MOVIE_PLAYER, build_movie_player );
             SceneManager.Register( UI, build_ui );
+            SceneManager.Register( DEMO, build_demo );
             SceneManager.Register( RaceLauncher.RACE_LOADER_SCENE, build_race_loader );
             register_tracks();
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
             screen<Common_MachTitle>( build_title );
+            screen<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>( build_demo_screen );
             screen<Common_MachMainMenu>( build_menu );
             screen<DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection>( go =>
                 SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_split_screen_displays", new[] { field<Text>( go, "m_split_screen_title" ).gameObject } ) );
@@ -182,7 +188,7 @@ namespace Example
                 var movie = go.AddComponent<PlayIntroMovie>();
                 var ui_init = go.AddComponent<UIInit>();
                 var loader = go.AddComponent<LoadUIScene>();
-                SerializedFields.Set( loader, "m_sceneName", UI );
+                SerializedFields.Set( loader, "m_sceneName", demo ? DEMO : UI );
                 SerializedFields.Set( loader, "m_movie_play", movie );
                 SerializedFields.Set( loader, "m_uiinit", ui_init );
             } );
@@ -195,6 +201,31 @@ namespace Example
                 var renderer = go.AddComponent<PCMoviePlayerRenderer>();
                 SerializedFields.Set( renderer, "m_video", go.AddComponent<VideoPlayer>() );
             } );
+        }
+
+        static void build_demo()
+        {
+            make( "UI", go =>
+            {
+                go.AddComponent<UISceneWrangler>();
+                go.AddComponent<UIW_UIWorld>();
+                SerializedFields.Set( go.AddComponent<MachUIStateMachine>(), "m_demo", true );
+            } );
+            make( "LoadingListener", go => go.AddComponent<DORNEMEX.UI.IntroScreen.LoadingListener>() );
+        }
+
+        /// <summary>The demo's three races: a driver, an event and the AI strength the prompts name.</summary>
+        static void build_demo_screen( GameObject go )
+        {
+            var options = new[] { ( "CUP_01", "CHARLOTTE_DAY", 90 ), ( "XFINITY_01", "DOVER_DOWNS_DAY", 95 ), ( "TRUCK_01", "TALLADEGA_DAY", 100 ) };
+            var screen = go.GetComponent<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>();
+            SerializedFields.Set( screen, "m_demo_info_options", Array.ConvertAll( options, o => new DORNEMEX.UI.Screens.Common_Demo.DemoInfo
+            {
+                persona = DORNEMEX.GameState.GameDataProvider.loaded.GetPersona( new PersonaId( o.Item1 ) ),
+                eventInfo = DORNEMEX.GameState.GameDataProvider.loaded.eventList.Find( e => e.id == new EventId( o.Item2 ) ),
+                speedRating = o.Item3,
+            } ) );
+            SerializedFields.Set( screen, "m_button_prompts", Array.ConvertAll( options, o => make( "Prompt", p => p.AddComponent<MUI_ButtonPrompt>(), go.transform ).GetComponent<MUI_ButtonPrompt>() ) );
         }
 
         static void build_ui()

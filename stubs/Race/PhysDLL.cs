@@ -54,6 +54,8 @@ namespace DORNEMEX.Types
             }
 
             Skill skill = hub.GetAISkill();
+            int custom_ai = GSProxy.gameState.GetTrackSettingsData().custom_ai;
+            float ai_strength = custom_ai > 0 ? custom_ai / 100f : 1f;
             ID2DConvertedTrackData data = TrackDataLookup.Get( info.track.id );
             SkillTable table = data.GetSkillTable( skill );
             ID2DTrackDataTweaker tweaker = data.GetTweaker( hub.GetLeague() );
@@ -61,11 +63,11 @@ namespace DORNEMEX.Types
             LeagueInfo league = GameDataProvider.loaded.leagues.Find( l => l.leagueType == hub.GetLeague() );
             foreach ( Persona persona in league.personas.Where( p => !s_cars.Any( c => c.driver == p.id ) ) )
             {
-                s_cars.Add( new Car { driver = persona.id, pace = UnityEngine.Random.Range( table.Min, table.Max ) } );
+                s_cars.Add( new Car { driver = persona.id, pace = UnityEngine.Random.Range( table.Min, table.Max ) * ai_strength } );
             }
 
             PlayerLoop.Output( "[race] " + s_results.EventId + ": " + hub.GetRaceLaps() + " laps, " + s_cars.Count + " cars, "
-                + hub.GetLeague() + " AI " + skill + ", " + hub.GetDamageMode() + ", " + hub.GetRules() + ", " + hub.GetWearFactor() + ", "
+                + hub.GetLeague() + " AI " + skill + ( custom_ai > 0 ? " at " + custom_ai + "%" : "" ) + ", " + hub.GetDamageMode() + ", " + hub.GetRules() + ", " + hub.GetWearFactor() + ", "
                 + hub.GetStageConfiguration().stage_cnt + " stages, practice " + ( hub.GetPracticeEnabled() ? "on" : "off" ) + ", "
                 + hub.GetQualifyType() + ", " + view + ( hub.GetScenario() != null ? ", challenge by " + hub.GetScenario().m_challengingDriver : "" ) );
         }
@@ -92,11 +94,11 @@ namespace DORNEMEX.Types
             }
         }
 
-        /// <summary>What the race shows: player 0's lap.</summary>
+        /// <summary>What the race shows: each player's lap.</summary>
         internal static string Hud()
         {
-            Car car = s_cars.FirstOrDefault( c => c.player == 0 );
-            return s_results == null || car == null ? "" : "LAP " + Math.Min( s_laps, (int)( car.miles * s_laps / s_race_miles ) + 1 ) + " OF " + s_laps;
+            if ( s_results == null ) { return ""; }
+            return string.Join( "   ", s_cars.Where( c => c.player >= 0 ).Select( c => "LAP " + Math.Min( s_laps, (int)( c.miles * s_laps / s_race_miles ) + 1 ) + " OF " + s_laps ) );
         }
 
         static float player_pace( int player )

@@ -1,5 +1,5 @@
 // Stand-in for the race camera package of the physics prefabs (RaceCameras): it shows only the
-// player's lap. As the physics prefab does in the game, it runs the race: it starts it once it is
+// players' laps. As the physics prefab does in the game, it runs the race: it starts it once it is
 // in the scene and steps it each frame.
 using DORNEMEX.GameState.Settings;
 using DORNEMEX.Types;

@@ -65,6 +65,12 @@ namespace UnityEngine
 
         public GameObject() : this( "New Game Object" ) { }
 
+        /// <summary>An active object of that name in the loaded scenes; null if none.</summary>
+        public static GameObject Find( string name )
+        {
+            return SceneManagement.SceneManager.all_objects().FirstOrDefault( go => go.activeInHierarchy && go.name == name );
+        }
+
         public GameObject( string name )
         {
             this.name = name;

@@ -22,6 +22,7 @@ namespace Game.Tests
             UnityEngine.Debug.isDebugBuild = true;
             Application.persistentDataPath = DataDir;
             Application.streamingAssetsPath = Path.Combine( DataDir, "StreamingAssets" );
+            Example.Scenes.demo = false;
             Example.Scenes.RegisterAll();
             DORNEMEX.GameState.GSProxy.playerState = new DORNEMEX.GameState.PlayerState();
             DORNEMEX.Platform.PC.DirectInputFFImport.DevicesPresent = 0;

@@ -129,5 +129,22 @@ namespace Game.Tests
             until( "PLAYER 2'S CHOICE" );
             Assert.Single( GSProxy.gameState.GetRollingSeasonTracker().GetList( ParticipantId.QUICKRACE_PLAYER_ID[1] ), e => e != null );
         }
+
+        [Fact]
+        public void The_demo_races_each_button_with_its_driver_and_AI_strength_and_exit_quits()
+        {
+            Example.Scenes.demo = true;
+            Boot();
+            Assert.True( PlayerLoop.RunUntil( () => Object.FindObjectOfType<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>() != null ) );
+            Object.FindObjectOfType<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>().HandleButton( "TRACK2" );
+            Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] finished" ) ) ) );
+            Assert.Contains( Output, l => l.StartsWith( "[race] DOVER_DOWNS_DAY:" ) && l.Contains( "AI Medium at 95%" ) );
+            Assert.Equal( new PersonaId( "XFINITY_01" ), driver( 0 ).base_persona_id );
+
+            Assert.True( PlayerLoop.RunUntil( () => Object.FindObjectOfType<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>() != null ) );
+            Object.FindObjectOfType<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>().HandleButton( "EXIT_GAME" );
+            Assert.False( PlayerLoop.RunUntil( () => false, 60 ) );
+            Assert.True( PlayerLoop.quitRequested );
+        }
     }
 }

@@ -20,6 +20,10 @@ namespace DORNEMEX.GameState.Settings
 			public TrackSettingsConfig.FlagSettingsType flag = TrackSettingsConfig.FlagSettingsType.ALL_FLAGS;
 			public TrackSettingsConfig.EnableStagesType enableStages = TrackSettingsConfig.EnableStagesType.ENABLED;
 			public TrackSettingsConfig.WearFactorType wearFactor = TrackSettingsConfig.WearFactorType.WEAR_1X;
+			/// <summary>
+			/// The AI cars' pace in percent of their skill; 0 leaves it as the skill gives it.
+			/// </summary>
+			public int custom_ai;
 		}
 	}
 }

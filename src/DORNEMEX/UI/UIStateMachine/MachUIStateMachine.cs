@@ -4,6 +4,7 @@ using DORNEMEX.GameState;
 using DORNEMEX.GameState.Settings;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.UI.MachUI;
+using DORNEMEX.UI.Screens.Common_Demo;
 using DORNEMEX.UI.Screens.Common_MachDriverSelection;
 using DORNEMEX.UI.Screens.Common_MachMainMenu;
 using DORNEMEX.UI.Screens.Common_MachTitle;
@@ -33,6 +34,9 @@ namespace DORNEMEX.UI.UIStateMachine
 	/// </summary>
 	public class MachUIStateMachine : MonoBehaviour
 	{
+		// The demo kiosk's scene runs the demo instead of the title and menus.
+		[SerializeField] bool m_demo;
+
 		readonly Queue<string> m_unknown_devices = new Queue<string>();
 		bool m_showing_unknown_device;
 
@@ -44,6 +48,11 @@ namespace DORNEMEX.UI.UIStateMachine
 
 		IEnumerator Start()
 		{
+			if (m_demo)
+			{
+				yield return demo();
+				yield break;
+			}
 			while (true)
 			{
 				var title = new Common_MachTitleHandler();
@@ -54,6 +63,24 @@ namespace DORNEMEX.UI.UIStateMachine
 					yield break;
 				}
 				yield return main_menu();
+			}
+		}
+
+		/// <summary>
+		/// A demo race at a time, each with the demo's driver and AI strength, until exit quits.
+		/// </summary>
+		IEnumerator demo()
+		{
+			while (true)
+			{
+				var demo = new Common_DemoHandler();
+				yield return MachUIWindowManager.DoScreen(demo);
+				if (demo.retval.please_quit)
+				{
+					Application.Quit();
+					yield break;
+				}
+				yield return race(DORNEMEXOptionsHub.GetGlobal().GetEventInfo().id, 1, null);
 			}
 		}
 

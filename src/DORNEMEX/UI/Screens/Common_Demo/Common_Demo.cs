@@ -141,6 +141,7 @@ namespace DORNEMEX.UI.Screens.Common_Demo
 				var driverData = GameState.GSProxy.gameState.GetSelectedDrivers();
 				CarAppearanceId carAppearance = CarAppearanceManager.GetDefaultCarAppearanceForPersona(srn.demoInfo.persona.id);
 				driverData.Set(DriverId.PLAYER, srn.demoInfo.persona.id, carAppearance);
+				DORNEMEX.GameState.Settings.DORNEMEXOptionsHub.GetGlobal().SetEventInfo(srn.demoInfo.eventInfo);
 
 				// custom ai
 				var trackSettings = GameState.GSProxy.gameState.GetTrackSettingsData();
