@@ -107,18 +107,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A_challenge_replaces_the_race_settings_and_is_lost_behind_the_challenger()
+        public void A_challenge_replaces_the_race_settings()
         {
             BootToTitle();
             DORNEMEXScenario challenge = GSProxy.gameState.GetGameDataProvider().scenarioList[0];
             GSProxy.gameState.GetScenarioManager().SetCurrentScenario( challenge );
             GSProxy.gameState.GetTrackSettingsData().raceLength = TrackSettingsConfig.RaceLengthType.PERCENT_100;
             set_race( "TALLADEGA_DAY", LeagueType.CUP );
-            RaceResultsHandler results = race( KeyCode.LeftAlt, "Talladega_Trk" );
+            race( KeyCode.LeftAlt, "Talladega_Trk" );
 
             Assert.Contains( "[race] TALLADEGA_DAY: 4 laps, 6 cars, CUP AI Medium, DMG_OFF, FLAGS_NONE, WEAR_1X, 0 stages, "
                 + "practice off, QT_DISABLED, SINGLE, challenge by CUP_02", Output );
-            Assert.False( results.IsChallengeWon( challenge ) );
         }
     }
 }

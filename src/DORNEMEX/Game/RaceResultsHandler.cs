@@ -76,15 +76,5 @@ namespace DORNEMEX.Game
 			int place = GetPlace(player);
 			return place == 1 ? 40 : System.Math.Max(1, 37 - place);
 		}
-
-		/// <summary>
-		/// Won when player 0 finishes ahead of the scenario's challenging driver (or the driver
-		/// did not race).
-		/// </summary>
-		public bool IsChallengeWon(DORNEMEXScenario scenario)
-		{
-			int rival = m_finishes.FindIndex(f => f.player < 0 && f.driver == scenario.m_challengingDriver);
-			return rival < 0 || GetPlace(0) <= rival;
-		}
 	}
 }
