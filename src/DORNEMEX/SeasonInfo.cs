@@ -50,6 +50,14 @@ namespace DORNEMEX
 		public string seasonName { get; set; }
 		public List<SeasonEvent> seasonEventList { get; set; }
 		public List<SeasonBracket> seasonBracketList { get; set; }
+		/// <summary>
+		/// The points for each place, the first for a win; places past the table score its last.
+		/// </summary>
+		public List<int> pointsByPlace { get; set; }
+		/// <summary>
+		/// What a win in the regular bracket adds to the playoff points.
+		/// </summary>
+		public int playoffPointsPerWin { get; set; }
 		[JsonIgnore] public bool hasChase { get { return seasonBracketList.Exists(b => b.isChase); } }
 	}
 }

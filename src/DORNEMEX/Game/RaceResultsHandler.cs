@@ -60,6 +60,11 @@ namespace DORNEMEX.Game
 		public PlayerRaceResult GetPlayerResult() { return m_player_result; }
 
 		/// <summary>
+		/// The cars in the order they finished: each one's player (-1 for an AI car) and driver.
+		/// </summary>
+		public List<(int player, PersonaId driver)> GetFinishOrder() { return m_finishes.ConvertAll(f => (f.player, f.driver)); }
+
+		/// <summary>
 		/// 1 for the winner.
 		/// </summary>
 		public int GetPlace(int player)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DORNEMEX.GameState.Settings;
 
 namespace DORNEMEX.GameState
@@ -21,8 +22,34 @@ namespace DORNEMEX.GameState
 		public SelectedDrivers selectedDrivers = new SelectedDrivers();
 		ScenarioManager m_scenario_manager = new ScenarioManager();
 		public RollingSeasonTracker rollingSeasons = new RollingSeasonTracker();
+		public List<SeasonProgress> seasons = new List<SeasonProgress>();
 
 		public GameDataProvider GetGameDataProvider() { return GameDataProvider.loaded; }
+
+		/// <summary>
+		/// The current series' season; null until it has been started.
+		/// </summary>
+		public ISeasonProgress GetSeasonProgress() { return current_season(); }
+
+		public ISeasonProgressViewModel GetSeasonProgressViewModel() { return new SeasonProgressViewModel(current_season()); }
+
+		public ISeasonProgressPlayerViewModel GetSeasonProgressPlayerViewModel() { return new SeasonProgressPlayerViewModel(current_season()); }
+
+		/// <summary>
+		/// A new season of the series, in place of the one it had.
+		/// </summary>
+		public SeasonProgress StartSeason(LeagueType league)
+		{
+			seasons.RemoveAll(s => s.league == league);
+			seasons.Add(SeasonProgress.Start(league));
+			return seasons[seasons.Count - 1];
+		}
+
+		SeasonProgress current_season()
+		{
+			LeagueType league = LeagueManager.Instance.GetCurrentLeagueInfo().leagueType;
+			return seasons.Find(s => s.league == league);
+		}
 
 		public SelectedDrivers GetSelectedDrivers() { return selectedDrivers; }
 
