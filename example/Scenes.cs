@@ -98,6 +98,50 @@ namespace Example
             screen<Options_MapAxis_Popup>( go => { } );
             screen<Intro_WheelSetup>( go => { } );
             screen<Common_MachAdjustSettings_Popup>( go => { } );
+            // The season standings and the playoff grid: a title, the list's rows made from a row
+            // prefab under a header, prompts with their texts.
+            void standings( GameObject go, string title )
+            {
+                label( go, title );
+                var screen = go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>();
+                SerializedFields.Set( screen, "m_button_prefab", make( "ResultsRow", r => r.AddComponent<MachVerticalResultsVisualElement>() ).GetComponent<MachVerticalResultsVisualElement>() );
+                SerializedFields.Set( field<MachResultsVerticalMenuController>( go, "m_list_controller" ), "m_visible_list_size", 10 );
+                label( field<Transform>( go, "m_button_attach_point" ).gameObject, "POS | DRIVER | PTS | WINS | PLAYOFF PTS" );
+            }
+            void prompt( GameObject go, string name, string text )
+            {
+                var button = field<MUI_ButtonPrompt>( go, name );
+                button.buttonPromptText = text;
+                button.UpdateData();
+            }
+            MachVerticalResultsVisualElement_Short[] needs_panel( GameObject go, string title )
+            {
+                var panel = make( title, p => label( p, title ), go.transform );
+                return Array.ConvertAll( new[] { 1, 2 }, i => make( "Slot" + i, s => s.AddComponent<MachVerticalResultsVisualElement_Short>(), panel.transform ).GetComponent<MachVerticalResultsVisualElement_Short>() );
+            }
+            screen<DORNEMEX.UI.Screens.Common_SeasonStandings_Points.Common_SeasonStandings_Points>( go =>
+            {
+                standings( go, "POINTS STANDINGS" );
+                prompt( go, "m_chase_standings_button", "VIEW CHASE" );
+                prompt( go, "m_league_button", "SERIES" );
+            } );
+            screen<DORNEMEX.UI.Screens.Common_SeasonStandings_Chase.Common_SeasonStandings_Chase>( go =>
+            {
+                standings( go, "CHASE STANDINGS" );
+                prompt( go, "m_league_toggle_button", "SERIES" );
+                var screen = go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>();
+                var points = needs_panel( go, "POINTS NEEDED" );
+                var wins = needs_panel( go, "WINS NEEDED" );
+                SerializedFields.Set( screen, "m_needs_points", points );
+                SerializedFields.Set( screen, "m_needs_wins", wins );
+                SerializedFields.Set( screen, "m_side_displays", new[] { points[0].transform.parent.gameObject, wins[0].transform.parent.gameObject } );
+            } );
+            screen<DORNEMEX.UI.Screens.Common_PlayoffGrid.Common_PlayoffGrid>( go =>
+            {
+                label( go, "PLAYOFF GRID" );
+                prompt( go, "m_league_button", "SERIES" );
+                SerializedFields.Set( field<MachPlayoffHorizontalListController>( go, "m_chase_list" ), "m_card_prefab", make( "PlayoffCard", c => c.AddComponent<MachPlayoffCardVisualElement>() ).GetComponent<MachPlayoffCardVisualElement>() );
+            } );
             screen<MachPopup>( go => { } );
             screen<DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate.SplitScreen_RollingSeasonUpdate>( go => SerializedFields.Set( go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>(), "m_season_displays", Array.ConvertAll( new[] { "Player1", "Player2" }, n => make( n, p => p.AddComponent<RollingSeasonPointsDisplay>(), go.transform ).GetComponent<RollingSeasonPointsDisplay>() ) ) );
             screen<Intro_UnknownController>( go => label( field<Text>( go, "m_main_text" ).gameObject,
