@@ -68,6 +68,30 @@ namespace Example
             register_tracks();
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
             screen<Common_MachTitle>( build_title );
+            screen<DORNEMEX.UI.Screens.Common_MachLeagueSelection.Common_MachLeagueSelection>( go =>
+            {
+                label( field<Text>( go, "m_title" ).gameObject, "SELECT SERIES" );
+                var container = (Transform)SerializedFields.Get( field<MachLeagueVerticalMenuController>( go, "m_main_menu" ), "m_button_container" );
+                for ( int i = 0; i < 3; ++i ) { make( "LeagueButton", b => b.AddComponent<MachVerticalMenuButtonVisualElement>(), container ); }
+            } );
+            screen<DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01.Common_MachSeasonSchedule_v01>( go =>
+            {
+                var card = make( "ScheduleCard", c => c.AddComponent<MachSeasonScheduleListDisplayElement>() );
+                label( field<GameObject>( card, "m_chase_marker" ), "CHASE" );
+                var list = field<MachSeasonScheduleHorizontalListController>( go, "m_schedule_list" );
+                SerializedFields.Set( list, "m_visible_list_size", 6 );
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_button_prefab", card.GetComponent<MachSeasonScheduleListDisplayElement>() );
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_button_attach_point", SerializedFields.Get( list, "m_card_container" ) );
+                var accept = field<MUI_ButtonPrompt>( go, "m_accept_button" );
+                accept.buttonPromptText = "RESULTS";
+                label( ( (Text)SerializedFields.Get( accept, "m_text" ) ).gameObject, "RESULTS" );
+            } );
+            screen<DORNEMEX.UI.Screens.Common_MachRaceResults.Common_MachRaceResults>( go =>
+            {
+                var row = make( "ResultsRow", r => r.AddComponent<MachVerticalResultsVisualElement>() );
+                SerializedFields.Set( field<MachResultsVerticalMenuController>( go, "m_list_controller" ), "m_visible_list_size", 8 );
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_button_prefab", row.GetComponent<MachVerticalResultsVisualElement>() );
+            } );
             screen<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>( build_demo_screen );
             screen<Common_MachMainMenu>( build_menu );
             screen<DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection>( go =>

@@ -54,11 +54,13 @@ namespace UnityEngine
     {
         public static T Instantiate<T>( T original ) where T : Object { return (T)Instantiate( (Object)original ); }
 
-        public static T Instantiate<T>( T original, Transform parent ) where T : Object
+        public static T Instantiate<T>( T original, Transform parent ) where T : Object { return Instantiate( original, parent, false ); }
+
+        public static T Instantiate<T>( T original, Transform parent, bool world_position_stays ) where T : Object
         {
             T copy = Instantiate( original );
             GameObject go = copy as GameObject ?? ( copy as Component )?.gameObject;
-            go.transform.SetParent( parent, false );
+            go.transform.SetParent( parent, world_position_stays );
             return copy;
         }
 

@@ -12,7 +12,8 @@ namespace DORNEMEX.UI.Elements
 	}
 
 	/// <summary>
-	/// A button's icon with what the button does; the settings take effect on UpdateData.
+	/// A button's icon with what the button does; the text takes effect on UpdateData, hiding at
+	/// once.
 	/// </summary>
 	public class MUI_ButtonPrompt : MonoBehaviour
 	{
@@ -26,7 +27,11 @@ namespace DORNEMEX.UI.Elements
 
 		public void SetButtonPromptText(string text) { buttonPromptText = text; }
 
-		public void SetHidden(bool hidden) { m_hidden = hidden; }
+		public void SetHidden(bool hidden)
+		{
+			m_hidden = hidden;
+			gameObject.SetActive(!hidden);
+		}
 
 		public void UpdateData()
 		{
