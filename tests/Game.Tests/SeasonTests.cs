@@ -4,7 +4,9 @@ using DORNEMEX;
 using DORNEMEX.GameState;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.Utility;
+using UnityEngine;
 using Xunit;
+using UInput = UnityEngine.Input;
 
 namespace Game.Tests
 {
@@ -13,6 +15,47 @@ namespace Game.Tests
         const string P = SeasonProgress.PLAYER;
 
         static string[] ids( SPParticipantStandingsDisplayRow[] rows ) { return rows.Select( r => r.participantId.value ).ToArray(); }
+
+        void until( string text )
+        {
+            Assert.True( RunUntilScreen( text ) );
+            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
+        }
+
+        [Fact]
+        public void A_championship_race_gives_results_standings_and_the_schedule_and_the_season_is_kept()
+        {
+            BootToTitle();
+            Press( KeyCode.Return );
+            until( "QUICK RACE" );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.Return );
+            until( "SELECT SERIES" );
+            Press( KeyCode.Return );
+            until( "CUP SERIES SEASON" );
+            Assert.Null( GSProxy.gameState.GetSeasonProgress() );
+            Press( KeyCode.Escape );
+            until( "ACE ASHFORD" );
+            UInput.KeyDown( KeyCode.LeftControl );
+            Press( KeyCode.Return );
+            Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] CHARLOTTE_DAY" ) ) ) );
+            until( "YOU" );
+            UInput.KeyUp( KeyCode.LeftControl );
+            Press( KeyCode.Return );
+            until( "POINTS STANDINGS" );
+            Press( KeyCode.Return );
+            until( "Finished" );
+            Assert.Contains( "NEXT RACE\nMar 8\nTalladega", PlayerLoop.Screen() );
+            Assert.Equal( 1, GSProxy.gameState.GetSeasonProgress().GetCurrentEventIdx() );
+            int place = GSProxy.gameState.GetSeasonProgressPlayerViewModel().GetFinishPos( 0 );
+
+            PlayerLoop.Reset();
+            Example.Scenes.RegisterAll();
+            BootToUI();
+            Assert.Equal( place, GSProxy.gameState.GetSeasonProgressPlayerViewModel().GetFinishPos( 0 ) );
+            Assert.Equal( 1, GSProxy.gameState.GetSeasonProgress().GetCurrentEventIdx() );
+        }
 
         [Fact]
         public void The_rules_score_places_cut_the_chase_at_each_bracket_and_count_what_is_needed()

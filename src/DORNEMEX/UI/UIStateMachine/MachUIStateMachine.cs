@@ -6,9 +6,15 @@ using DORNEMEX.Platform.PC;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Common_Demo;
 using DORNEMEX.UI.Screens.Common_MachDriverSelection;
+using DORNEMEX.UI.Screens.Common_MachLeagueSelection;
+using DORNEMEX.UI.Screens.Common_MachRaceResults;
+using DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01;
 using DORNEMEX.UI.Screens.Common_MachMainMenu;
 using DORNEMEX.UI.Screens.Common_MachTitle;
 using DORNEMEX.UI.Screens.Common_MachTrackSelection;
+using DORNEMEX.UI.Screens.Common_PlayoffGrid;
+using DORNEMEX.UI.Screens.Common_SeasonStandings_Chase;
+using DORNEMEX.UI.Screens.Common_SeasonStandings_Points;
 using DORNEMEX.UI.Screens.Common_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Intro_UnknownController;
 using DORNEMEX.UI.Screens.Options_AgeVerification;
@@ -23,6 +29,7 @@ using DORNEMEX.UI.Screens.Options_MachSoundSettings;
 using DORNEMEX.UI.Screens.Options_MachVisualSettings;
 using DORNEMEX.UI.Screens.RaceLoader;
 using DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate;
+using DORNEMEX.Utility.MemCard;
 using UnityEngine;
 
 namespace DORNEMEX.UI.UIStateMachine
@@ -103,6 +110,9 @@ namespace DORNEMEX.UI.UIStateMachine
 					case Common_MachMainMenuReturn.ReturnValue.RACE_SPLITSCREEN:
 						yield return split_screen();
 						break;
+					case Common_MachMainMenuReturn.ReturnValue.CHAMPIONSHIP:
+						yield return championship();
+						break;
 					case Common_MachMainMenuReturn.ReturnValue.OPTIONS:
 						yield return options();
 						break;
@@ -124,6 +134,111 @@ namespace DORNEMEX.UI.UIStateMachine
 					yield break;
 				}
 				yield return races(1);
+			}
+		}
+
+		/// <summary>
+		/// A series, then its season; until cancel on the series goes back to the main menu.
+		/// Choosing a series whose season is over starts its next season.
+		/// </summary>
+		IEnumerator championship()
+		{
+			while (true)
+			{
+				var series = new Common_MachLeagueSelectionHandler();
+				yield return MachUIWindowManager.DoScreen(series);
+				Common_MachLeagueSelectionReturn choice = series.GetReturnValue();
+				if (choice.selection == Common_MachLeagueSelectionReturnValue.NONE)
+				{
+					yield break;
+				}
+				yield return LeagueManager.Instance.SetCurrentLeague(choice.GetLeague());
+				ISeasonProgress progress = GSProxy.gameState.GetSeasonProgress();
+				if (progress != null && progress.IsSeasonFinished())
+				{
+					GSProxy.gameState.StartSeason(choice.GetLeague());
+				}
+				yield return season();
+			}
+		}
+
+		/// <summary>
+		/// The schedule; leaving it goes on to the next event: the driver, the event's race, its
+		/// results, the standings and, in the chase, the playoff grid. Until the driver is not
+		/// chosen, or the season is over.
+		/// </summary>
+		IEnumerator season()
+		{
+			while (true)
+			{
+				yield return schedule();
+				if (GSProxy.gameState.GetSeasonProgress() != null && GSProxy.gameState.GetSeasonProgress().IsSeasonFinished())
+				{
+					yield break;
+				}
+				var driver = new Common_MachDriverSelectionHandler(0);
+				yield return MachUIWindowManager.DoScreen(driver);
+				if (driver.GetReturnValue().selection != Common_MachDriverSelectionReturn.ReturnValue.FORWARD)
+				{
+					yield break;
+				}
+				var season = (SeasonProgress)GSProxy.gameState.GetSeasonProgress() ?? GSProxy.gameState.StartSeason(LeagueManager.Instance.GetCurrentLeagueInfo().leagueType);
+				int event_idx = season.GetCurrentEventIdx();
+				yield return race(season.GetSeasonInfo().seasonEventList[event_idx].eventInfo.id, 1, null);
+				season.AddEventResults(DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler());
+				yield return MemCardSystem.Save();
+				yield return MachUIWindowManager.DoScreen(new Common_MachRaceResultsHandler(event_idx));
+				yield return standings();
+				if (GSProxy.gameState.GetSeasonProgressViewModel().IsChaseActive())
+				{
+					yield return MachUIWindowManager.DoScreen(new Common_PlayoffGridHandler());
+				}
+			}
+		}
+
+		/// <summary>
+		/// The running season's schedule, or the preview of the series' season before it starts;
+		/// accept on a raced event shows its results and comes back to it.
+		/// </summary>
+		IEnumerator schedule()
+		{
+			int selected = -1;
+			while (true)
+			{
+				LeagueType league = LeagueManager.Instance.GetCurrentLeagueInfo().leagueType;
+				var schedule = GSProxy.gameState.GetSeasonProgress() == null
+					? new Common_MachSeasonScheduleHandler_v01(GameDataProvider.loaded.leagues.Find(l => l.leagueType == league).season.id)
+					: new Common_MachSeasonScheduleHandler_v01(selected);
+				yield return MachUIWindowManager.DoScreen(schedule);
+				Common_MachSeasonScheduleReturn choice = schedule.GetReturnValue();
+				if (choice.selection != Common_MachSeasonScheduleReturn.ReturnValue.ACCEPT)
+				{
+					yield break;
+				}
+				selected = choice.event_index;
+				yield return MachUIWindowManager.DoScreen(new Common_MachRaceResultsHandler(selected));
+			}
+		}
+
+		/// <summary>
+		/// The points standings, and the chase standings as their returns lead.
+		/// </summary>
+		IEnumerator standings()
+		{
+			while (true)
+			{
+				var points = new Common_SeasonStandings_PointsHandler();
+				yield return MachUIWindowManager.DoScreen(points);
+				if (points.GetReturnValue().next_state != Common_SeasonStandings_PointsReturn.STATE.CHASE)
+				{
+					yield break;
+				}
+				var chase = new Common_SeasonStandings_ChaseHandler();
+				yield return MachUIWindowManager.DoScreen(chase);
+				if (chase.GetReturnValue().next_state != Common_SeasonStandings_ChaseReturn.STATE.POINTS)
+				{
+					yield break;
+				}
 			}
 		}
 
