@@ -1,3 +1,6 @@
+using System.Collections;
+using DORNEMEX.Utility.MemCard;
+
 namespace DORNEMEX.GameState
 {
 	/// <summary>
@@ -9,6 +12,15 @@ namespace DORNEMEX.GameState
 		public static GameState gameState = new GameState();
 
 		static TrackRecord s_cached_track_record;
+
+		/// <summary>
+		/// The career goes, and the save without it is written.
+		/// </summary>
+		public static IEnumerator ResetCareerData()
+		{
+			gameState.career = null;
+			yield return MemCardSystem.Save();
+		}
 
 		/// <summary>
 		/// Keeps a copy of the record as it is before a race, so the screens after it can count up

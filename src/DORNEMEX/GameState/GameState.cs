@@ -23,8 +23,14 @@ namespace DORNEMEX.GameState
 		ScenarioManager m_scenario_manager = new ScenarioManager();
 		public RollingSeasonTracker rollingSeasons = new RollingSeasonTracker();
 		public List<SeasonProgress> seasons = new List<SeasonProgress>();
+		public CareerProgress career;
 
 		public GameDataProvider GetGameDataProvider() { return GameDataProvider.loaded; }
+
+		/// <summary>
+		/// Null until a career is begun.
+		/// </summary>
+		public ICareerProgress GetCareerProgress() { return career; }
 
 		/// <summary>
 		/// The current series' season; null until it has been started.

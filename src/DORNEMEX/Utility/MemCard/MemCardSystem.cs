@@ -24,6 +24,11 @@ namespace DORNEMEX.Utility.MemCard
 		static readonly IMemCardTransport s_transport = new PCMemCardTransport();
 		static readonly JsonSerializerOptions s_options = new JsonSerializerOptions { IncludeFields = true };
 
+		/// <summary>
+		/// False on the game's first start, before anything has been saved.
+		/// </summary>
+		public static bool SaveExists() { return s_transport.SaveExists(BLOB_IDX); }
+
 		public static IEnumerator Save()
 		{
 			var data = new SaveData { version = SAVE_VERSION, playerState = GSProxy.playerState, gameState = GSProxy.gameState };
