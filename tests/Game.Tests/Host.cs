@@ -54,8 +54,14 @@ namespace Game.Tests
             PlayerLoop.RunUntil( () => UnityEngine.Time.frameCount - PlayerLoop.lastChangeFrame >= 20, 600 );
         }
 
+        /// <summary>As a player who has played before: a save is there, so the title leads to the main menu.</summary>
         protected void BootToTitle()
         {
+            if ( !DORNEMEX.Utility.MemCard.MemCardSystem.SaveExists() )
+            {
+                var write = new DORNEMEX.Platform.PC.PCMemCardTransport().Save( 0, "{\"version\":1,\"playerState\":{},\"gameState\":{}}" );
+                while ( write.MoveNext() ) { }
+            }
             BootToUI();
             Assert.True( RunUntilScreen( "PRESS ACCEPT TO START" ) );
             PlayerLoop.RunFrames( 30 );

@@ -20,9 +20,15 @@ namespace Game.Tests
         string save_file { get { return Path.Combine( DataDir, "SaveData", "savedata.dat" ); } }
 
         /// <summary>From the title to the options menu, with keys.</summary>
+        byte[] m_saved;
+
+        /// <summary>The save was written since the options opened.</summary>
+        bool saved_anew() { return !File.ReadAllBytes( save_file ).SequenceEqual( m_saved ); }
+
         void open_options()
         {
             BootToTitle();
+            m_saved = File.ReadAllBytes( save_file );
             Press( KeyCode.Return );
             Assert.True( RunUntilScreen( "[Selected]" ) );
             PlayerLoop.RunFrames( 20 );
@@ -65,12 +71,12 @@ namespace Game.Tests
             Assert.Equal( "Music: 80", row( "Music" ) );
             Press( KeyCode.RightArrow );
             Assert.Equal( -2.5f, DORNEMEXAudioMixerManager.GetVolume( DORNEMEXAudioMixerManager.Mixer.MAIN_MUSIC ) );
-            Assert.False( File.Exists( save_file ) );
+            Assert.False( saved_anew() );
             Press( KeyCode.Return );
             Assert.Contains( "Would you like to save your changes?", screen() );
             Press( KeyCode.Return, 60 );
             Assert.Equal( 9, settings.musicVolume );
-            Assert.True( File.Exists( save_file ) );
+            Assert.True( saved_anew() );
 
             choose( 3 );
             press( KeyCode.DownArrow, 1 );
@@ -102,7 +108,7 @@ namespace Game.Tests
             press( KeyCode.LeftArrow, 30 );
             Press( KeyCode.Return, 40 );
             Assert.Equal( 0.925f, settings.screenScaleFactor, 4 );
-            Assert.True( File.Exists( save_file ) );
+            Assert.True( saved_anew() );
         }
 
         [Fact]
@@ -123,7 +129,7 @@ namespace Game.Tests
             Assert.Contains( "Are you sure?", screen() );
             Press( KeyCode.Return, 60 );
             Assert.False( settings.playerAgeIsVerified );
-            Assert.True( File.Exists( save_file ) );
+            Assert.True( saved_anew() );
 
             choose( 4 );
             press( KeyCode.DownArrow, 2 );
@@ -172,7 +178,7 @@ namespace Game.Tests
             Press( KeyCode.Return );
             Press( KeyCode.Return, 60 );
             Assert.Equal( 0.6f, settings.steeringSensitivity, 4 );
-            Assert.True( File.Exists( save_file ) );
+            Assert.True( saved_anew() );
         }
 
         [Fact]
