@@ -12,6 +12,11 @@ using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.Screens.Common_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Common_MachMainMenu;
 using DORNEMEX.UI.Screens.Common_MachTitle;
+using DORNEMEX.UI.Screens.Intro_InputSelection;
+using DORNEMEX.UI.Screens.Intro_MachDifficultySelection;
+using DORNEMEX.UI.Screens.Intro_MachShowDriverLicense;
+using DORNEMEX.UI.Screens.Intro_MachShowSpeedPoints;
+using DORNEMEX.UI.Screens.Intro_MachWelcome;
 using DORNEMEX.UI.Screens.Intro_UnknownController;
 using DORNEMEX.UI.Screens.Options_AgeVerification;
 using DORNEMEX.UI.Screens.Options_ControllerMapping;
@@ -94,6 +99,13 @@ namespace Example
             } );
             screen<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>( build_demo_screen );
             screen<Common_MachMainMenu>( build_menu );
+            screen<Intro_InputSelection>( go => { } );
+            screen<Intro_MachDifficultySelection>( go => { } );
+            screen<Intro_MachWelcome>( go => { } );
+            screen<Intro_MachShowDriverLicense>( go => label( field<Animator>( go, "m_driver_license_popup" ).gameObject,
+                "YOUR DRIVER LICENSE. It shows who you are on the track: your name, your car and the series you race in." ) );
+            screen<Intro_MachShowSpeedPoints>( go => label( field<Animator>( go, "m_speed_points_popup" ).gameObject,
+                "SPEED POINTS. You earn them in every race you run; your profile shows how many you have." ) );
             screen<DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection>( go =>
                 SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_split_screen_displays", new[] { field<Text>( go, "m_split_screen_title" ).gameObject } ) );
             screen<DORNEMEX.UI.Screens.Common_MachTrackSelection.Common_MachTrackSelection>( go =>
@@ -301,7 +313,7 @@ namespace Example
             make( "UI", go =>
             {
                 go.AddComponent<UISceneWrangler>();
-                go.AddComponent<UIW_UIWorld>();
+                build_world( go.AddComponent<UIW_UIWorld>() );
                 go.AddComponent<MachUIStateMachine>();
             } );
             make( "Trackers", go =>
@@ -310,6 +322,17 @@ namespace Example
                 SerializedFields.Set( disabler, "m_fpsTracker", make( "FPSTracker", t => { }, go.transform ) );
                 SerializedFields.Set( disabler, "m_memTracker", make( "MemTracker", t => { }, go.transform ) );
             } );
+        }
+
+        /// <summary>The profile's speed points start faded out, and the arrow the intro points them out with hidden.</summary>
+        static void build_world( UIW_UIWorld world )
+        {
+            var group = (CanvasGroup)SerializedFields.Get( world, "m_profile_speed_points_group" );
+            group.alpha = 0f;
+            group.gameObject.SetActive( false );
+            var arrow = (GameObject)SerializedFields.Get( world, "m_profile_speed_points_arrow" );
+            label( arrow, "^ SPEED POINTS" );
+            arrow.SetActive( false );
         }
 
         /// <summary>Once the track scene is in, the loader hides the UI, stops the music and brings in the race camera.</summary>

@@ -32,12 +32,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 			m_anim_system = anim_system;
 			foreach (InputListDataElement card in cards)
 			{
-				var go = new GameObject(card.GetId());
-				go.transform.SetParent(m_card_container);
-				go.AddComponent<Image>().sprite = card.logo;
-				go.AddComponent<Text>().text = card.GetLabel();
-				go.AddComponent<Animator>();
-				m_card_objects.Add(go);
+				m_card_objects.Add(make_card(card));
 			}
 			m_selected = m_cards.FindIndex(c => c.GetId() == selected_id);
 			refresh();
@@ -59,6 +54,19 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 		public IEnumerator TransitionOff()
 		{
 			yield return m_anim_system.PlayTransition(new DORNEMEXAnimator(m_animator, "TransitionOff"));
+		}
+
+		/// <summary>
+		/// A card's object under the container: its logo, its title and its animator.
+		/// </summary>
+		protected virtual GameObject make_card(InputListDataElement card)
+		{
+			var go = new GameObject(card.GetId());
+			go.transform.SetParent(m_card_container);
+			go.AddComponent<Image>().sprite = card.logo;
+			go.AddComponent<Text>().text = card.GetLabel();
+			go.AddComponent<Animator>();
+			return go;
 		}
 
 		IEnumerator select(int step)

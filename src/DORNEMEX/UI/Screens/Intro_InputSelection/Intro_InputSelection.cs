@@ -15,7 +15,7 @@ namespace DORNEMEX.UI.Screens.Intro_InputSelection
 	{
 		private const string TITLE = "CHOOSE YOUR INPUT DEVICE";
 
-		private const string CONTOLLER_TITLE = "CONTOLLER";
+		private const string CONTOLLER_TITLE = "CONTROLLER";
 
 		private const string WHEEL_TITLE = "WHEEL";
 
