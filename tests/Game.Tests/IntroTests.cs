@@ -122,5 +122,34 @@ namespace Game.Tests
             Assert.True( m_done );
             Assert.DoesNotContain( "^ SPEED POINTS", screen() );
         }
+
+        [Fact]
+        public void The_first_start_shows_the_profile_screens_applies_the_choices_and_a_later_start_skips_them()
+        {
+            BootToUI();
+            Assert.True( RunUntilScreen( "PRESS ACCEPT TO START" ) );
+            PlayerLoop.RunFrames( 30 );
+            Press( KeyCode.Return );
+            Assert.True( RunUntilScreen( "CONTROLLER" ) );
+            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
+            Press( KeyCode.Return );
+            Assert.True( RunUntilScreen( "EXPERT" ) );
+            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
+            Press( KeyCode.RightArrow );
+            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.Return, 60 ); }
+            Assert.True( RunUntilScreen( "QUICK RACE" ) );
+            Assert.Equal( DORNEMEX.GameState.Settings.Experience.EXPERT, GSProxy.playerState.GetSettingsData().experience );
+            Assert.False( GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint );
+            Assert.True( DORNEMEX.Utility.MemCard.MemCardSystem.SaveExists() );
+
+            PlayerLoop.Reset();
+            Example.Scenes.RegisterAll();
+            BootToUI();
+            Assert.True( RunUntilScreen( "PRESS ACCEPT TO START" ) );
+            PlayerLoop.RunFrames( 30 );
+            Press( KeyCode.Return );
+            Assert.True( RunUntilScreen( "QUICK RACE" ) );
+            Assert.Equal( DORNEMEX.GameState.Settings.Experience.EXPERT, GSProxy.playerState.GetSettingsData().experience );
+        }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.GameState;
 using DORNEMEX.GameState.Settings;
+using DORNEMEX.Input;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Common_Demo;
@@ -16,6 +17,11 @@ using DORNEMEX.UI.Screens.Common_PlayoffGrid;
 using DORNEMEX.UI.Screens.Common_SeasonStandings_Chase;
 using DORNEMEX.UI.Screens.Common_SeasonStandings_Points;
 using DORNEMEX.UI.Screens.Common_MachAdjustSettings;
+using DORNEMEX.UI.Screens.Intro_InputSelection;
+using DORNEMEX.UI.Screens.Intro_MachDifficultySelection;
+using DORNEMEX.UI.Screens.Intro_MachShowDriverLicense;
+using DORNEMEX.UI.Screens.Intro_MachShowSpeedPoints;
+using DORNEMEX.UI.Screens.Intro_MachWelcome;
 using DORNEMEX.UI.Screens.Intro_UnknownController;
 using DORNEMEX.UI.Screens.Options_AgeVerification;
 using DORNEMEX.UI.Screens.Options_ControllerMapping;
@@ -69,8 +75,33 @@ namespace DORNEMEX.UI.UIStateMachine
 					Application.Quit();
 					yield break;
 				}
+				if (!MemCardSystem.SaveExists())
+				{
+					yield return first_start();
+				}
 				yield return main_menu();
 			}
+		}
+
+		/// <summary>
+		/// The player's profile on the game's first start: the controller or wheel, the driving
+		/// experience and what the career will show; then the save, so that later starts skip it.
+		/// </summary>
+		IEnumerator first_start()
+		{
+			var input = new Intro_InputSelectionHandler();
+			yield return MachUIWindowManager.DoScreen(input);
+			GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint = input.GetReturnValue().selection == Intro_InputSelectionReturn.ReturnValue.WHEEL;
+			var experience = new Intro_MachDifficultySelectionHandler();
+			yield return MachUIWindowManager.DoScreen(experience);
+			// The wheel's range set up just before stays.
+			int steering_range = GSProxy.playerState.GetSettingsData().steeringRange;
+			GSProxy.playerState.settings = Defaults.MakeDefaults((Experience)experience.GetReturnValue().selection);
+			GSProxy.playerState.settings.steeringRange = steering_range;
+			yield return MachUIWindowManager.DoScreen(new Intro_MachWelcomeHandler());
+			yield return MachUIWindowManager.DoScreen(new Intro_MachShowDriverLicenseHandler());
+			yield return MachUIWindowManager.DoScreen(new Intro_MachShowSpeedPointsHandler());
+			yield return MemCardSystem.Save();
 		}
 
 		/// <summary>
