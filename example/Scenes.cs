@@ -94,6 +94,17 @@ namespace Example
             } );
             screen<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>( build_demo_screen );
             screen<Common_MachMainMenu>( build_menu );
+            // The career's start: continue or reset, the contract's seat, its confirmation with a
+            // headshot slot per team member.
+            screen<DORNEMEX.UI.Screens.Career_ContinueMenu.Career_ContinueMenu>( build_menu );
+            screen<DORNEMEX.UI.Screens.Career_ContractSelection.Career_ContractSelection>( go =>
+            {
+                label( go, "SELECT CONTRACT" );
+                prompt( go, "m_custom_button", "USE CUSTOM CAR" );
+            } );
+            screen<DORNEMEX.UI.Screens.Career_ContractConfirmation.Career_ContractConfirmation>( go =>
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_roster_headshots", Array.ConvertAll( new[] { 1, 2, 3, 4 }, i =>
+                    make( "Headshot" + i, h => make( "Face", f => label( f, "[HEADSHOT]" ), h.AddComponent<Image>().transform ), go.transform ).GetComponent<Image>() ) ) );
             screen<DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection>( go =>
                 SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_split_screen_displays", new[] { field<Text>( go, "m_split_screen_title" ).gameObject } ) );
             screen<DORNEMEX.UI.Screens.Common_MachTrackSelection.Common_MachTrackSelection>( go =>

@@ -8,8 +8,15 @@ namespace DORNEMEX
 	/// </summary>
 	public static class CarAppearanceManager
 	{
+		/// <summary>
+		/// The player's custom persona drives the player's own car of the current series.
+		/// </summary>
 		public static List<CarAppearanceId> GetCarAppearancesForPersona(PersonaId id)
 		{
+			if (id == CustomPlayerPersona.CUSTOM_PERSONA_ID)
+			{
+				return new List<CarAppearanceId> { CarAppearanceId.GetLocalCustomAppearanceId(LeagueManager.Instance.GetCurrentLeagueInfo().leagueType) };
+			}
 			Persona persona = GameDataProvider.loaded.GetPersona(id);
 			return persona == null ? new List<CarAppearanceId>() : persona.appearances.ConvertAll(a => a.id);
 		}

@@ -43,6 +43,8 @@ namespace UnityEngine
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
+        /// <summary>A short sound over what plays; nothing to keep.</summary>
+        public void PlayOneShot( AudioClip clip ) { }
 
         internal override string screen_line() { return isPlaying ? "[music]" : null; }
     }

@@ -8,13 +8,8 @@ using DORNEMEX.UI.ElementControllers;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;
-using DORNEMEX.UI.Elements.BaseMachElements;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.MTGUI;
-using SRL.Utility.Coroutines;
 using DORNEMEX.Types;
-using DORNEMEX.Meta;
-using MonoSingleton_V2;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 
 namespace DORNEMEX.UI.Screens.Career_ContinueMenu {

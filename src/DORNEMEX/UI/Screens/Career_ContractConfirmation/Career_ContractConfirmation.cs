@@ -5,16 +5,12 @@ using System;
 using DORNEMEX;
 using DORNEMEX.UI.Screens.Step5b_CareerTeamSelect;
 using DORNEMEX.Types;
-using DORNEMEX.UI.MTGUI;
 using DORNEMEX.GameState;
-using DORNEMEX.Meta.GameDataLib.GameData;
 
 using UnityEngine.UI;
 
-using MonoSingleton_V2;
 
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.Screens.TransientHandlers.MachPersonaHeadshot;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.Utility;
 using DORNEMEX.Utility.Coroutines;

@@ -5,19 +5,13 @@ using System.Collections.Generic;
 using DORNEMEX;
 using DORNEMEX.UI.Screens.Step5b_CareerTeamSelect;
 using DORNEMEX.Types;
-using DORNEMEX.UI.MTGUI;
-using DORNEMEX.Meta.GameDataLib.GameData;
 
-using MonoSingleton_V2;
 
-using DORNEMEX.UI.Screens.Manager;
 
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.Screens.TransientHandlers.MachPersonaHeadshot;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.GameState;
 using DORNEMEX.Utility.Coroutines;
-using DORNEMEX.Meta;
 
 namespace DORNEMEX.UI.Screens.Career_ContractConfirmation {
 	public class Career_ContractConfirmationReturn : HandlerReturn {

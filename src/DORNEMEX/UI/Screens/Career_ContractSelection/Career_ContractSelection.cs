@@ -7,30 +7,18 @@ using DORNEMEX;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;
-using DORNEMEX.UI.Screens.Manager;
-using DORNEMEX.UI.Screens.TransientHandlers.MachPersonaHeadshot;
 using DORNEMEX.GameState;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.Meta;
 using DORNEMEX.Types;
-using DORNEMEX.Meta.GameDataLib.GameData;
 using DORNEMEX.UI.Screens.Step5b_CareerTeamSelect;
-using DORNEMEX.UI.Elements.BaseMachElements;
 using DORNEMEX.Utility;
 
 using UnityEngine.UI;
 
-using MonoSingleton_V2;
 
-using DORNEMEX.Meta.GameDataLib;
 
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
-using DORNEMEX.UI.MTGUI;
-using DORNEMEX.UI.Screens.Manager;
-using DORNEMEX.UI.Screens.Step5_DriverTeamCarSelect.Subscreen_DriverSelection;
-using DORNEMEX.UI.Screens.Step5_DriverTeamCarSelect.Subscreen_TeamSelection;
 
-using DORNEMEX.Meta.GameDataLib.GameData;
 
 namespace DORNEMEX.UI.Screens.Career_ContractSelection {
 	public class Career_ContractSelection : AMachScreen {

@@ -3,23 +3,16 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-using DORNEMEX.UI.Screens.Manager;
 using DORNEMEX.GameState;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.Screens.TransientHandlers.MachPersonaHeadshot;
 
 using DORNEMEX.Types;
 
-using DORNEMEX.UI.Screens.Step5_DriverTeamCarSelect.Subscreen_DriverSelection;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 
-using DORNEMEX.Meta.GameDataLib.GameData;
-using DORNEMEX.UI.Screens.Step5_DriverTeamCarSelect.Subscreen_TeamSelection;
 using DORNEMEX.UI.Screens.Step5b_CareerTeamSelect;
 using DORNEMEX.Utility.Coroutines;
-using DORNEMEX.UI.Screens.Popups.UnlockRewards;
-using DORNEMEX.Meta;
 
 namespace DORNEMEX.UI.Screens.Career_ContractSelection {
 	public class Career_ContractSelectionReturn : HandlerReturn {
