@@ -106,6 +106,17 @@ namespace Example
                 "YOUR DRIVER LICENSE. It shows who you are on the track: your name, your car and the series you race in." ) );
             screen<Intro_MachShowSpeedPoints>( go => label( field<Animator>( go, "m_speed_points_popup" ).gameObject,
                 "SPEED POINTS. You earn them in every race you run; your profile shows how many you have." ) );
+            // The career's start: continue or reset, the contract's seat, its confirmation with a
+            // headshot slot per team member.
+            screen<DORNEMEX.UI.Screens.Career_ContinueMenu.Career_ContinueMenu>( build_menu );
+            screen<DORNEMEX.UI.Screens.Career_ContractSelection.Career_ContractSelection>( go =>
+            {
+                label( go, "SELECT CONTRACT" );
+                prompt( go, "m_custom_button", "USE CUSTOM CAR" );
+            } );
+            screen<DORNEMEX.UI.Screens.Career_ContractConfirmation.Career_ContractConfirmation>( go =>
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_roster_headshots", Array.ConvertAll( new[] { 1, 2, 3, 4 }, i =>
+                    make( "Headshot" + i, h => make( "Face", f => label( f, "[HEADSHOT]" ), h.AddComponent<Image>().transform ), go.transform ).GetComponent<Image>() ) ) );
             screen<DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection>( go =>
                 SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_split_screen_displays", new[] { field<Text>( go, "m_split_screen_title" ).gameObject } ) );
             screen<DORNEMEX.UI.Screens.Common_MachTrackSelection.Common_MachTrackSelection>( go =>
