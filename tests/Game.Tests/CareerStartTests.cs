@@ -168,5 +168,27 @@ namespace Game.Tests
             Assert.True( PlayerLoop.RunUntil( () => m_done ) );
             Assert.Equal( Common_MachLeagueSelectionReturnValue.TRUCK, handler.GetReturnValue().selection );
         }
+
+        [Fact]
+        public void Career_from_the_main_menu_signs_the_player_with_a_team_and_then_offers_to_continue()
+        {
+            BootToTitle();
+            Press( KeyCode.Return );
+            until( "QUICK RACE" );
+            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
+            Press( KeyCode.Return );
+            until( "TEAMS INTERESTED" );
+            Press( KeyCode.Return );
+            until( "SELECT CONTRACT" );
+            Press( KeyCode.Return );
+            until( "CONFIRM SEASON 1 TRUCK SERIES CONTRACT" );
+            Press( KeyCode.Return );
+            until( "QUICK RACE" );
+            Assert.True( GSProxy.gameState.career.IsStarted() );
+            Assert.Equal( "Harbor Motorsports", GSProxy.gameState.career.GetCareerPlayerState().GetJoinedTeamByLeague( LeagueType.TRUCK ).teamName );
+            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
+            Press( KeyCode.Return );
+            until( "CONTINUE CAREER" );
+        }
     }
 }

@@ -5,6 +5,9 @@ using DORNEMEX.GameState.Settings;
 using DORNEMEX.Input;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.UI.MachUI;
+using DORNEMEX.UI.Screens.Career_ContinueMenu;
+using DORNEMEX.UI.Screens.Career_ContractConfirmation;
+using DORNEMEX.UI.Screens.Career_ContractSelection;
 using DORNEMEX.UI.Screens.Common_Demo;
 using DORNEMEX.UI.Screens.Common_MachDriverSelection;
 using DORNEMEX.UI.Screens.Common_MachLeagueSelection;
@@ -35,6 +38,7 @@ using DORNEMEX.UI.Screens.Options_MachSoundSettings;
 using DORNEMEX.UI.Screens.Options_MachVisualSettings;
 using DORNEMEX.UI.Screens.RaceLoader;
 using DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate;
+using DORNEMEX.UI.Screens.Step5b_CareerTeamSelect;
 using DORNEMEX.Utility.MemCard;
 using UnityEngine;
 
@@ -49,6 +53,8 @@ namespace DORNEMEX.UI.UIStateMachine
 	{
 		// The demo kiosk's scene runs the demo instead of the title and menus.
 		[SerializeField] bool m_demo;
+
+		bool m_signed;
 
 		readonly Queue<string> m_unknown_devices = new Queue<string>();
 		bool m_showing_unknown_device;
@@ -144,6 +150,9 @@ namespace DORNEMEX.UI.UIStateMachine
 					case Common_MachMainMenuReturn.ReturnValue.CHAMPIONSHIP:
 						yield return championship();
 						break;
+					case Common_MachMainMenuReturn.ReturnValue.CAREER:
+						yield return career();
+						break;
 					case Common_MachMainMenuReturn.ReturnValue.OPTIONS:
 						yield return options();
 						break;
@@ -165,6 +174,72 @@ namespace DORNEMEX.UI.UIStateMachine
 					yield break;
 				}
 				yield return races(1);
+			}
+		}
+
+		/// <summary>
+		/// A started career: continue, or reset and begin anew. A new career: the series, the
+		/// contract and its confirmation, after which the player drives for the team. Until cancel
+		/// goes back to the main menu; the career's calendar is not there yet, so continuing does too.
+		/// </summary>
+		IEnumerator career()
+		{
+			if (GSProxy.gameState.career != null && GSProxy.gameState.career.IsStarted())
+			{
+				var menu = new Career_ContinueMenuHandler();
+				yield return MachUIWindowManager.DoScreen(menu);
+				if (GSProxy.gameState.career != null || !menu.GetReturnValue().next_state)
+				{
+					yield break;
+				}
+			}
+			GSProxy.gameState.career = new CareerProgress();
+			yield return sign_contract();
+			if (!m_signed)
+			{
+				GSProxy.gameState.career = null;
+				yield break;
+			}
+			yield return MemCardSystem.Save();
+		}
+
+		/// <summary>
+		/// A series with teams that want the player, a seat in one of them and the contract's
+		/// confirmation; cancel steps back a screen, and out of the series. m_signed tells whether
+		/// the player joined the team.
+		/// </summary>
+		IEnumerator sign_contract()
+		{
+			m_signed = false;
+			while (true)
+			{
+				var series = new Career_TeamLeagueSelectionHandler();
+				yield return MachUIWindowManager.DoScreen(series);
+				if (series.GetReturnValue().selection == Common_MachLeagueSelectionReturnValue.NONE)
+				{
+					yield break;
+				}
+				yield return LeagueManager.Instance.SetCurrentLeague(series.GetReturnValue().GetLeague());
+				var seat = new TeamJoinParams();
+				while (true)
+				{
+					var contract = new Career_ContractSelectionHandler(seat);
+					yield return MachUIWindowManager.DoScreen(contract);
+					Career_ContractSelectionReturn chosen = contract.GetReturnValue();
+					if (chosen.selection != Career_ContractSelectionReturn.ReturnValue.FORWARD)
+					{
+						break;
+					}
+					seat = chosen.selectedTeamJoinParams;
+					var confirm = new Career_ContractConfirmationHandler(chosen.selectedTeam, seat.driver_to_replace);
+					yield return MachUIWindowManager.DoScreen(confirm);
+					if (confirm.GetReturnValue().accept)
+					{
+						GSProxy.gameState.career.JoinTeam(chosen.selectedTeam, seat.driver_to_replace, chosen.selectedCarAppearance);
+						m_signed = true;
+						yield break;
+					}
+				}
 			}
 		}
 
