@@ -1,22 +1,49 @@
+using System.Collections;
 using System.Collections.Generic;
 
 namespace DORNEMEX.GameState
 {
-	public interface ICareerProgress
+	public partial interface ICareerProgress
 	{
 		List<TeamDisplay> GetAvailableTeams(LeagueType league);
 		ICareerPlayerState GetCareerPlayerState();
 		int GetCurrentSeasonCount();
+		CareerProgressState GetCurrentState();
+		int GetCurrentWeek();
+		DayOfWeek GetCurrentDay();
+		CalendarDay[] GetNextWeeksSchedule();
+		LeagueType GetLeagueTypeForNextEvent();
+		bool IsPlayerInRace();
+		IEnumerator NotifyPreSeasonComplete();
+		IEnumerator NotifyReadyToRace();
+		IEnumerator NotifyEventComplete();
+		IEnumerator SimRace();
+		ISeasonProgress GetSeasonProgressByLeague(LeagueType league);
+		ISeasonProgressViewModel GetSeasonProgressViewModelByLeague(LeagueType league);
+		ISeasonProgressPlayerViewModel GetSeasonProgressPlayerViewModelByLeague(LeagueType league);
+		OfferDisplay GetOffer();
+		HotSeatOfferDisplay GetHotSeatOffer();
+		HotSeatOfferDisplay GetHotSeatResult();
+		IncentiveOfferDisplay GetIncentiveOffer();
+		IncentiveResultDisplay GetIncentiveResult();
+		SimResultDisplay GetSimResult();
 	}
 
-	public interface ICareerPlayerState
+	public partial interface ICareerPlayerState
 	{
 		int GetFans();
 		int GetMoney();
 		bool HasMomentum();
+		bool JustGainedMomentum();
 		int GetPlayerRank(LeagueType league);
 		List<TeamDisplay> GetJoinedTeams();
 		TeamDisplay GetJoinedTeamByLeague(LeagueType league);
+		HotSeatDisplay GetActiveHotSeat();
+		IncentiveDisplay GetCurrentIncentive(LeagueType league);
+		void AcceptIncentiveContract(IncentiveId id, LeagueType league);
+		bool PlayerIsInLeague(LeagueType league);
+		bool PlayerIsInHotSeatLeague();
+		LeagueType GetHotSeatLeague();
 	}
 
 	/// <summary>
@@ -30,7 +57,7 @@ namespace DORNEMEX.GameState
 		public CarAppearanceId appearance;
 	}
 
-	public class CareerPlayerState : ICareerPlayerState
+	public partial class CareerPlayerState : ICareerPlayerState
 	{
 		public int fans;
 		public int money;
@@ -70,7 +97,7 @@ namespace DORNEMEX.GameState
 	/// <summary>
 	/// The player's career: the seasons driven and what the player has earned.
 	/// </summary>
-	public class CareerProgress : ICareerProgress
+	public partial class CareerProgress : ICareerProgress
 	{
 		public int seasonCount = 1;
 		public CareerPlayerState playerState = new CareerPlayerState();

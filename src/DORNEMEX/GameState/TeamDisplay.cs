@@ -17,6 +17,6 @@ namespace DORNEMEX.GameState
 		[JsonInclude] public string description;
 		[JsonInclude] public List<PersonaId> memberIds;
 		[JsonIgnore] public List<IPersona> members;
-		[JsonIgnore] public LeagueType league;
+		[JsonInclude] public LeagueType league;
 	}
 }
