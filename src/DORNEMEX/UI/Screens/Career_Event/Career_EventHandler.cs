@@ -166,7 +166,7 @@ namespace DORNEMEX.UI.Screens.Career_Event
 						var sprog = career_progress.GetSeasonProgressByLeague(LeagueType.TRUCK);
 						var cur_evidx = SeasonProgressUtil.GetValidCurrentEventIndex(sprog);
 						var evinfo = sprog.GetSeasonInfo().seasonEventList[cur_evidx].eventInfo;
-						var eventHotSeatSearchHandler = new Career_EventHotSeat_Popup.Career_EventHotSeat_PopupHandler (evinfo);
+						var eventHotSeatSearchHandler = new Popups.Career_EventHotSeat_Popup.Career_EventHotSeat_PopupHandler (evinfo);
 						yield return MachUIWindowManager.DoScreen(eventHotSeatSearchHandler);
 
 						// This is the only way into OFFER_CHECKING. The hot seat search popup must
@@ -184,7 +184,7 @@ namespace DORNEMEX.UI.Screens.Career_Event
 						yield return set_up_main_display(should_show_main_display(state));
 						
 						var offer_display = career_progress.GetOffer();
-						var offerPopup = new Career_CheckingOffer_Popup.Career_CheckingOffer_PopupHandler(offer_display);
+						var offerPopup = new Popups.Career_CheckingOffer_Popup.Career_CheckingOffer_PopupHandler(offer_display);
 						yield return MachUIWindowManager.DoScreen(offerPopup);
 
 
@@ -205,7 +205,7 @@ namespace DORNEMEX.UI.Screens.Career_Event
 					{
 						yield return set_up_main_display(should_show_main_display(state));
 
-						var simResultPopup = new Career_SimResult_Popup.Career_SimResult_PopupHandler(career_progress.GetSimResult());
+						var simResultPopup = new Popups.Career_SimResult_Popup.Career_SimResult_PopupHandler(career_progress.GetSimResult());
 						yield return MachUIWindowManager.DoScreen(simResultPopup);
 
 						state = EventState.UPDATE_CALENDAR;
@@ -218,7 +218,7 @@ namespace DORNEMEX.UI.Screens.Career_Event
 						yield return set_up_main_display(should_show_main_display(state));
 
 						var hotSeatOffer = career_progress.GetHotSeatOffer();
-						var hotSeatPopup = new Career_HotSeatInfo_Popup.Career_HotSeatInfo_PopupHandler(hotSeatOffer);
+						var hotSeatPopup = new Popups.Career_HotSeatInfo_Popup.Career_HotSeatInfo_PopupHandler(hotSeatOffer);
 						yield return MachUIWindowManager.DoScreen(hotSeatPopup);
 
 						// if the player accepted the hot seat
@@ -252,7 +252,7 @@ namespace DORNEMEX.UI.Screens.Career_Event
 					{
 						var hotSeatResult = career_progress.GetHotSeatResult();
 
-						var hotSeatPopup = new Career_HotSeatInfo_Popup.Career_HotSeatInfo_PopupHandler(hotSeatResult);
+						var hotSeatPopup = new Popups.Career_HotSeatInfo_Popup.Career_HotSeatInfo_PopupHandler(hotSeatResult);
 						yield return MachUIWindowManager.DoScreen(hotSeatPopup);
 
 						yield return update_fans_and_money(hotSeatResult.fanFinish, hotSeatResult.moneyFinish);
@@ -290,12 +290,12 @@ namespace DORNEMEX.UI.Screens.Career_Event
 						var incentive_result = career_progress.GetIncentiveResult();
 						if (incentive_result.success)
 						{
-							var incentivePopup = new Career_IncentiveComplete_Popup.Career_IncentiveComplete_PopupHandler();
+							var incentivePopup = new Popups.Career_IncentiveComplete_Popup.Career_IncentiveComplete_PopupHandler();
 							yield return MachUIWindowManager.DoScreen(incentivePopup);
 						}
 						else
 						{
-							var incentivePopup = new Career_IncentiveCompleteFailure_Popup.Career_IncentiveCompleteFailure_PopupHandler();
+							var incentivePopup = new Popups.Career_IncentiveCompleteFailure_Popup.Career_IncentiveCompleteFailure_PopupHandler();
 							// The failure popup is shown when a completed contract was not a
 							// success.
 							yield return MachUIWindowManager.DoScreen(incentivePopup);
@@ -311,11 +311,11 @@ namespace DORNEMEX.UI.Screens.Career_Event
 						if (career_progress.GetCurrentSeasonCount() == 1
 						    && career_progress.GetSeasonProgressByLeague(LeagueType.TRUCK).GetCurrentEventIdx() == 0)
 						{
-							var incentiveExplanationPopup = new Career_IncentiveExplanation_Popup.Career_IncentiveExplanation_PopupHandler();
+							var incentiveExplanationPopup = new Popups.Career_IncentiveExplanation_Popup.Career_IncentiveExplanation_PopupHandler();
 							yield return MachUIWindowManager.DoScreen(incentiveExplanationPopup);
 						}
 
-						var incentiveSelectionPopup = new Career_IncentiveSelection_Popup.Career_IncentiveSelection_PopupHandler();
+						var incentiveSelectionPopup = new Popups.Career_IncentiveSelection_Popup.Career_IncentiveSelection_PopupHandler();
 						yield return MachUIWindowManager.DoScreen(incentiveSelectionPopup);
 
 						// the player made a selection
@@ -502,18 +502,18 @@ namespace DORNEMEX.UI.Screens.Career_Event
 					// The rival explanation follows this message, so the message itself is never
 					// marked as last.
 					var show_rival_explanation = (tweet.id == 152);
-					var tweetPopup = new Career_Tweet_Popup.Career_Tweet_PopupHandler(tweet, (!show_rival_explanation && next_tweet == null));
+					var tweetPopup = new Popups.Career_Tweet_Popup.Career_Tweet_PopupHandler(tweet, (!show_rival_explanation && next_tweet == null));
 					yield return MachUIWindowManager.DoScreen(tweetPopup);
 
 					if (show_rival_explanation)
 					{
-						var rivalHandler = new Career_RivalExplanation_Popup.Career_RivalExplanation_PopupHandler((next_tweet == null));
+						var rivalHandler = new Popups.Career_RivalExplanation_Popup.Career_RivalExplanation_PopupHandler((next_tweet == null));
 						yield return DORNEMEX.UI.MachUI.MachUIWindowManager.DoScreen(rivalHandler);
 					}
 				}
 				else
 				{
-					var bkMessageHandler = new Career_BKMessage.Career_BKMessageHandler(tweet, next_tweet == null);
+					var bkMessageHandler = new Popups.Career_BKMessage.Career_BKMessageHandler(tweet, next_tweet == null);
 					yield return MachUIWindowManager.DoScreen(bkMessageHandler);
 				}
 

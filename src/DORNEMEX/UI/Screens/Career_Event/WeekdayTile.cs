@@ -4,7 +4,6 @@ using DORNEMEX;
 using UnityEngine;
 using DORNEMEX.GameState;
 using UnityEngine.UI;
-using Assets.Scripts.DORNEMEX.LogicWrapper;
 
 namespace DORNEMEX.UI.Screens.Career_Event
 {
