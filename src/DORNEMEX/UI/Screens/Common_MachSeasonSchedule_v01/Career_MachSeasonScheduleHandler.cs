@@ -172,7 +172,7 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
             m_current_race_index = SeasonProgressUtil.GetValidCurrentEventIndex(selected_season_progress);
             // After the season ends, the current index is moved one past the last event so the
             // final race also counts as raced.
-            if(GSProxy.gameState.GetSeasonProgress().IsSeasonFinished())
+            if(selected_season_progress.IsSeasonFinished())
             {
                 m_current_race_index++;
             }

@@ -47,8 +47,8 @@ namespace DORNEMEX.UI.Screens.Common_SeasonStandings_Chase {
 		}
 
 		protected override IEnumerator mach_update() {
-			// FindIndex returns -1 when the requested league was filtered out, and ALT2 would then
-			// index the list with -1.
+			// -1 when the requested league was filtered out: ALT2 then names that league, still on
+			// screen, and ALT1 goes to the first in the list.
 			int current_league_idx = m_showable_leagues.FindIndex((x) => (x == m_current_league));
 
 			bool m_should_exit = false;
@@ -71,7 +71,7 @@ namespace DORNEMEX.UI.Screens.Common_SeasonStandings_Chase {
 				}
 				else if (m_input_state.ALT2_BTN) {
 					retVal.next_state = Career_SeasonStandings_ChaseReturn.STATE.POINTS;
-					retVal.league_selected = m_showable_leagues[current_league_idx];
+					retVal.league_selected = current_league_idx < 0 ? m_current_league : m_showable_leagues[current_league_idx];
 					SetReturnValue(retVal);
 
 					m_should_exit = true;
@@ -133,8 +133,8 @@ namespace DORNEMEX.UI.Screens.Common_SeasonStandings_Chase {
 				ISeasonProgress progress = get_career_progress().GetSeasonProgressByLeague((LeagueType)i);
 
 				// The progress null check keeps IsSeasonInChase from receiving null. Leagues
-				// already in the chase are left out of this list.
-				if (SeasonStandingsUtil.IsPlayerInvolvedInLeague((LeagueType)i) && progress != null && !SeasonProgressUtil.IsSeasonInChase(progress)) {
+				// without a chase, or already in it, are left out of this list.
+				if (SeasonStandingsUtil.IsPlayerInvolvedInLeague((LeagueType)i) && progress != null && progress.GetSeasonInfo().hasChase && !SeasonProgressUtil.IsSeasonInChase(progress)) {
 					m_showable_leagues.Add((LeagueType)i);
 				}
 			}

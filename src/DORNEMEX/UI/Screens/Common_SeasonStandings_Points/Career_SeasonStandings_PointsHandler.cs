@@ -52,8 +52,8 @@ public class Career_SeasonStandings_PointsHandler : AMachScreenHandler<Career_Se
 	}
 
 	protected override IEnumerator mach_update() {
-		// If the selected league is not showable, the index is -1; ALT2 could then read the list
-		// at -1.
+		// If the selected league is not showable, the index is -1: ALT2 then names that league,
+		// still on screen, and ALT1 goes to the first in the list.
 		int current_league_idx = m_showable_leagues.FindIndex((x) => (x == m_current_league));
 
 		bool should_exit = false;
@@ -79,7 +79,7 @@ public class Career_SeasonStandings_PointsHandler : AMachScreenHandler<Career_Se
 				// yet, and this is re-evaluated for each displayed league.
 				if (m_has_chase && !m_is_in_chase) {
 					retVal.next_state = Career_SeasonStandings_PointsReturn.STATE.CHASE;
-					retVal.league_selected = m_showable_leagues[current_league_idx];
+					retVal.league_selected = current_league_idx < 0 ? m_current_league : m_showable_leagues[current_league_idx];
 					SetReturnValue(retVal);
 
 					should_exit = true;
