@@ -21,7 +21,7 @@ namespace DORNEMEX.GameState
 		bool IsChaseActive();
 	}
 
-	public interface ISeasonProgressPlayerViewModel
+	public partial interface ISeasonProgressPlayerViewModel
 	{
 		int GetFinishPos(int event_idx);
 	}

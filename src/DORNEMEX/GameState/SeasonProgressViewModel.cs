@@ -205,7 +205,7 @@ namespace DORNEMEX.GameState
 		}
 	}
 
-	public class SeasonProgressPlayerViewModel : ISeasonProgressPlayerViewModel
+	public partial class SeasonProgressPlayerViewModel : ISeasonProgressPlayerViewModel
 	{
 		readonly SeasonProgress m_progress;
 

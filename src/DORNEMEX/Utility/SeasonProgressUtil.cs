@@ -2,7 +2,7 @@ using DORNEMEX.GameState;
 
 namespace DORNEMEX.Utility
 {
-	public static class SeasonProgressUtil
+	public static partial class SeasonProgressUtil
 	{
 		/// <summary>
 		/// The current event, or the last once the season is finished.

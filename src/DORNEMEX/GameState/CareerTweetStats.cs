@@ -1,0 +1,78 @@
+using System.Linq;
+
+namespace DORNEMEX.GameState
+{
+	public partial interface ICareerProgress
+	{
+		int CalcTotalWins();
+		int GetCurrentSeasonCount(LeagueType league);
+		int GetRecentIncidentCount();
+		PersonaId GetRandomRecentIncidentWith();
+		bool HadAnIncidentWith(PersonaId persona);
+		int GetRivalCountAtAngerLevel(int anger_level, LeagueType league);
+		int GetRivalCountByAngerLevel(int anger_level, LeagueType league);
+		int GetRivalCountByAngerLevelInAnyLeague(int anger_level);
+	}
+
+	public partial interface ICareerPlayerState
+	{
+		TeamDisplay GetJoinedTeamByLeagueInRecentSeason(LeagueType league);
+		float GetRecentPosUpRaceTimeDelta();
+		float GetRecentPosDownRaceTimeDelta();
+	}
+
+	/// <summary>
+	/// What the career's news feed asks of the career, from what the career keeps: the season of
+	/// each series under way, with its finishing orders. A race keeps no incidents and makes no
+	/// rivals, so those members answer from an empty record: no incidents, no rivals.
+	/// </summary>
+	public partial class CareerProgress
+	{
+		/// <summary>
+		/// The player's wins in the seasons the career holds: each series' current season, as
+		/// earlier seasons are not kept.
+		/// </summary>
+		public int CalcTotalWins()
+		{
+			return seasons.Sum(s => s.finishes.Count(f => f.Count > 0 && f[0] == SeasonProgress.PLAYER));
+		}
+
+		/// <summary>
+		/// Every series starts a season with each season of the career, so a series' count is the
+		/// career's once the career holds a season of it; 0 before.
+		/// </summary>
+		public int GetCurrentSeasonCount(LeagueType league) { return seasons.Exists(s => s.league == league) ? seasonCount : 0; }
+
+		public int GetRecentIncidentCount() { return 0; }
+
+		/// <summary>
+		/// No one: there is no recent incident.
+		/// </summary>
+		public PersonaId GetRandomRecentIncidentWith() { return PersonaId.INVALID_PERSONA_ID; }
+
+		public bool HadAnIncidentWith(PersonaId persona) { return false; }
+
+		public int GetRivalCountAtAngerLevel(int anger_level, LeagueType league) { return 0; }
+
+		public int GetRivalCountByAngerLevel(int anger_level, LeagueType league) { return 0; }
+
+		public int GetRivalCountByAngerLevelInAnyLeague(int anger_level) { return 0; }
+	}
+
+	public partial class CareerPlayerState
+	{
+		/// <summary>
+		/// Null: the career keeps the team the player drives for now in each series, not the one
+		/// of last season.
+		/// </summary>
+		public TeamDisplay GetJoinedTeamByLeagueInRecentSeason(LeagueType league) { return null; }
+
+		/// <summary>
+		/// -1, no position changed hands: a race keeps its finishing order only, no gaps between
+		/// the cars.
+		/// </summary>
+		public float GetRecentPosUpRaceTimeDelta() { return -1f; }
+
+		public float GetRecentPosDownRaceTimeDelta() { return -1f; }
+	}
+}
