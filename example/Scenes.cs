@@ -189,6 +189,52 @@ namespace Example
                 prompt( go, "m_league_button", "SERIES" );
                 SerializedFields.Set( field<MachPlayoffHorizontalListController>( go, "m_chase_list" ), "m_card_prefab", make( "PlayoffCard", c => c.AddComponent<MachPlayoffCardVisualElement>() ).GetComponent<MachPlayoffCardVisualElement>() );
             } );
+            // The career's popups: the words of their art are labels; the texts their handlers fill,
+            // a guest drive's prompts, the tweet's text panel with its body, the incentive cards.
+            screen<DORNEMEX.UI.Screens.Popups.Career_EventHotSeat_Popup.Career_EventHotSeat_Popup>( go =>
+                label( go, "HOT SEAT: A TEAM IN ANOTHER SERIES MAY NEED A DRIVER THIS WEEK" ) );
+            screen<DORNEMEX.UI.Screens.Popups.Career_CheckingOffer_Popup.Career_CheckingOffer_Popup>( go =>
+            {
+                label( go, "CHECKING FOR OFFERS" );
+                label( field<GameObject>( go, "m_dots" ), "..." );
+            } );
+            screen<DORNEMEX.UI.Screens.Popups.Career_HotSeatInfo_Popup.Career_HotSeatInfo_Popup>( go => label( go, "HOT SEAT" ) );
+            screen<DORNEMEX.UI.Screens.Popups.Career_SimResult_Popup.Career_SimResult_Popup>( go =>
+                field<Text>( go, "m_title_text" ).rectTransform.sizeDelta = new Vector2( 600f, 80f ) );
+            screen<DORNEMEX.UI.Screens.Popups.Career_IncentiveExplanation_Popup.Career_IncentiveExplanation_Popup>( go =>
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_displays", new[]
+                {
+                    make( "Page1", p => label( p, "INCENTIVE CONTRACTS\nYour team will pay a bonus if you meet its goals over the next races." ), go.transform ),
+                    make( "Page2", p => label( p, "CHOOSE A CONTRACT\nEasy, normal or challenging: the harder the goals, the bigger the payout." ), go.transform ),
+                } ) );
+            screen<DORNEMEX.UI.Screens.Popups.Career_IncentiveSelection_Popup.Career_IncentiveSelection_Popup>( go =>
+            {
+                label( go, "SELECT AN INCENTIVE CONTRACT" );
+                SerializedFields.Set( field<IncentiveContractSelectionHorizontalListController>( go, "m_list_controller" ), "m_card_prefab",
+                    make( "IncentiveCard", c => c.AddComponent<IncentiveContractButton>() ).GetComponent<IncentiveContractButton>() );
+                Text captioned( string caption ) => make( caption, c =>
+                {
+                    label( c, caption );
+                    make( "Value", v => v.AddComponent<Text>(), c.transform );
+                }, go.transform ).transform.GetChild( 0 ).GetComponent<Text>();
+                var screen = go.GetComponent<MonoBehaviour>();
+                SerializedFields.Set( screen, "m_current_place", captioned( "CURRENT PLACE" ) );
+                var better = captioned( "FINISH HIGHER FOR A BIGGER PAYOUT" );
+                SerializedFields.Set( screen, "m_higher_place_requirement", better );
+                SerializedFields.Set( screen, "m_better_display_items", new[] { better.transform.parent.gameObject } );
+            } );
+            screen<DORNEMEX.UI.Screens.Popups.Career_IncentiveComplete_Popup.Career_IncentiveComplete_Popup>( go => label( go, "INCENTIVE CONTRACT COMPLETE" ) );
+            screen<DORNEMEX.UI.Screens.Popups.Career_IncentiveCompleteFailure_Popup.Career_IncentiveCompleteFailure_Popup>( go => label( go, "INCENTIVE CONTRACT FAILED" ) );
+            screen<DORNEMEX.UI.Screens.Popups.Career_Tweet_Popup.Career_Tweet_Popup>( go =>
+            {
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_text_body_text",
+                    make( "Body", b => b.AddComponent<Text>(), field<GameObject>( go, "m_text_display" ).transform ).GetComponent<Text>() );
+                label( field<GameObject>( go, "m_video_display" ), "VIDEO MESSAGE" );
+                prompt( go, "m_back_button", "Back" );
+            } );
+            screen<DORNEMEX.UI.Screens.Popups.Career_RivalExplanation_Popup.Career_RivalExplanation_Popup>( go =>
+                label( go, "RIVALS\nTrade paint with a driver too often and he becomes your rival: rivals race you harder, and the fans love it." ) );
+            screen<DORNEMEX.UI.Screens.Popups.Career_BKMessage.Career_BKMessage>( go => label( go, "TEAM MESSAGE" ) );
             screen<MachPopup>( go => { } );
             screen<DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate.SplitScreen_RollingSeasonUpdate>( go => SerializedFields.Set( go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>(), "m_season_displays", Array.ConvertAll( new[] { "Player1", "Player2" }, n => make( n, p => p.AddComponent<RollingSeasonPointsDisplay>(), go.transform ).GetComponent<RollingSeasonPointsDisplay>() ) ) );
             screen<Intro_UnknownController>( go => label( field<Text>( go, "m_main_text" ).gameObject,

@@ -87,6 +87,7 @@ namespace UnityEngine
             if ( parent != null ) { dst.transform.SetParent( parent ); }
             dst.transform.localPosition = src.transform.localPosition;
             dst.transform.localScale = src.transform.localScale;
+            if ( src.transform is RectTransform src_rect && dst.transform is RectTransform dst_rect ) { dst_rect.sizeDelta = src_rect.sizeDelta; }
             map[src] = dst;
             map[src.transform] = dst.transform;
             foreach ( Component c in src.components.Skip( 1 ) )

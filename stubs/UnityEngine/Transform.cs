@@ -1,4 +1,4 @@
-// Stand-in for Unity's Transform and RectTransform: the hierarchy and local position and scale.
+// Stand-in for Unity's Transform and RectTransform: the hierarchy, local position and scale, and a rectangle's size.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -46,5 +46,8 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
+
+        /// <summary>The rectangle's size is its sizeDelta, as when the anchors meet.</summary>
+        public Rect rect { get { return new Rect( -sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y ); } }
     }
 }

@@ -12,8 +12,8 @@ namespace DORNEMEX.UI.Elements
 	}
 
 	/// <summary>
-	/// A button's icon with what the button does; the settings take effect on UpdateData, hiding
-	/// and showing at once.
+	/// A button's icon with what the button does: the text shows as it is set, the rest of the
+	/// settings on UpdateData; hiding and showing at once.
 	/// </summary>
 	public class MUI_ButtonPrompt : MonoBehaviour
 	{
@@ -25,7 +25,11 @@ namespace DORNEMEX.UI.Elements
 
 		bool m_hidden;
 
-		public void SetButtonPromptText(string text) { buttonPromptText = text; }
+		public void SetButtonPromptText(string text)
+		{
+			buttonPromptText = text;
+			m_text.text = text;
+		}
 
 		public void SetHidden(bool hidden)
 		{

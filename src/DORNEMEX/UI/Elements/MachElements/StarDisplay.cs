@@ -22,6 +22,14 @@ namespace DORNEMEX.UI.Elements.MachElements
 			m_player_rank.text = "YOUR RANK " + make_stars(player_rank);
 		}
 
+		/// <summary>
+		/// The team's stars alone, where the player's rank is not shown.
+		/// </summary>
+		public void SetStars(int stars)
+		{
+			m_stars.text = make_stars(stars);
+		}
+
 		static string make_stars(int stars)
 		{
 			stars = System.Math.Min(System.Math.Max(stars, 0), MAX_STARS);

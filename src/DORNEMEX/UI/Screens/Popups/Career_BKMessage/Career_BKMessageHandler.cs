@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DORNEMEX.UI.MachUI;
+using DORNEMEX.Utility;
 
 namespace DORNEMEX.UI.Screens.Popups.Career_BKMessage
 {

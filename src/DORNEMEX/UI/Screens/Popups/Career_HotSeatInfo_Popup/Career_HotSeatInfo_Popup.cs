@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DORNEMEX.Common.Data;
-using DORNEMEX.Common.Data.Telemetry;
 using DORNEMEX.GameState;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Elements;

@@ -3,7 +3,6 @@ using UnityEngine;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.GameState;
 using DORNEMEX.UI.Elements.MachElements;
-using DORNEMEX.UI.Atlases;
 
 namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveCompleteFailure_Popup
 {

@@ -2,13 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DORNEMEX.Common.Data;
-using DORNEMEX.Common.Data.Telemetry;
 using DORNEMEX.GameState;
 using DORNEMEX.Utility;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Elements.MachElements;
-using DORNEMEX.UI.Atlases;
 
 namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveComplete_Popup
 {
@@ -47,7 +44,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveComplete_Popup
         private const string ANIM_TRANSITION_OFF = "TransitionOff";
 
         private const string SUCCESS_BLURB = "\"You have successfully completed all incentive contract goals. Keep up the good work out there!\"";
-        private const string FAILURE_BLURB = "\"Unfortunately you didn't completed all incentive contract goals. Better luck next time.\"";
+        private const string FAILURE_BLURB = "\"Unfortunately you didn't complete all incentive contract goals. Better luck next time.\"";
 
         protected override void mach_init()
         {

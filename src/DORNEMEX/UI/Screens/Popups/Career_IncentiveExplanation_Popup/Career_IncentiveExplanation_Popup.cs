@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using DORNEMEX.Common.UI;
-
 namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveExplanation_Popup {
 	/// <summary>
 	/// Popup that shows one of several explanation pages, chosen by index through the "SetDisplay"

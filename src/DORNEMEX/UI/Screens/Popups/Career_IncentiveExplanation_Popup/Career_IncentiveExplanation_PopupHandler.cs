@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DORNEMEX.Common.UI;
 
 namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveExplanation_Popup {
 	public class Career_IncentiveExplanation_PopupReturn : HandlerReturn {

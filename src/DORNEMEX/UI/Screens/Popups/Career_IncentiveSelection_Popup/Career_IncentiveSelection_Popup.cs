@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using DORNEMEX.Common.UI;
 using DORNEMEX.Utility;
 using DORNEMEX.GameState;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DORNEMEX.Common.UI;
 using DORNEMEX.GameState;
 using DORNEMEX.Utility;
 using DORNEMEX.Types;
@@ -77,7 +76,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveSelection_Popup {
 		/// <summary>
 		/// Lists the track names of the next contract_length events, starting at the current event
 		/// and separated by commas. For example, a length of 3 gives "Upcoming Tracks:  A, B, C".
-		/// There must be at least contract_length events left in the season list.
+		/// Near the season's end it lists only the events left.
 		/// </summary>
 		private string create_track_subtitle( int contract_length ) {
 
@@ -85,6 +84,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveSelection_Popup {
 
 			int current_event_index = SeasonProgressUtil.GetValidCurrentEventIndex( selected_league_progress );
 			List<SeasonEvent> event_list = selected_league_progress.GetSeasonInfo().seasonEventList;
+			contract_length = System.Math.Min( contract_length, event_list.Count - current_event_index );
 
 			string subtitle = "Upcoming Tracks:  ";
 

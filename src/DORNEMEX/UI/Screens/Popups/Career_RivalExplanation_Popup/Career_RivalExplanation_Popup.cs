@@ -2,10 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using DORNEMEX.Common.UI;
-
-using Elements_MUI_ButtonListData = DORNEMEX.UI.Elements.MUI_ButtonListData;
-
 namespace DORNEMEX.UI.Screens.Popups.Career_RivalExplanation_Popup {
 	/// <summary>
 	/// Rival explanation popup. It only plays its transition animations.

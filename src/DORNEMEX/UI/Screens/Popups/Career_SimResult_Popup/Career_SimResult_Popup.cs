@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using DORNEMEX.Common.UI;
 using DORNEMEX.Utility;
 
 namespace DORNEMEX.UI.Screens.Popups.Career_SimResult_Popup {

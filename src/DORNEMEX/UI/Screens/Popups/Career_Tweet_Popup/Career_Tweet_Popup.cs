@@ -2,10 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using DORNEMEX.Common.UI;
-using DORNEMEX.Common.UI.Elements;
-
-
 namespace DORNEMEX.UI.Screens.Popups.Career_Tweet_Popup {
 	/// <summary>
 	/// Driver social-media post popup. It shows either a text body or a video prompt.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DORNEMEX.Common.UI;
 
 
 namespace DORNEMEX.UI.Screens.Popups.Career_Tweet_Popup {
