@@ -235,6 +235,10 @@ namespace Example
             screen<DORNEMEX.UI.Screens.Popups.Career_RivalExplanation_Popup.Career_RivalExplanation_Popup>( go =>
                 label( go, "RIVALS\nTrade paint with a driver too often and he becomes your rival: rivals race you harder, and the fans love it." ) );
             screen<DORNEMEX.UI.Screens.Popups.Career_BKMessage.Career_BKMessage>( go => label( go, "TEAM MESSAGE" ) );
+            screen<DORNEMEX.UI.Screens.Career_Event.Career_Event>( go => SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_weekday_tiles",
+                Array.ConvertAll( new[] { "MON", "TUE", "WED", "THU", "FRI", "SAT", "SUN" }, day => make( day, t =>
+                    label( field<Text>( t.AddComponent<DORNEMEX.UI.Screens.Career_Event.WeekdayTile>().gameObject, "m_weekday_title" ).gameObject, day ), go.transform )
+                    .GetComponent<DORNEMEX.UI.Screens.Career_Event.WeekdayTile>() ) ) );
             screen<MachPopup>( go => { } );
             screen<DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate.SplitScreen_RollingSeasonUpdate>( go => SerializedFields.Set( go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>(), "m_season_displays", Array.ConvertAll( new[] { "Player1", "Player2" }, n => make( n, p => p.AddComponent<RollingSeasonPointsDisplay>(), go.transform ).GetComponent<RollingSeasonPointsDisplay>() ) ) );
             screen<Intro_UnknownController>( go => label( field<Text>( go, "m_main_text" ).gameObject,

@@ -170,7 +170,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Career_from_the_main_menu_signs_the_player_with_a_team_and_then_offers_to_continue()
+        public void Career_from_the_main_menu_signs_the_player_with_a_team_and_after_a_restart_offers_to_continue()
         {
             BootToTitle();
             Press( KeyCode.Return );
@@ -183,9 +183,15 @@ namespace Game.Tests
             Press( KeyCode.Return );
             until( "CONFIRM SEASON 1 TRUCK SERIES CONTRACT" );
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            until( "NEXT RACE" );
             Assert.True( GSProxy.gameState.career.IsStarted() );
             Assert.Equal( "Harbor Motorsports", GSProxy.gameState.career.GetCareerPlayerState().GetJoinedTeamByLeague( LeagueType.TRUCK ).teamName );
+
+            PlayerLoop.Reset();
+            Example.Scenes.RegisterAll();
+            BootToTitle();
+            Press( KeyCode.Return );
+            until( "QUICK RACE" );
             for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             until( "CONTINUE CAREER" );

@@ -53,7 +53,7 @@ namespace DORNEMEX.GameState
 		static readonly LeagueType[] DAY_LEAGUES = { LeagueType.TRUCK, LeagueType.XFINITY, LeagueType.CUP };
 		const DayOfWeek FIRST_DAY = DayOfWeek.FRIDAY;
 		const int INCENTIVE_RACES = 3;
-		const int HOT_SEAT_GOAL = 5;
+		const int HOT_SEAT_GOAL = 4;
 		const int FANS_PER_PLACE = 100;
 
 		public CareerProgressState state = CareerProgressState.PRE_SEASON;
@@ -184,7 +184,7 @@ namespace DORNEMEX.GameState
 			HotSeatDisplay hot_seat = playerState.activeHotSeat;
 			if (hot_seat != null)
 			{
-				bool success = place <= hot_seat.finishPosGoal;
+				bool success = place - 1 <= hot_seat.finishPosGoal;
 				playerState.money += success ? hot_seat.payout : 0;
 				hotSeatResult = hot_seat_display(league, hot_seat.team, hot_seat.finishPosGoal, hot_seat.payout, HotSeatOfferType.HST_RESULT);
 				hotSeatResult.success = success;
@@ -316,9 +316,9 @@ namespace DORNEMEX.GameState
 			return new IncentiveOfferDisplay
 			{
 				teamLogo = team.teamLogo,
-				easyIncentive = make_incentive("EASY", team, 1000, 6),
-				mediumIncentive = make_incentive("NORMAL", team, 2500, 3, 6),
-				hardIncentive = make_incentive("CHALLENGING", team, 5000, 1, 3),
+				easyIncentive = make_incentive("EASY", team, 1000, 5),
+				mediumIncentive = make_incentive("NORMAL", team, 2500, 2, 5),
+				hardIncentive = make_incentive("CHALLENGING", team, 5000, 0, 2),
 				currentStandingsPos = pos,
 				canUpgradePayout = pos > 0,
 				nextUpgradeStandingsPos = System.Math.Max(0, pos - 1),
@@ -366,7 +366,7 @@ namespace DORNEMEX.GameState
 			for (int i = 0; i < incentive.goals.Length; ++i)
 			{
 				IncentiveGoal goal = incentive.goals[i];
-				goal.successes += place <= goal.finishPos ? 1 : 0;
+				goal.successes += place - 1 <= goal.finishPos ? 1 : 0;
 				incentiveResult.goals[i].currentGoal = copy(goal);
 			}
 			incentiveResult.currentNumberOfRacesCompleted = incentive.numberOfRacesCompleted;

@@ -65,12 +65,14 @@ namespace DORNEMEX.GameState
 	public class HotSeatDisplay
 	{
 		public TeamDisplay team;
+		// 0-based, as the goal's description counts.
 		public int finishPosGoal;
 		public int payout;
 	}
 
 	/// <summary>
-	/// One goal of an incentive contract: finishing in the top N, and how often it was done.
+	/// One goal of an incentive contract: a finish at finishPos or better (0 for a win), and how
+	/// often it was done.
 	/// </summary>
 	public class IncentiveGoal
 	{

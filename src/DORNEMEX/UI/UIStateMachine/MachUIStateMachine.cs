@@ -8,6 +8,7 @@ using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Career_ContinueMenu;
 using DORNEMEX.UI.Screens.Career_ContractConfirmation;
 using DORNEMEX.UI.Screens.Career_ContractSelection;
+using DORNEMEX.UI.Screens.Career_Event;
 using DORNEMEX.UI.Screens.Common_Demo;
 using DORNEMEX.UI.Screens.Common_MachDriverSelection;
 using DORNEMEX.UI.Screens.Common_MachLeagueSelection;
@@ -188,32 +189,148 @@ namespace DORNEMEX.UI.UIStateMachine
 			{
 				var menu = new Career_ContinueMenuHandler();
 				yield return MachUIWindowManager.DoScreen(menu);
-				if (GSProxy.gameState.career != null || !menu.GetReturnValue().next_state)
+				if (!menu.GetReturnValue().next_state)
 				{
+					yield break;
+				}
+				if (GSProxy.gameState.career != null)
+				{
+					yield return career_season();
 					yield break;
 				}
 			}
 			GSProxy.gameState.career = new CareerProgress();
-			yield return sign_contract();
+			yield return sign_contract(() => new Career_TeamLeagueSelectionHandler());
 			if (!m_signed)
 			{
 				GSProxy.gameState.career = null;
 				yield break;
 			}
+			GSProxy.gameState.career.StartSeason();
 			yield return MemCardSystem.Save();
+			yield return career_season();
 		}
 
 		/// <summary>
-		/// A series with teams that want the player, a seat in one of them and the contract's
-		/// confirmation; cancel steps back a screen, and out of the series. m_signed tells whether
-		/// the player joined the team.
+		/// The career's schedule, then its calendar; each race the player runs there is followed by
+		/// its results and the standings, and then the calendar again. After the season the player
+		/// signs for the next one. Until the calendar is left for the main menu.
 		/// </summary>
-		IEnumerator sign_contract()
+		IEnumerator career_season()
+		{
+			yield return career_schedule();
+			while (true)
+			{
+				var calendar = new Career_EventHandler();
+				yield return MachUIWindowManager.DoScreen(calendar);
+				CareerProgress career = GSProxy.gameState.career;
+				if (career.GetCurrentState() == CareerProgressState.POST_SEASON)
+				{
+					yield return sign_contract(() => new Career_ContractLeagueSelectionHandler());
+					if (!m_signed)
+					{
+						yield break;
+					}
+					career.StartSeason();
+					yield return MemCardSystem.Save();
+					continue;
+				}
+				if (calendar.GetReturnValue().back)
+				{
+					yield break;
+				}
+				yield return career_race();
+			}
+		}
+
+		/// <summary>
+		/// The career's season schedule, the series in turn; a raced event shows its results.
+		/// </summary>
+		IEnumerator career_schedule()
+		{
+			var schedule = new Career_SeasonScheduleHandler();
+			while (true)
+			{
+				yield return MachUIWindowManager.DoScreen(schedule);
+				Career_SeasonScheduleReturn choice = schedule.GetReturnValue();
+				if (choice.selection != Career_SeasonScheduleReturn.ReturnValue.ACCEPT)
+				{
+					yield break;
+				}
+				yield return career_results(choice.series_selected, choice.event_index);
+				schedule = new Career_SeasonScheduleHandler(choice.event_index, choice.series_selected);
+			}
+		}
+
+		IEnumerator career_results(LeagueType league, int event_idx)
+		{
+			ICareerProgress career = GSProxy.gameState.GetCareerProgress();
+			yield return MachUIWindowManager.DoScreen(new Common_MachRaceResultsHandler(event_idx, career.GetSeasonProgressByLeague(league), career.GetSeasonProgressViewModelByLeague(league)));
+		}
+
+		/// <summary>
+		/// Today's race in the player's car of the series (the team's, or the guest drive's), then
+		/// its results, the standings, and the playoff grid while a chase the player is in is on.
+		/// </summary>
+		IEnumerator career_race()
+		{
+			CareerProgress career = GSProxy.gameState.career;
+			LeagueType league = career.GetLeagueTypeForNextEvent();
+			ISeasonProgress season = career.GetSeasonProgressByLeague(league);
+			int event_idx = season.GetCurrentEventIdx();
+			HotSeatDisplay hot_seat = career.playerState.activeHotSeat;
+			JoinedTeam joined = career.playerState.joinedTeams.Find(j => j.league == league);
+			PersonaId driver = hot_seat != null ? hot_seat.team.memberIds[hot_seat.team.memberIds.Count - 1] : joined.driver;
+			CarAppearanceId appearance = hot_seat != null ? CarAppearanceManager.GetDefaultCarAppearanceForPersona(driver) : joined.appearance;
+			ISelectedDriverInfo own = GSProxy.gameState.GetSelectedDrivers()[0];
+			PersonaId own_driver = own.base_persona_id;
+			CarAppearanceId own_appearance = own.appearance_id;
+			GSProxy.gameState.GetSelectedDrivers().Set(0, driver, appearance);
+			yield return LeagueManager.Instance.SetCurrentLeague(league);
+			yield return race(season.GetSeasonInfo().seasonEventList[event_idx].eventInfo.id, 1, null);
+			GSProxy.gameState.GetSelectedDrivers().Set(0, own_driver, own_appearance);
+			career.OnPlayerRace(DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler());
+			yield return MemCardSystem.Save();
+			yield return career_results(league, event_idx);
+			while (true)
+			{
+				var points = new Career_SeasonStandings_PointsHandler(league);
+				yield return MachUIWindowManager.DoScreen(points);
+				if (points.GetReturnValue().next_state != Career_SeasonStandings_PointsReturn.STATE.CHASE)
+				{
+					break;
+				}
+				var chase = new Career_SeasonStandings_ChaseHandler(points.GetReturnValue().league_selected);
+				yield return MachUIWindowManager.DoScreen(chase);
+				if (chase.GetReturnValue().next_state != Career_SeasonStandings_ChaseReturn.STATE.POINTS)
+				{
+					break;
+				}
+				league = chase.GetReturnValue().league_selected;
+			}
+			bool chase_on = false;
+			foreach (LeagueType series in new[] { LeagueType.CUP, LeagueType.XFINITY, LeagueType.TRUCK })
+			{
+				chase_on |= career.playerState.PlayerIsInLeague(series) && career.GetSeasonProgressViewModelByLeague(series).IsChaseActive();
+			}
+			if (chase_on)
+			{
+				yield return MachUIWindowManager.DoScreen(new Career_PlayoffGridHandler());
+			}
+		}
+
+		/// <summary>
+		/// A series with teams that want the player (the series for a new career, or the
+		/// contracts after a season), a seat in one of them and the contract's confirmation;
+		/// cancel steps back a screen, and out of the series. m_signed tells whether the player
+		/// joined the team.
+		/// </summary>
+		IEnumerator sign_contract(System.Func<AMachScreenHandler<Common_MachLeagueSelectionReturn>> make_series)
 		{
 			m_signed = false;
 			while (true)
 			{
-				var series = new Career_TeamLeagueSelectionHandler();
+				var series = make_series();
 				yield return MachUIWindowManager.DoScreen(series);
 				if (series.GetReturnValue().selection == Common_MachLeagueSelectionReturnValue.NONE)
 				{
