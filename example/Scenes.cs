@@ -189,6 +189,18 @@ namespace Example
                 prompt( go, "m_league_button", "SERIES" );
                 SerializedFields.Set( field<MachPlayoffHorizontalListController>( go, "m_chase_list" ), "m_card_prefab", make( "PlayoffCard", c => c.AddComponent<MachPlayoffCardVisualElement>() ).GetComponent<MachPlayoffCardVisualElement>() );
             } );
+            // The store: its rows made from a row prefab, five to the window; the products' pictures
+            // as the game's Resources folder holds them (one too small, for the stand-in graphic).
+            foreach ( var (app_id, width, height) in new[] { ( 3100010, 460, 215 ), ( 3100020, 200, 200 ), ( 3100030, 460, 215 ) } )
+            {
+                Resources.Register( "Store/" + app_id, () => new Texture2D { width = width, height = height } );
+            }
+            screen<DORNEMEX.UI.Screens.Common_Store.Common_Store>( go =>
+            {
+                label( go, "STORE" );
+                SerializedFields.Set( field<MachStoreVerticalMenuController>( go, "m_vertical_menu" ), "m_visible_list_size", 5 );
+                SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_button_prefab", make( "StoreButton", b => b.AddComponent<Mach_DLCButton>() ).GetComponent<Mach_DLCButton>() );
+            } );
             screen<MachPopup>( go => { } );
             screen<DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate.SplitScreen_RollingSeasonUpdate>( go => SerializedFields.Set( go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>(), "m_season_displays", Array.ConvertAll( new[] { "Player1", "Player2" }, n => make( n, p => p.AddComponent<RollingSeasonPointsDisplay>(), go.transform ).GetComponent<RollingSeasonPointsDisplay>() ) ) );
             screen<Intro_UnknownController>( go => label( field<Text>( go, "m_main_text" ).gameObject,

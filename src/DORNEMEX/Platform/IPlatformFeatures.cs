@@ -9,6 +9,7 @@ namespace DORNEMEX.Platform
 	{
 		PlatformType GetPlatformType();
 		IPlatformCommandLineParams GetCommandLineParams();
+		IPlatformDLCLoader GetDLCLoader();
 		IEnumerator PlatformInit();
 	}
 

@@ -12,5 +12,6 @@ namespace DORNEMEX.Platform
 		IEnumerator UserEnd();
 		IDisconnectedControllerMonitor GetDisconnectedControllerMonitor();
 		IPlatformAgeGate GetAgeGate();
+		IPlatformMarketplace GetMarketplace();
 	}
 }

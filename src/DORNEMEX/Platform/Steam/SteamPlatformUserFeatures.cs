@@ -8,8 +8,11 @@ namespace DORNEMEX.Platform.Steam
 		readonly SteamAchievements m_achievements = new SteamAchievements();
 		readonly IDisconnectedControllerMonitor m_controller_monitor = new DisconnectedControllerMonitor();
 		readonly IPlatformAgeGate m_age_gate = new SteamAgeGate();
+		readonly IPlatformMarketplace m_marketplace = new SteamMarketplace();
 
 		IPlatformAgeGate IPlatformUserFeatures.GetAgeGate() { return m_age_gate; }
+
+		IPlatformMarketplace IPlatformUserFeatures.GetMarketplace() { return m_marketplace; }
 
 		IDisconnectedControllerMonitor IPlatformUserFeatures.GetDisconnectedControllerMonitor() { return m_controller_monitor; }
 

@@ -19,6 +19,7 @@ using DORNEMEX.UI.Screens.Common_MachTrackSelection;
 using DORNEMEX.UI.Screens.Common_PlayoffGrid;
 using DORNEMEX.UI.Screens.Common_SeasonStandings_Chase;
 using DORNEMEX.UI.Screens.Common_SeasonStandings_Points;
+using DORNEMEX.UI.Screens.Common_Store;
 using DORNEMEX.UI.Screens.Common_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Intro_InputSelection;
 using DORNEMEX.UI.Screens.Intro_MachDifficultySelection;
@@ -143,6 +144,9 @@ namespace DORNEMEX.UI.UIStateMachine
 						yield break;
 					case Common_MachMainMenuReturn.ReturnValue.RACE:
 						yield return quick_race();
+						break;
+					case Common_MachMainMenuReturn.ReturnValue.DLC_PACKS:
+						yield return MachUIWindowManager.DoScreen(new Common_StoreHandler());
 						break;
 					case Common_MachMainMenuReturn.ReturnValue.RACE_SPLITSCREEN:
 						yield return split_screen();
