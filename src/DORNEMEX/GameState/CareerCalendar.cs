@@ -43,10 +43,11 @@ namespace DORNEMEX.GameState
 	/// <summary>
 	/// The career's season, day by day. Each week has a race of each series: the truck series on
 	/// Friday, the Xfinity series on Saturday and the Cup series on Sunday, in the order of their
-	/// seasons. A day the player races waits for the race; the other days are simulated. A team
-	/// of a series the player is not in may ask for a guest drive (the hot seat) when the player
-	/// runs in the top three of the trucks, and each series the player races offers incentive
-	/// contracts: goals over the next races. When the last day is done the season is over.
+	/// seasons. A day the player races waits for the race; the other days are simulated. On the
+	/// Xfinity day, a team of that series may ask a truck driver who is not in it for a guest
+	/// drive (the hot seat) when the player runs in the top three of the trucks, and each series
+	/// the player races offers incentive contracts: goals over the next races. When the last day
+	/// is done the season is over.
 	/// </summary>
 	public partial class CareerProgress
 	{
@@ -270,7 +271,7 @@ namespace DORNEMEX.GameState
 		void make_offer(LeagueType league)
 		{
 			SeasonProgress trucks = seasons.Find(s => s.league == LeagueType.TRUCK);
-			if (league == LeagueType.TRUCK || !playerState.PlayerIsInLeague(LeagueType.TRUCK) || trucks.GetCurrentEventIdx() == 0)
+			if (league != LeagueType.XFINITY || !playerState.PlayerIsInLeague(LeagueType.TRUCK) || trucks.GetCurrentEventIdx() == 0)
 			{
 				return;
 			}
