@@ -73,6 +73,23 @@ namespace Example
             register_tracks();
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
             screen<Common_MachTitle>( build_title );
+            // MY DRIVER: a card for each make logo, under the make list's container; the paint
+            // kit's rows made from a row prefab, its save prompt; the loading screen meanwhile.
+            screen<DORNEMEX.UI.Screens.Common_PaintKitMakeSelect.Common_PaintKitMakeSelect>( go =>
+            {
+                label( go, "CHOOSE YOUR MAKE" );
+                var screen = go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>();
+                SerializedFields.Set( screen, "make_logos", Array.ConvertAll( new[] { "FORD", "CHEVY", "TOYOTA" }, n => new Sprite { name = n } ) );
+                SerializedFields.Set( screen, "m_button_prefab", make( "MakeCard", c => c.AddComponent<Mach_MyDriver_MakeSelectButton>() ).GetComponent<Mach_MyDriver_MakeSelectButton>() );
+                SerializedFields.Set( screen, "m_button_attach_point", SerializedFields.Get( field<MachMakeSelectionHorizontalListController>( go, "m_source_list" ), "m_card_container" ) );
+            } );
+            screen<DORNEMEX.UI.Screens.Common_PaintKit.Common_PaintKit>( go =>
+            {
+                SerializedFields.Set( field<MachPaintKitVerticalListController>( go, "m_item_list" ), "m_visible_list_size", 8 );
+                SerializedFields.Set( go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>(), "m_row_prefab", make( "PaintKitRow", r => r.AddComponent<MachVerticalMenuButtonVisualElement>() ).GetComponent<MachVerticalMenuButtonVisualElement>() );
+                prompt( go, "m_save_prompt", "SAVE" );
+            } );
+            screen<DORNEMEX.UI.Screens.Common_LoadingAssets.Common_LoadingAssets>( go => { } );
             screen<DORNEMEX.UI.Screens.Common_MachLeagueSelection.Common_MachLeagueSelection>( go =>
             {
                 label( field<Text>( go, "m_title" ).gameObject, "SELECT SERIES" );

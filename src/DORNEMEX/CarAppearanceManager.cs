@@ -27,10 +27,22 @@ namespace DORNEMEX
 			return ids.Count > 0 ? ids[0] : CarAppearanceId.INVALID_ID;
 		}
 
+		/// <summary>
+		/// A series' custom appearance is the player's own car, its paint kit; the career's is the
+		/// current series' one.
+		/// </summary>
 		public static ICarAppearance GetCarAppearance(CarAppearanceId id)
 		{
+			if (id == CarAppearanceId.CAREER_ID)
+			{
+				id = CarAppearanceId.GetLocalCustomAppearanceId(LeagueManager.Instance.GetCurrentLeagueInfo().leagueType);
+			}
 			foreach (LeagueInfo league in GameDataProvider.loaded.leagues)
 			{
+				if (id == CarAppearanceId.GetLocalCustomAppearanceId(league.leagueType))
+				{
+					return GSProxy.gameState.paintKits.Get(league.leagueType);
+				}
 				foreach (Persona persona in league.personas)
 				{
 					CarAppearance appearance = persona.appearances.Find(a => a.id == id);

@@ -20,6 +20,7 @@ namespace DORNEMEX.GameState
 		public TrackSettings.Data trackSettings = new TrackSettings.Data();
 		public GameStatePolicy policy = new GameStatePolicy();
 		public SelectedDrivers selectedDrivers = new SelectedDrivers();
+		public PaintKits paintKits = new PaintKits();
 		ScenarioManager m_scenario_manager = new ScenarioManager();
 		public RollingSeasonTracker rollingSeasons = new RollingSeasonTracker();
 		public List<SeasonProgress> seasons = new List<SeasonProgress>();

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using DORNEMEX.CarManager;
 using DORNEMEX.GameState;
 using DORNEMEX.GameState.Settings;
 using DORNEMEX.Input;
@@ -16,6 +17,8 @@ using DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01;
 using DORNEMEX.UI.Screens.Common_MachMainMenu;
 using DORNEMEX.UI.Screens.Common_MachTitle;
 using DORNEMEX.UI.Screens.Common_MachTrackSelection;
+using DORNEMEX.UI.Screens.Common_PaintKit;
+using DORNEMEX.UI.Screens.Common_PaintKitMakeSelect;
 using DORNEMEX.UI.Screens.Common_PlayoffGrid;
 using DORNEMEX.UI.Screens.Common_SeasonStandings_Chase;
 using DORNEMEX.UI.Screens.Common_SeasonStandings_Points;
@@ -143,6 +146,9 @@ namespace DORNEMEX.UI.UIStateMachine
 						yield break;
 					case Common_MachMainMenuReturn.ReturnValue.RACE:
 						yield return quick_race();
+						break;
+					case Common_MachMainMenuReturn.ReturnValue.MY_DRIVER:
+						yield return my_driver();
 						break;
 					case Common_MachMainMenuReturn.ReturnValue.RACE_SPLITSCREEN:
 						yield return split_screen();
@@ -492,6 +498,27 @@ namespace DORNEMEX.UI.UIStateMachine
 						yield return MachUIWindowManager.DoScreen(new Options_ControllerMappingHandler());
 						break;
 				}
+			}
+		}
+
+		/// <summary>
+		/// The make of the current series' custom car, then its paint kit with that make, and back
+		/// to the make; until cancel on the make goes back to the main menu.
+		/// </summary>
+		IEnumerator my_driver()
+		{
+			while (true)
+			{
+				LeagueType league = LeagueManager.Instance.GetCurrentLeagueInfo().leagueType;
+				CarModel model = CarAppearanceManager.GetCarAppearance(CarAppearanceId.GetLocalCustomAppearanceId(league)).model;
+				var make = new Common_PaintKitMakeSelectHandler(model);
+				yield return MachUIWindowManager.DoScreen(make);
+				// GetMake() gives FORD for a cancel too.
+				if (make.GetReturnValue().selection == Common_PaintKitMakeSelectReturnValue.NONE)
+				{
+					yield break;
+				}
+				yield return MachUIWindowManager.DoScreen(new Common_PaintKitHandler(league, make.GetReturnValue().GetMake()));
 			}
 		}
 

@@ -28,6 +28,14 @@ namespace DORNEMEX.UI.Elements.MachElements
 			isChase = is_chase;
 		}
 
+		/// <summary>
+		/// A card that is not in the chase.
+		/// </summary>
+		public MachBasicListDataElement(string label, string purse, string track_name, string date, Sprite logo)
+			: this(label, purse, track_name, date, logo, false)
+		{
+		}
+
 		public string GetId() { return label + "|" + trackName + "|" + date; }
 		public string GetLabel() { return label; }
 

@@ -12,7 +12,6 @@ using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.PaintKitTextureBuilder;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.ElementControllers;
-using DORNEMEX.UI.Screens.Shared;
 
 using DORNEMEX.UI.Screens.Popups;
 using DORNEMEX.UI.Screens.Common_LoadingAssets;
@@ -145,7 +144,7 @@ public class Common_PaintKitHandler : AMachScreenHandler<Common_PaintKitReturn>
 										// unsaved changes; otherwise cancel exits at once.
 										if ((bool)(m_screen.GetValue<bool>("HaveMadeChanges")))
 										{
-												MachPopup.MachPopupHandler popupHandler = new MachPopup.MachPopupHandler (
+												Popups.MachPopup.MachPopupHandler popupHandler = new Popups.MachPopup.MachPopupHandler (
 														"Discard Changes",
 														"Are you sure you would like to discard your changes?",
 														"Discard", "Cancel", true);
@@ -162,7 +161,7 @@ public class Common_PaintKitHandler : AMachScreenHandler<Common_PaintKitReturn>
 								}
 								else if (m_input_state.ALT1_BTN)
 								{
-										MachPopup.MachPopupHandler popupHandler = new MachPopup.MachPopupHandler (
+										Popups.MachPopup.MachPopupHandler popupHandler = new Popups.MachPopup.MachPopupHandler (
 												"SAVE PAINT JOB",
 												"Do you want to save this paint job?",
 												"Yes", "No", true);
