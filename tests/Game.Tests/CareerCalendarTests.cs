@@ -9,11 +9,6 @@ namespace Game.Tests
 {
     public class CareerCalendarTests : Host
     {
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         /// <summary>A career signed with the truck series' Harbor team, its season not begun, and the calendar opened from the main menu.</summary>
         CareerProgress open_calendar()
@@ -26,12 +21,12 @@ namespace Game.Tests
             career.StartSeason();
             GSProxy.gameState.career = career;
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
-            until( "CONTINUE CAREER" );
+            UntilStill( "CONTINUE CAREER" );
             Press( KeyCode.Return );
-            until( "NEXT RACE" );
+            UntilStill( "NEXT RACE" );
             Press( KeyCode.Escape );
             return career;
         }
@@ -40,19 +35,19 @@ namespace Game.Tests
         public void The_calendar_races_the_players_days_simulates_the_others_and_ends_the_season()
         {
             CareerProgress career = open_calendar();
-            until( "INCENTIVE CONTRACTS" );
+            UntilStill( "INCENTIVE CONTRACTS" );
             Press( KeyCode.Return );
             Press( KeyCode.Return );
-            until( "CHALLENGING" );
+            UntilStill( "CHALLENGING" );
             Press( KeyCode.Return );
-            until( "Race" );
+            UntilStill( "Race" );
             Assert.Contains( "FRI\n[Weekday_Today]", PlayerLoop.Screen() );
             Assert.Contains( "EASY: TOP 6 Finish 0/1 (0 OF 3 RACES)", PlayerLoop.Screen() );
 
             UInput.KeyDown( KeyCode.LeftControl );
             Press( KeyCode.Return );
             Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] ELDORA_DAY" ) ) ) );
-            until( "YOU" );
+            UntilStill( "YOU" );
             Assert.Equal( 1, career.GetSeasonProgressByLeague( LeagueType.TRUCK ).GetCurrentEventIdx() );
             Assert.True( career.GetCareerPlayerState().GetFans() > 0 );
 
@@ -67,9 +62,9 @@ namespace Game.Tests
             Assert.Contains( Output, l => l.StartsWith( "[race] NORTH_CAROLINA_DAY" ) );
             Assert.DoesNotContain( Output, l => l.StartsWith( "[race] NEW_HAMPSHIRE_DAY" ) );
             Assert.Equal( 2, career.GetCurrentSeasonCount() );
-            until( "SEASON 1 FINISHED" );
+            UntilStill( "SEASON 1 FINISHED" );
             Press( KeyCode.Return );
-            until( "SIGNED WITH Harbor Motorsports" );
+            UntilStill( "SIGNED WITH Harbor Motorsports" );
             int money = career.GetCareerPlayerState().GetMoney();
             Assert.True( money > 0 );
 

@@ -25,19 +25,13 @@ namespace Game.Tests
     {
         bool m_done;
 
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         /// <summary>The main menu, then a season begun in the trucks with Harbor Motorsports.</summary>
         CareerProgress career()
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             var career = new CareerProgress();
             GSProxy.gameState.career = career;
             career.StartSeason();
@@ -50,7 +44,7 @@ namespace Game.Tests
         {
             m_done = false;
             MessageRelay.Instance.StartCoroutine( run() );
-            until( text );
+            UntilStill( text );
             IEnumerator run()
             {
                 yield return MachUIWindowManager.DoScreen( handler );
@@ -92,7 +86,7 @@ namespace Game.Tests
                 open( new Career_CheckingOffer_PopupHandler( new OfferDisplay { hasOffer = found, weekNumber = 2 } ), "CHECKING FOR OFFERS\nWeek 2\n...\n[Waiting]" );
                 PlayerLoop.RunFrames( 120 );
                 Assert.DoesNotContain( "</color>", PlayerLoop.Screen() );
-                until( "CHECKING FOR OFFERS\nWeek 2\n" + ( found ? "<color=#79B80FFF>OFFER RECEIVED</color>" : "<color=#C8C8C8FF>NO OFFER</color>" ) );
+                UntilStill( "CHECKING FOR OFFERS\nWeek 2\n" + ( found ? "<color=#79B80FFF>OFFER RECEIVED</color>" : "<color=#C8C8C8FF>NO OFFER</color>" ) );
                 Assert.DoesNotContain( "...", PlayerLoop.Screen() );
                 Assert.True( PlayerLoop.RunUntil( () => m_done, 300 ) );
             }
@@ -127,7 +121,7 @@ namespace Game.Tests
             open( new Career_IncentiveExplanation_PopupHandler(), "INCENTIVE CONTRACTS\nYour team will pay a bonus" );
             Assert.DoesNotContain( "CHOOSE A CONTRACT", PlayerLoop.Screen() );
             Press( KeyCode.Return );
-            until( "CHOOSE A CONTRACT" );
+            UntilStill( "CHOOSE A CONTRACT" );
             Assert.False( m_done || PlayerLoop.Screen().Contains( "Your team will pay a bonus" ) );
             Press( KeyCode.Return );
             Assert.True( PlayerLoop.RunUntil( () => m_done ) );

@@ -20,19 +20,13 @@ namespace Game.Tests
 
         static string screen() { return PlayerLoop.Screen(); }
 
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         /// <summary>Opens the screen over the main menu as the program does; m_done once it has gone.</summary>
         void open( IScreenHandler handler, string text )
         {
             m_done = false;
             MessageRelay.Instance.StartCoroutine( run( handler ) );
-            until( text );
+            UntilStill( text );
         }
 
         IEnumerator run( IScreenHandler handler )
@@ -46,7 +40,7 @@ namespace Game.Tests
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             var career = new CareerProgress();
             career.StartSeason();
             foreach ( LeagueType league in new[] { LeagueType.TRUCK, LeagueType.CUP } )
@@ -69,10 +63,10 @@ namespace Game.Tests
             Assert.Contains( "RACE 6\nNov 6\nTalladega\nFinished 1st\nCHASE\n[Selected]", screen() );
             Assert.Contains( "RESULTS", screen() );
             Press( KeyCode.Tab );
-            until( "CUP SEASON" );
+            UntilStill( "CUP SEASON" );
             Assert.Contains( "NEXT RACE\nApr 12\nMichigan\n[Selected]", screen() );
             Press( KeyCode.Tab );
-            until( "TRUCK SEASON" );
+            UntilStill( "TRUCK SEASON" );
             Press( KeyCode.Return );
             Assert.True( m_done );
             Assert.Equal( (5, LeagueType.TRUCK), (handler.GetReturnValue().event_index, handler.GetReturnValue().series_selected) );

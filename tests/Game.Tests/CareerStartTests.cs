@@ -19,19 +19,13 @@ namespace Game.Tests
     {
         bool m_done;
 
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         /// <summary>The main menu, then a new career whose ranks in CUP, XFINITY and TRUCK are given.</summary>
         CareerProgress career( int cup, int xfinity, int truck )
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             var career = new CareerProgress();
             career.playerState.ranks = new System.Collections.Generic.List<int> { cup, xfinity, truck };
             GSProxy.gameState.career = career;
@@ -43,7 +37,7 @@ namespace Game.Tests
         {
             m_done = false;
             MessageRelay.Instance.StartCoroutine( run( handler ) );
-            until( text );
+            UntilStill( text );
         }
 
         IEnumerator run( IScreenHandler handler )
@@ -67,12 +61,12 @@ namespace Game.Tests
             open( handler, "CONTINUE CAREER" );
             Press( KeyCode.DownArrow );
             Press( KeyCode.Return );
-            until( "Would you like to reset your career" );
+            UntilStill( "Would you like to reset your career" );
             Press( KeyCode.Escape );
             Assert.Contains( "RESET CAREER\n[Selected]\n[TransitionOn]\n[music]", PlayerLoop.Screen() );
             Assert.False( m_done || GSProxy.gameState.career == null || !File.ReadAllBytes( save ).SequenceEqual( before ) );
             Press( KeyCode.Return );
-            until( "Would you like to reset your career" );
+            UntilStill( "Would you like to reset your career" );
             Press( KeyCode.Return );
             Assert.True( PlayerLoop.RunUntil( () => m_done ) && handler.GetReturnValue().next_state && GSProxy.gameState.career == null );
             // The reset's one save: written then, and not again once the menu has gone.
@@ -127,7 +121,7 @@ namespace Game.Tests
             handler = new Career_ContractSelectionHandler( new TeamJoinParams( new PersonaId( "TRUCK_02" ), new TeamId( "TRUCK_RIDGE" ), 0 ) );
             open( handler, "#46 CAR\nRIDGELINE RACING" );
             Press( KeyCode.Tab );
-            until( "Would you like to replace the #46 car with your custom car?" );
+            UntilStill( "Would you like to replace the #46 car with your custom car?" );
             Press( KeyCode.Return );
             Assert.True( PlayerLoop.RunUntil( () => m_done ) );
             ret = handler.GetReturnValue();
@@ -159,11 +153,11 @@ namespace Game.Tests
             Assert.Contains( "2 TEAMS AVAILABLE\n[Selected]\nSIGNED WITH Harbor Motorsports\n[Unselected]\n(NO CONTRACTS AVAILABLE)\n[Disabled]", PlayerLoop.Screen() );
             Press( KeyCode.DownArrow );
             Press( KeyCode.Return );
-            until( "SIGN DIFFERENT CONTRACT" );
+            UntilStill( "SIGN DIFFERENT CONTRACT" );
             Press( KeyCode.Escape );
             Assert.False( m_done || PlayerLoop.Screen().Contains( "SIGN DIFFERENT CONTRACT" ) );
             Press( KeyCode.Return );
-            until( "SIGN DIFFERENT CONTRACT" );
+            UntilStill( "SIGN DIFFERENT CONTRACT" );
             Press( KeyCode.Return );
             Assert.True( PlayerLoop.RunUntil( () => m_done ) );
             Assert.Equal( Common_MachLeagueSelectionReturnValue.TRUCK, handler.GetReturnValue().selection );
@@ -174,16 +168,16 @@ namespace Game.Tests
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
-            until( "TEAMS INTERESTED" );
+            UntilStill( "TEAMS INTERESTED" );
             Press( KeyCode.Return );
-            until( "SELECT CONTRACT" );
+            UntilStill( "SELECT CONTRACT" );
             Press( KeyCode.Return );
-            until( "CONFIRM SEASON 1 TRUCK SERIES CONTRACT" );
+            UntilStill( "CONFIRM SEASON 1 TRUCK SERIES CONTRACT" );
             Press( KeyCode.Return );
-            until( "NEXT RACE" );
+            UntilStill( "NEXT RACE" );
             Assert.True( GSProxy.gameState.career.IsStarted() );
             Assert.Equal( "Harbor Motorsports", GSProxy.gameState.career.GetCareerPlayerState().GetJoinedTeamByLeague( LeagueType.TRUCK ).teamName );
 
@@ -191,10 +185,10 @@ namespace Game.Tests
             Example.Scenes.RegisterAll();
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
-            until( "CONTINUE CAREER" );
+            UntilStill( "CONTINUE CAREER" );
         }
     }
 }

@@ -17,18 +17,12 @@ namespace Game.Tests
     {
         bool m_done;
 
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         void to_main_menu()
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
         }
 
         /// <summary>Opens the screen over the main menu as the program does; m_done once it has gone.</summary>
@@ -36,7 +30,7 @@ namespace Game.Tests
         {
             m_done = false;
             MessageRelay.Instance.StartCoroutine( run( handler ) );
-            until( text );
+            UntilStill( text );
         }
 
         IEnumerator run( IScreenHandler handler )

@@ -46,6 +46,13 @@ namespace Game.Tests
             return PlayerLoop.RunUntil( () => PlayerLoop.Screen().Contains( text ), max_frames );
         }
 
+        /// <summary>Until the text shows and the screen is still, so that the next press is read.</summary>
+        protected void UntilStill( string text )
+        {
+            Assert.True( RunUntilScreen( text ) );
+            PlayerLoop.RunUntil( () => UnityEngine.Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
+        }
+
         /// <summary>Presses the key and lets the program take it: at least the given frames, then until the screen is still.</summary>
         protected void Press( UnityEngine.KeyCode key, int frames_after = 30 )
         {

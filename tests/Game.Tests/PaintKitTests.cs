@@ -11,21 +11,15 @@ namespace Game.Tests
     {
         static string screen { get { return PlayerLoop.Screen(); } }
 
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         /// <summary>From the title to MY DRIVER, the main menu's 8th entry: the make selection.</summary>
         void open_make_selection()
         {
             Press( KeyCode.Return );
-            until( "MY DRIVER" );
+            UntilStill( "MY DRIVER" );
             for ( int i = 0; i < 7; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
-            until( "CHOOSE YOUR MAKE" );
+            UntilStill( "CHOOSE YOUR MAKE" );
         }
 
         void open_paint_kit()
@@ -33,7 +27,7 @@ namespace Game.Tests
             BootToTitle();
             open_make_selection();
             Press( KeyCode.Return );
-            until( "CUP SERIES CUSTOM CAR: FORD" );
+            UntilStill( "CUP SERIES CUSTOM CAR: FORD" );
         }
 
         [Fact]
@@ -49,11 +43,11 @@ namespace Game.Tests
             Press( KeyCode.LeftArrow );
             Assert.Contains( "FORD\n[Selected]", screen );
             Press( KeyCode.Return );
-            until( "CUP SERIES CUSTOM CAR: FORD" );
+            UntilStill( "CUP SERIES CUSTOM CAR: FORD" );
             Press( KeyCode.Escape );
-            until( "CHEVY\n[Selected]" );
+            UntilStill( "CHEVY\n[Selected]" );
             Press( KeyCode.Escape );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
         }
 
         [Fact]
@@ -109,11 +103,11 @@ namespace Game.Tests
         {
             open_paint_kit();
             Press( KeyCode.Escape );
-            until( "CHOOSE YOUR MAKE" );
+            UntilStill( "CHOOSE YOUR MAKE" );
             Assert.DoesNotContain( "Discard Changes", screen );
             Press( KeyCode.RightArrow );
             Press( KeyCode.Return );
-            until( "CUSTOM CAR: CHEVY" );
+            UntilStill( "CUSTOM CAR: CHEVY" );
 
             Press( KeyCode.RightArrow );
             Press( KeyCode.Space );
@@ -135,7 +129,7 @@ namespace Game.Tests
             Assert.Same( kit, CarAppearanceManager.GetCarAppearance( CarAppearanceId.GetLocalCustomAppearanceId( LeagueType.CUP ) ) );
             Assert.Same( kit, CarAppearanceManager.GetCarAppearance( CarAppearanceId.CAREER_ID ) );
             Press( KeyCode.Escape );
-            until( "CHOOSE YOUR MAKE" );
+            UntilStill( "CHOOSE YOUR MAKE" );
             Assert.DoesNotContain( "Discard Changes", screen );
 
             PlayerLoop.Reset();
@@ -147,7 +141,7 @@ namespace Game.Tests
             open_make_selection();
             Assert.Contains( "CHEVY\n[Selected]", screen );
             Press( KeyCode.Return );
-            until( "CUSTOM CAR: CHEVY" );
+            UntilStill( "CUSTOM CAR: CHEVY" );
             Assert.Contains( "Number: 2\n[Selected]", screen );
         }
     }

@@ -12,20 +12,14 @@ namespace Game.Tests
     {
         static ISelectedDriverInfo driver( int player ) { return GSProxy.gameState.GetSelectedDrivers()[player]; }
 
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         void open_quick_race()
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             Press( KeyCode.Return );
-            until( "ACE ASHFORD" );
+            UntilStill( "ACE ASHFORD" );
         }
 
         /// <summary>Holds the throttle through the race the press starts, until track selection is back and still.</summary>
@@ -35,7 +29,7 @@ namespace Game.Tests
             Press( start );
             Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] finished" ) ) ) );
             UInput.KeyUp( KeyCode.LeftControl );
-            until( back );
+            UntilStill( back );
             PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 120 );
         }
 
@@ -54,15 +48,15 @@ namespace Game.Tests
             Press( KeyCode.RightArrow );
             Assert.Contains( "BO BRANDT", PlayerLoop.Screen() );
             Press( KeyCode.Return );
-            until( "Laps" );
+            UntilStill( "Laps" );
             Assert.Equal( new PersonaId( "CUP_02" ), driver( 0 ).base_persona_id );
             Assert.Equal( new CarAppearanceId( "CUP_02_A" ), driver( 0 ).appearance_id );
 
             Press( KeyCode.Escape );
-            until( "BO BRANDT" );
+            UntilStill( "BO BRANDT" );
             Press( KeyCode.RightArrow );
             Press( KeyCode.Escape );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             Assert.Equal( new PersonaId( "CUP_02" ), driver( 0 ).base_persona_id );
         }
 
@@ -71,7 +65,7 @@ namespace Game.Tests
         {
             open_quick_race();
             Press( KeyCode.Return );
-            until( "Laps" );
+            UntilStill( "Laps" );
             string screen = PlayerLoop.Screen();
             Assert.Contains( "Charlotte", screen );
             Assert.Contains( "DAY", screen );
@@ -79,7 +73,7 @@ namespace Game.Tests
             Press( KeyCode.Space );
             Assert.Contains( "NIGHT", PlayerLoop.Screen() );
             Press( KeyCode.Tab );
-            until( "Damage" );
+            UntilStill( "Damage" );
             Press( KeyCode.Escape );
             Press( KeyCode.LeftArrow );
             Assert.Contains( "Talladega", PlayerLoop.Screen() );
@@ -108,25 +102,25 @@ namespace Game.Tests
             File.WriteAllText( Path.Combine( profiles, "PAD1.txt" ), "Name: My Pad\nDeviceId: PAD1\nControl: Accept/Race Info (A)\n Source: Button3\nEnd Control\n" );
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             Press( KeyCode.DownArrow );
             Press( KeyCode.Return );
-            until( "ACE ASHFORD" );
+            UntilStill( "ACE ASHFORD" );
             Press( KeyCode.Return );
-            until( "PLAYER 2" );
+            UntilStill( "PLAYER 2" );
             UInput.ConnectJoystick( "PAD1" );
             PlayerLoop.RunFrames( 2 );
             Press( KeyCode.Joystick1Button3 );
-            until( "Player 2" );
+            UntilStill( "Player 2" );
             Press( KeyCode.Joystick1Button3 );
-            until( "Laps" );
+            UntilStill( "Laps" );
 
             race( KeyCode.Return, "[LEADER]" );
             Assert.Contains( Output, l => l.StartsWith( "[race] CHARLOTTE_DAY:" ) && l.Contains( "SPLIT" ) );
             Assert.Contains( "PLAYER 2", PlayerLoop.Screen() );
             Assert.Contains( "[LEADER]", PlayerLoop.Screen() );
             Press( KeyCode.Return );
-            until( "PLAYER 2'S CHOICE" );
+            UntilStill( "PLAYER 2'S CHOICE" );
             Assert.Single( GSProxy.gameState.GetRollingSeasonTracker().GetList( ParticipantId.QUICKRACE_PLAYER_ID[1] ), e => e != null );
         }
 

@@ -16,36 +16,31 @@ namespace Game.Tests
 
         static string[] ids( SPParticipantStandingsDisplayRow[] rows ) { return rows.Select( r => r.participantId.value ).ToArray(); }
 
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         [Fact]
         public void A_championship_race_gives_results_standings_and_the_schedule_and_the_season_is_kept()
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             Press( KeyCode.DownArrow );
             Press( KeyCode.DownArrow );
             Press( KeyCode.Return );
-            until( "SELECT SERIES" );
+            UntilStill( "SELECT SERIES" );
             Press( KeyCode.Return );
-            until( "CUP SERIES SEASON" );
+            UntilStill( "CUP SERIES SEASON" );
             Assert.Null( GSProxy.gameState.GetSeasonProgress() );
             Press( KeyCode.Escape );
-            until( "ACE ASHFORD" );
+            UntilStill( "ACE ASHFORD" );
             UInput.KeyDown( KeyCode.LeftControl );
             Press( KeyCode.Return );
             Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] CHARLOTTE_DAY" ) ) ) );
-            until( "YOU" );
+            UntilStill( "YOU" );
             UInput.KeyUp( KeyCode.LeftControl );
             Press( KeyCode.Return );
-            until( "POINTS STANDINGS" );
+            UntilStill( "POINTS STANDINGS" );
             Press( KeyCode.Return );
-            until( "Finished" );
+            UntilStill( "Finished" );
             Assert.Contains( "NEXT RACE\nMar 8\nTalladega", PlayerLoop.Screen() );
             Assert.Equal( 1, GSProxy.gameState.GetSeasonProgress().GetCurrentEventIdx() );
             int place = GSProxy.gameState.GetSeasonProgressPlayerViewModel().GetFinishPos( 0 );

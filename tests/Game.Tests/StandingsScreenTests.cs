@@ -21,19 +21,13 @@ namespace Game.Tests
 
         static string screen() { return PlayerLoop.Screen(); }
 
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         /// <summary>The main menu up, and a new CUP season with these finishing orders raced.</summary>
         SeasonProgress season( params string[][] finishes )
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             SeasonProgress progress = GSProxy.gameState.StartSeason( LeagueType.CUP );
             foreach ( string[] order in finishes ) { progress.finishes.Add( new List<string>( order ) ); }
             return progress;
@@ -44,7 +38,7 @@ namespace Game.Tests
         void open( IScreenHandler handler, string title )
         {
             MessageRelay.Instance.StartCoroutine( MachUIWindowManager.DoScreen( handler ) );
-            until( title );
+            UntilStill( title );
         }
 
         /// <summary>A list row on one line: position, driver, the player's mark, figures and its look.</summary>

@@ -10,12 +10,6 @@ namespace Game.Tests
 {
     public class StoreTests : Host
     {
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
 
         int pages_opened() { return Output.FindAll( l => l.StartsWith( "[steam] store page" ) ).Count; }
 
@@ -24,10 +18,10 @@ namespace Game.Tests
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             for ( int i = 0; i < 8; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
-            until( "$2.99" );
+            UntilStill( "$2.99" );
             // Two products with a store page (the third has none yet), three blank rows; the first
             // product's name, description and price; none is shown as owned.
             string screen = PlayerLoop.Screen();
@@ -54,7 +48,7 @@ namespace Game.Tests
             Assert.Contains( "$7.99", PlayerLoop.Screen() );
 
             Press( KeyCode.Escape );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             Assert.DoesNotContain( "$7.99", PlayerLoop.Screen() );
         }
 
