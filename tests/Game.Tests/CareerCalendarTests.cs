@@ -9,7 +9,6 @@ namespace Game.Tests
 {
     public class CareerCalendarTests : Host
     {
-
         /// <summary>A career signed with the truck series' Harbor team, its season not begun, and the calendar opened from the main menu.</summary>
         CareerProgress open_calendar()
         {

@@ -25,7 +25,6 @@ namespace Game.Tests
     {
         bool m_done;
 
-
         /// <summary>The main menu, then a season begun in the trucks with Harbor Motorsports.</summary>
         CareerProgress career()
         {

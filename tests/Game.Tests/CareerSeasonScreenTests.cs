@@ -20,7 +20,6 @@ namespace Game.Tests
 
         static string screen() { return PlayerLoop.Screen(); }
 
-
         /// <summary>Opens the screen over the main menu as the program does; m_done once it has gone.</summary>
         void open( IScreenHandler handler, string text )
         {

@@ -19,7 +19,6 @@ namespace Game.Tests
     {
         bool m_done;
 
-
         /// <summary>The main menu, then a new career whose ranks in CUP, XFINITY and TRUCK are given.</summary>
         CareerProgress career( int cup, int xfinity, int truck )
         {

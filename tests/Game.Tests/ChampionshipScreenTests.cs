@@ -17,7 +17,6 @@ namespace Game.Tests
     {
         bool m_done;
 
-
         void to_main_menu()
         {
             BootToTitle();

@@ -11,7 +11,6 @@ namespace Game.Tests
     {
         static string screen { get { return PlayerLoop.Screen(); } }
 
-
         /// <summary>From the title to MY DRIVER, the main menu's 8th entry: the make selection.</summary>
         void open_make_selection()
         {

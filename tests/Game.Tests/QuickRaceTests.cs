@@ -12,7 +12,6 @@ namespace Game.Tests
     {
         static ISelectedDriverInfo driver( int player ) { return GSProxy.gameState.GetSelectedDrivers()[player]; }
 
-
         void open_quick_race()
         {
             BootToTitle();

@@ -16,7 +16,6 @@ namespace Game.Tests
 
         static string[] ids( SPParticipantStandingsDisplayRow[] rows ) { return rows.Select( r => r.participantId.value ).ToArray(); }
 
-
         [Fact]
         public void A_championship_race_gives_results_standings_and_the_schedule_and_the_season_is_kept()
         {

@@ -21,7 +21,6 @@ namespace Game.Tests
 
         static string screen() { return PlayerLoop.Screen(); }
 
-
         /// <summary>The main menu up, and a new CUP season with these finishing orders raced.</summary>
         SeasonProgress season( params string[][] finishes )
         {

@@ -10,7 +10,6 @@ namespace Game.Tests
 {
     public class StoreTests : Host
     {
-
         int pages_opened() { return Output.FindAll( l => l.StartsWith( "[steam] store page" ) ).Count; }
 
         [Fact]
