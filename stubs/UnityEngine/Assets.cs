@@ -27,9 +27,35 @@ namespace UnityEngine
         public static Sprite Create( Texture2D texture, Rect rect, Vector2 pivot ) { return new Sprite { texture = texture }; }
     }
 
-    public class Font : Object { }
+    /// <summary>A font's metrics at the size it was made for.</summary>
+    public class Font : Object
+    {
+        public int fontSize = 14;
+        public float ascent = 11f;
+    }
 
-    public class Material : Object { }
+    /// <summary>Keeps its textures by property name; "_MainTex" is the main one.</summary>
+    public class Material : Object
+    {
+        readonly System.Collections.Generic.Dictionary<string, Texture> m_textures = new System.Collections.Generic.Dictionary<string, Texture>();
+
+        public Material() { }
+        public Material( Material source )
+        {
+            name = source.name;
+            m_textures = new System.Collections.Generic.Dictionary<string, Texture>( source.m_textures );
+        }
+
+        public Texture mainTexture { get { return GetTexture( "_MainTex" ); } set { SetTexture( "_MainTex", value ); } }
+        public Texture GetTexture( string property ) { return m_textures.TryGetValue( property, out Texture t ) ? t : null; }
+        public void SetTexture( string property, Texture t ) { m_textures[property] = t; }
+    }
+
+    /// <summary>Draws nothing; holds the materials it would draw with.</summary>
+    public class Renderer : Component
+    {
+        public Material[] sharedMaterials = new Material[0];
+    }
 
     public class AudioClip : Object { }
 

@@ -284,6 +284,9 @@ namespace UnityEngine
         public HeaderAttribute( string header ) { }
     }
 
+    /// <summary>A data asset: no object of the scene holds it.</summary>
+    public class ScriptableObject : Object { }
+
     /// <summary>An editor menu entry that makes the asset; it changes nothing.</summary>
     [AttributeUsage( AttributeTargets.Class )]
     public class CreateAssetMenuAttribute : Attribute

@@ -46,6 +46,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
+        public Vector2 anchoredPosition;
 
         /// <summary>The rectangle's size is its sizeDelta, as when the anchors meet.</summary>
         public Rect rect { get { return new Rect( -sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y ); } }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using System.Text.Json.Serialization.Metadata;
 using DORNEMEX.Types;
 using UnityEngine;
 
@@ -25,6 +27,7 @@ namespace DORNEMEX.GameState
 		public List<EventInfo> eventList;
 		public TweetList tweetList;
 		public List<DORNEMEXScenario> scenarioList;
+		public UpgradeList upgradeList;
 
 		public static void Load()
 		{
@@ -36,6 +39,7 @@ namespace DORNEMEX.GameState
 				eventList = load<List<EventInfo>>("Events"),
 				tweetList = new TweetList(load<TweetResourceList>("Tweets")),
 				scenarioList = load<List<DORNEMEXScenario>>("Scenarios"),
+				upgradeList = new UpgradeList(load_asset<UpgradeResourceList>("Upgrades")),
 			};
 			foreach (EventInfo e in data.eventList)
 			{
@@ -72,6 +76,51 @@ namespace DORNEMEX.GameState
 		static T load<T>(string name)
 		{
 			return JsonSerializer.Deserialize<T>(Resources.Load<TextAsset>("GameData/" + name).text, OPTIONS);
+		}
+
+		/// <summary>
+		/// Assets keep their values in their serialized fields, as Unity saves them; the data names
+		/// each field without its "_" or "m_".
+		/// </summary>
+		static readonly JsonSerializerOptions ASSET_OPTIONS = new JsonSerializerOptions(OPTIONS)
+		{
+			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { read_serialized_fields } },
+		};
+
+		static T load_asset<T>(string name)
+		{
+			return JsonSerializer.Deserialize<T>(Resources.Load<TextAsset>("GameData/" + name).text, ASSET_OPTIONS);
+		}
+
+		static void read_serialized_fields(JsonTypeInfo info)
+		{
+			if (info.Kind != JsonTypeInfoKind.Object)
+			{
+				return;
+			}
+			var fields = new List<FieldInfo>();
+			for (System.Type t = info.Type; t != null && t != typeof(Object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsDefined(typeof(SerializeField), false))
+					{
+						fields.Add(f);
+					}
+				}
+			}
+			if (fields.Count == 0)
+			{
+				return;
+			}
+			info.Properties.Clear();
+			foreach (FieldInfo f in fields)
+			{
+				JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name.StartsWith("m_") ? f.Name.Substring(2) : f.Name.TrimStart('_'));
+				p.Get = f.GetValue;
+				p.Set = f.SetValue;
+				info.Properties.Add(p);
+			}
 		}
 	}
 }

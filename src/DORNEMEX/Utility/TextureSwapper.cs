@@ -1,6 +1,5 @@
 using UnityEngine;
 using DORNEMEX;
-using DORNEMEX.Meta;
 using DORNEMEX.Types;
 
 namespace DORNEMEX.Utility {

@@ -1,0 +1,11 @@
+namespace DORNEMEX.UpgradeData
+{
+	public enum UpgradeType
+	{
+		ENGINE,
+		AERO,
+		SUSPENSION,
+		PIT_CREW,
+		MOMENTUM,
+	}
+}
