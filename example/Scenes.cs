@@ -269,7 +269,7 @@ namespace Example
                 SerializedFields.Set( go.GetComponent<MonoBehaviour>(), "m_button_prefab", make( "StoreButton", b => b.AddComponent<Mach_DLCButton>() ).GetComponent<Mach_DLCButton>() );
             } );
             screen<MachPopup>( go => { } );
-            screen<DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate.SplitScreen_RollingSeasonUpdate>( go => SerializedFields.Set( go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>(), "m_season_displays", Array.ConvertAll( new[] { "Player1", "Player2" }, n => make( n, p => p.AddComponent<RollingSeasonPointsDisplay>(), go.transform ).GetComponent<RollingSeasonPointsDisplay>() ) ) );
+            screen<DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate.SplitScreen_RollingSeasonUpdate>( go => SerializedFields.Set( go.GetComponent<DORNEMEX.UI.MachUI.AMachScreen>(), "m_season_displays", Array.ConvertAll( new[] { "Player1", "Player2" }, n => make( n, p => verified_name( p.AddComponent<RollingSeasonPointsDisplay>() ), go.transform ).GetComponent<RollingSeasonPointsDisplay>() ) ) );
             screen<Intro_UnknownController>( go => label( field<Text>( go, "m_main_text" ).gameObject,
                 "UNKNOWN CONTROLLER. A PROFILE FOR IT WAS WRITTEN TO:" ) );
         }
@@ -412,6 +412,45 @@ namespace Example
                 SerializedFields.Set( disabler, "m_fpsTracker", make( "FPSTracker", t => { }, go.transform ) );
                 SerializedFields.Set( disabler, "m_memTracker", make( "MemTracker", t => { }, go.transform ) );
             } );
+            // The shared fonts; the button prompts' images, a set per platform (PS4 and the rest),
+            // in CONTROLLER_BUTTONS order; the car on show in the paint kit, which wears the paint.
+            make( "FontProvider", go =>
+            {
+                var fonts = go.AddComponent<DORNEMEXFontProvider>();
+                foreach ( string f in new[] { "m_light", "m_light_small", "m_mononumber", "m_mononumber_large", "m_mononumber_small",
+                    "m_mononumber_light", "m_mononumber_light_small", "m_regular", "m_regular_large", "m_regular_small" } )
+                {
+                    SerializedFields.Set( fonts, f, new Font { name = f.Substring( 2 ) } );
+                }
+                SerializedFields.Set( fonts, "regular_white", new Color( 1f, 1f, 1f, 1f ) );
+                SerializedFields.Set( fonts, "light_grey", new Color( 0.75f, 0.75f, 0.75f, 1f ) );
+                SerializedFields.Set( fonts, "regular_black", new Color( 0f, 0f, 0f, 1f ) );
+            } );
+            make( "ButtonPromptImageLibrary", go =>
+            {
+                var library = go.AddComponent<DORNEMEXButtonPromptImageLibrary>();
+                SerializedFields.Set( library, "m_xbone_image_lib", Array.ConvertAll( new[] { "A", "B", "X", "Y" }, n => new Sprite { name = "XBONE_" + n } ) );
+                SerializedFields.Set( library, "m_ps4_image_lib", Array.ConvertAll( new[] { "CROSS", "CIRCLE", "SQUARE", "TRIANGLE" }, n => new Sprite { name = "PS4_" + n } ) );
+            } );
+            make( "PaintKitCar", go =>
+            {
+                go.AddComponent<Renderer>().sharedMaterials = new[] { new Material { name = "MAT_Body" }, new Material { name = "MAT_Glass" } };
+                go.AddComponent<DORNEMEX.Utility.TextureSwapper>();
+            } );
+        }
+
+        /// <summary>The display's user name: a text with the verified badge, which shows "[VERIFIED]", made beside it.</summary>
+        static void verified_name( RollingSeasonPointsDisplay display )
+        {
+            var name = (DORNEMEXVerifiedAccountText)SerializedFields.Get( display, "m_player_name" );
+            var text = name.gameObject.AddComponent<Text>();
+            text.font = new Font { name = "regular" };
+            text.fontSize = 32;
+            ( (RectTransform)name.transform ).sizeDelta = new Vector2( 300f, 40f );
+            var badge = (GameObject)SerializedFields.Get( name, "m_verified_icon_prefab" );
+            badge.AddComponent<Image>();
+            label( badge, "[VERIFIED]" );
+            badge.SetActive( false );
         }
 
         /// <summary>The profile's speed points start faded out, and the arrow the intro points them out with hidden.</summary>

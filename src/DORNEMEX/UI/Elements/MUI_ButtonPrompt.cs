@@ -13,7 +13,7 @@ namespace DORNEMEX.UI.Elements
 
 	/// <summary>
 	/// A button's icon with what the button does: the text shows as it is set, the rest of the
-	/// settings on UpdateData; hiding and showing at once.
+	/// settings on UpdateData; the icon is the platform's image of the button; hiding and showing at once.
 	/// </summary>
 	public class MUI_ButtonPrompt : MonoBehaviour
 	{
@@ -22,6 +22,9 @@ namespace DORNEMEX.UI.Elements
 
 		[SerializeField]
 		Text m_text;
+
+		[SerializeField]
+		Image m_icon;
 
 		bool m_hidden;
 
@@ -40,7 +43,29 @@ namespace DORNEMEX.UI.Elements
 		public void UpdateData()
 		{
 			m_text.text = buttonPromptText;
+			update_icon();
 			gameObject.SetActive(!m_hidden);
+		}
+
+		void OnEnable()
+		{
+			update_icon();
+		}
+
+		/// <summary>
+		/// The button's image from the platform's set, where the scene holds the library.
+		/// </summary>
+		void update_icon()
+		{
+			if (DORNEMEXButtonPromptImageLibrary.Instance == null)
+			{
+				return;
+			}
+			Sprite[] images = DORNEMEXButtonPromptImageLibrary.GetButtonPromptImages();
+			if (images != null && (int)buttonPromptButton < images.Length)
+			{
+				m_icon.sprite = images[(int)buttonPromptButton];
+			}
 		}
 	}
 }

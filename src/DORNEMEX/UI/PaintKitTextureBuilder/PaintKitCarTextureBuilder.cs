@@ -34,6 +34,11 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
 		const int TEXTURE_SIZE = 2048;
 
 		/// <summary>
+		/// The material of the car on show that wears the paint.
+		/// </summary>
+		public const string CAR_BODY_MATERIAL = "MAT_Body";
+
+		/// <summary>
 		/// Bottom to top. The stripe colours are drawn only with a paint scheme, and only the
 		/// decals that are set.
 		/// </summary>
@@ -80,6 +85,12 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
 			{
 				string name = leagues[i] + "_" + models[i];
 				m_cars.Add(new PaintedCar { league = leagues[i], render = make_texture("PaintKitRender_" + name), live = make_texture("PaintKitLive_" + name) });
+			}
+			// The car on show wears the first car's live texture.
+			var show_car = Object.FindObjectOfType<DORNEMEX.Utility.TextureSwapper>();
+			if (show_car != null && m_cars.Count > 0)
+			{
+				show_car.SetTexture(CAR_BODY_MATERIAL, m_cars[0].live.texture);
 			}
 			// The kit's art loads as a bundle would, over a frame.
 			yield return null;

@@ -17,6 +17,9 @@ namespace DORNEMEX.UI.Elements.MachElements
 		Text m_player_number;
 
 		[SerializeField]
+		DORNEMEXVerifiedAccountText m_player_name;
+
+		[SerializeField]
 		Text m_cards;
 
 		[SerializeField]
@@ -37,6 +40,14 @@ namespace DORNEMEX.UI.Elements.MachElements
 		public void Set_Player_Number(int number)
 		{
 			m_player_number.text = "PLAYER " + number;
+		}
+
+		/// <summary>
+		/// The user's name, fitted to its line, with the verified badge beside it when verified.
+		/// </summary>
+		public void Set_Player_Name(string name, bool is_verified)
+		{
+			m_player_name.SetText(name, is_verified);
 		}
 
 		public void Initialize(List<RollingSeasonDataElement> elements, bool is_leader)
