@@ -4,6 +4,7 @@ using System.Text.Json;
 using DORNEMEX;
 using DORNEMEX.GameState;
 using DORNEMEX.Globals;
+using DORNEMEX.Pitboxes;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.UI;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
@@ -344,6 +345,7 @@ namespace Example
                 go.AddComponent<LeagueManager>();
             } );
             make( "Loader", go => SerializedFields.Set( go.AddComponent<LoadAfterAppManagerInits>(), "m_startUiScene", START ) );
+            build_shadow_quality();
         }
 
         static void build_start()
@@ -439,15 +441,75 @@ namespace Example
             } );
         }
 
-        /// <summary>Each track's scene, in the bundle the game data names ("Tracks/" + its day assets' bundle).</summary>
+        const string PITSCENE_BUNDLE = "pitscene.rab";
+
+        /// <summary>The shadow presets for each shadow quality, and the one split screen uses; the boot scene keeps them for the app's life.</summary>
+        static void build_shadow_quality()
+        {
+            make( "ShadowQuality", go =>
+            {
+                var presets = go.AddComponent<DORNEMEXShadowQualitySettings>();
+                SerializedFields.Set( presets, "m_low", shadow_profile( "Low", DORNEMEXQualitySettings.DORNEMEXShadowResolution.LOW, 60f, 1 ) );
+                SerializedFields.Set( presets, "m_medium", shadow_profile( "Medium", DORNEMEXQualitySettings.DORNEMEXShadowResolution.MEDIUM, 100f, 2 ) );
+                SerializedFields.Set( presets, "m_high", shadow_profile( "High", DORNEMEXQualitySettings.DORNEMEXShadowResolution.HIGH, 150f, 4 ) );
+                SerializedFields.Set( presets, "m_splitscreen", shadow_profile( "SplitScreen", DORNEMEXQualitySettings.DORNEMEXShadowResolution.LOW, 50f, 1 ) );
+            } );
+        }
+
+        /// <summary>A profile whose chase views see shadows to distance; the TV camera twice as far, the pit box camera half.</summary>
+        static DORNEMEXQualitySettings shadow_profile( string name, DORNEMEXQualitySettings.DORNEMEXShadowResolution res, float distance, int cascades )
+        {
+            DORNEMEXQualitySettings.ShadowSettings settings( float d ) => new DORNEMEXQualitySettings.ShadowSettings
+            {
+                shadowProjection = ShadowProjection.StableFit, shadowResolution = res, shadowDistance = d, shadowNearPlane = 2f,
+                shadowCascades = cascades, shadowCascade2Split = 0.25f, shadowCascade4Split = new Vector3( 0.1f, 0.25f, 0.5f ),
+            };
+            var profile = ScriptableObject.CreateInstance<DORNEMEXQualitySettings>();
+            profile.name = "ShadowQuality_" + name;
+            profile.defaultShadowSettings = settings( distance );
+            profile.nearChaseShadowSettings = settings( distance );
+            profile.tvCamShadowSettings = settings( distance * 2f );
+            profile.pitboxShadowSettings = settings( distance / 2f );
+            return profile;
+        }
+
+        /// <summary>
+        /// Each track's scene, in the bundle the game data names ("Tracks/" + its day assets' bundle):
+        /// the race's message relayer and the pit box loader, whose bundle holds a war wagon for each
+        /// make (three levels of detail, each drawn with the make's paint and logo materials).
+        /// </summary>
         static void register_tracks()
         {
+            for ( int n = 1; n <= 3; ++n )
+            {
+                string paint = "MAT_WarWagon_Generic_0" + n, logo = "MAT_WarWagon_Generic_Logo_0" + n, wagon = "WarWagon_0" + n;
+                AssetBundle.RegisterAsset( PITSCENE_BUNDLE, paint, () => new Material() );
+                AssetBundle.RegisterAsset( PITSCENE_BUNDLE, logo, () => new Material() );
+                AssetBundle.RegisterAsset( PITSCENE_BUNDLE, wagon, () => make( wagon, go =>
+                {
+                    foreach ( string lod in new[] { "LOD0", "LOD1", "LOD2" } )
+                    {
+                        make( wagon + "_" + lod, l =>
+                        {
+                            l.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = wagon + "_" + lod };
+                            l.AddComponent<MeshRenderer>().sharedMaterials = new[]
+                            {
+                                new Material { name = paint }, new Material { name = logo }, new Material { name = "MAT_WarWagon_Tires" },
+                            };
+                        }, go.transform );
+                    }
+                } ) );
+            }
             string json = Resources.Load<TextAsset>( "GameData/Tracks" ).text;
             foreach ( TrackInfo track in JsonSerializer.Deserialize<List<TrackInfo>>( json, GameDataProvider.OPTIONS ) )
             {
                 string scene = track.dayAssets.sceneName;
                 AssetBundle.Register( "Tracks/" + track.dayAssets.assetBundle, scene );
-                SceneManager.Register( scene, () => make( scene, go => { } ) );
+                SceneManager.Register( scene, () => make( scene, go =>
+                {
+                    make( "RaceMessageRelayer", r => r.AddComponent<DORNEMEXRaceMessageRelayer>(), go.transform );
+                    make( "PitboxLoader", p => p.AddComponent<PitboxLoader>(), go.transform );
+                } ) );
             }
         }
     }

@@ -2,7 +2,9 @@
 // runs from its own inputs to its end: the laps come from the options hub, each AI car's pace is
 // drawn from the track's skill table for the set AI skill (through the series' tweaker), and each
 // player's pace is their THROTTLE minus BRAKE in every frame. The finishes go to the game's race
-// results handler in the order the cars cross the line.
+// results handler in the order the cars cross the line. The cars go into the game's car list, and
+// each car's pit box graphics are asked of the game's provider. A short replay ends the race: it
+// starts on the TV camera, cuts to the chase camera and back, and then the race is over.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +12,9 @@ using D2DConvertedDataWarehouse;
 using DORNEMEX.Game;
 using DORNEMEX.GameState;
 using DORNEMEX.GameState.Settings;
+using DORNEMEX.Globals;
 using DORNEMEX.Input;
+using DORNEMEX.Pitboxes;
 using RaceCameras;
 using UnityEngine;
 
@@ -39,9 +43,13 @@ namespace DORNEMEX.Types
         static RaceResultsHandler s_results;
         static float s_race_miles;
         static int s_laps;
+        // The replay's seconds so far; negative while the race runs.
+        const float REPLAY_SECONDS = 2f;
+        static float s_replay_time = -1f;
 
-        internal static void StartRace( VIEW_MODE view )
+        internal static void StartRace( VIEW_MODE view, Transform package )
         {
+            s_replay_time = -1f;
             DORNEMEXOptionsHub hub = DORNEMEXOptionsHub.GetGlobal();
             s_results = hub.GetRaceResultsHandler();
             IEventInfo info = EventListUtil.GetEventInfo( s_results.EventId );
@@ -66,10 +74,50 @@ namespace DORNEMEX.Types
                 s_cars.Add( new Car { driver = persona.id, pace = UnityEngine.Random.Range( table.Min, table.Max ) * ai_strength } );
             }
 
+            CarList cars = CarList.GetGlobal();
+            cars.Clear();
+            foreach ( Car car in s_cars )
+            {
+                CarAppearanceId appearance = car.player >= 0 ? GSProxy.gameState.GetSelectedDrivers()[car.player].appearance_id
+                    : CarAppearanceManager.GetDefaultCarAppearanceForPersona( car.driver );
+                cars.Add( new CarListEntry { passport = new CarPassport { persona_id = car.driver, appearance_id = appearance } } );
+            }
+            DORNEMEXGameMaster.begin();
+            DORNEMEXReplayController.begin();
+            DORNEMEXPhysXProvider.begin( package, s_cars.Count );
+
             PlayerLoop.Output( "[race] " + s_results.EventId + ": " + hub.GetRaceLaps() + " laps, " + s_cars.Count + " cars, "
                 + hub.GetLeague() + " AI " + skill + ( custom_ai > 0 ? " at " + custom_ai + "%" : "" ) + ", " + hub.GetDamageMode() + ", " + hub.GetRules() + ", " + hub.GetWearFactor() + ", "
                 + hub.GetStageConfiguration().stage_cnt + " stages, practice " + ( hub.GetPracticeEnabled() ? "on" : "off" ) + ", "
                 + hub.GetQualifyType() + ", " + view + ( hub.GetScenario() != null ? ", challenge by " + hub.GetScenario().m_challengingDriver : "" ) );
+            load_pit_boxes();
+        }
+
+        static void load_pit_boxes()
+        {
+            if ( DORNEMEXProviderManager.make_pit_goc == null ) { return; }
+            IPitboxGraphicalObjectCreator goc = DORNEMEXProviderManager.make_pit_goc();
+            int lods = 0;
+            for ( int i = 0; i < s_cars.Count; ++i )
+            {
+                lods = goc.GetPitboxGraphics( i ).lod_chain.Length;
+            }
+            PlayerLoop.Output( "[race] pit boxes: " + s_cars.Count + " cars, " + lods + " levels of detail each" );
+        }
+
+        /// <summary>The race is over: its objects go.</summary>
+        internal static void EndRace()
+        {
+            s_results = null;
+            DORNEMEXGameMaster.end();
+            DORNEMEXReplayController.end();
+            DORNEMEXPhysXProvider.end();
+        }
+
+        public static void CameraGetTVCamInfo( out PhysType.TVCamInfo info, int viewport )
+        {
+            DORNEMEXGameMaster gm = DORNEMEXGameMaster.TryGlobal();
+            info.ignore_frame = gm == null || gm.GetCameraType( viewport ) != PhysType.CameraTypeEnum.CAMERA_TV;
         }
 
         internal static void Step( float dt )
@@ -85,13 +133,35 @@ namespace DORNEMEX.Types
                 car.finished = true;
                 s_results.OnCarFinished( car.player, car.driver );
             }
-            if ( s_cars.All( c => c.finished ) )
+            if ( s_cars.All( c => c.finished ) && s_replay_time < REPLAY_SECONDS )
             {
+                replay( dt );
+            }
+            else if ( s_cars.All( c => c.finished ) )
+            {
+                DORNEMEXReplayController.GetGlobal().set_status( false );
+                DORNEMEXGameMaster.GetGlobal().set_camera( 0, PhysType.CameraTypeEnum.CAMERA_NEAR_CHASE );
                 s_results.OnRaceOver();
                 var places = s_cars.Where( c => c.player >= 0 ).Select( c => s_results.GetPlace( c.player ) );
                 PlayerLoop.Output( "[race] finished: place " + string.Join( ", ", places ) + " of " + s_cars.Count );
                 s_results = null;
             }
+        }
+
+        /// <summary>The TV camera for the first half, the chase camera for a quarter, then TV again.</summary>
+        static void replay( float dt )
+        {
+            if ( s_replay_time < 0f )
+            {
+                s_replay_time = 0f;
+                DORNEMEXReplayController.GetGlobal().set_status( true );
+            }
+            else
+            {
+                s_replay_time += dt;
+            }
+            bool chase = s_replay_time >= REPLAY_SECONDS * 0.5f && s_replay_time < REPLAY_SECONDS * 0.75f;
+            DORNEMEXGameMaster.GetGlobal().set_camera( 0, chase ? PhysType.CameraTypeEnum.CAMERA_NEAR_CHASE : PhysType.CameraTypeEnum.CAMERA_TV );
         }
 
         /// <summary>What the race shows: each player's lap.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the physics DLL's types (DORNEMEX.Types.PhysType): the race rules the game hands
-// to the physics. Only what the game's code names.
+// to the physics, and its cameras. Only what the game's code names.
 namespace DORNEMEX.Types
 {
     public class PhysType
@@ -9,6 +9,14 @@ namespace DORNEMEX.Types
         public enum QualifyType { QT_DISABLED, QT_CLASSIC_2002_STYLE, QT_NEW_STYLE }
 
         public enum Rules { FLAGS_NONE, FLAGS_BLACK_ONLY, FLAGS_ALL }
+
+        public enum CameraTypeEnum { CAMERA_COCKPIT, CAMERA_NEAR_CHASE, CAMERA_FAR_CHASE, CAMERA_TV, CAMERA_PITBOX }
+
+        /// <summary>The TV camera of a viewport; a frame it marks to ignore has no car in its shot.</summary>
+        public struct TVCamInfo
+        {
+            public bool ignore_frame;
+        }
 
         public class StageConfiguration
         {

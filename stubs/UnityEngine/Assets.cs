@@ -29,7 +29,15 @@ namespace UnityEngine
 
     public class Font : Object { }
 
-    public class Material : Object { }
+    public class Material : Object
+    {
+        public Texture mainTexture;
+
+        public Material() { }
+
+        /// <summary>A copy of the source's values, as Unity's copy constructor makes.</summary>
+        public Material( Material source ) { name = source.name; mainTexture = source.mainTexture; }
+    }
 
     public class AudioClip : Object { }
 

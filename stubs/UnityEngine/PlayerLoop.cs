@@ -167,6 +167,7 @@ namespace UnityEngine
             Time.reset();
             Input.reset();
             UnityEngine.Screen.reset();
+            QualitySettings.reset();
             quitRequested = false;
             s_quit_at_end_of_frame = false;
             lastChangeFrame = 0;

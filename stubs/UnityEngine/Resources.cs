@@ -64,9 +64,10 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Copies a GameObject with its children, components and their field values; references inside the copy point at the copy.</summary>
+        /// <summary>Copies a GameObject with its children, components and their field values; references inside the copy point at the copy. A material is copied with its values.</summary>
         public static Object Instantiate( Object original )
         {
+            if ( original is Material mat ) { return new Material( mat ) { name = mat.name + "(Clone)" }; }
             GameObject src = original as GameObject ?? ( original as Component )?.gameObject;
             if ( src == null ) { return original; }
             var map = new Dictionary<object, object>( ReferenceEqualityComparer.Instance );

@@ -15,6 +15,8 @@ namespace DORNEMEX.Globals
 		public enum AppRunModeType
 		{
 			GAME_PROJECT,
+			// A scene run on its own, outside the game: it keeps its own graphics settings.
+			SCENE_ONLY,
 		}
 
 		static AppRunModeType? s_run_mode;

@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using DORNEMEX.Audio;
 using DORNEMEX.Globals;
 using DORNEMEX.Input;
-using DORNEMEX.Settings;
-using DORNEMEX.TrackSupport;
 using DORNEMEX.Types;
 using DORNEMEX.Utility.AssetBundles;
 

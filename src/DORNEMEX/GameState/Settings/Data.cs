@@ -48,6 +48,9 @@ namespace DORNEMEX.GameState.Settings
 		public bool wheelForceEffectsOn;
 		public ShiftType wheelShiftType;
 		public bool wheelClutchOn;
+
+		public int replayDepthOfFieldEnabled;
+		public DORNEMEXShadowQuality shadowQuality;
 	}
 
 	public static class Defaults
@@ -85,6 +88,8 @@ namespace DORNEMEX.GameState.Settings
 				wheelForceEffectsOn = true,
 				wheelShiftType = ShiftType.PADDLE,
 				wheelClutchOn = false,
+				replayDepthOfFieldEnabled = 1,
+				shadowQuality = DORNEMEXShadowQuality.MEDIUM,
 			};
 		}
 	}

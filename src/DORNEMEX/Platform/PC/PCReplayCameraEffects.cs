@@ -37,7 +37,7 @@ namespace DORNEMEX.Platform.PC
 		void IPlatformReplayCameraEffects.Startup()
 		{
 			m_enable_depth_of_field = false;
-			Settings.Data d = GSProxy.playerState.GetSettingsData();
+			GameState.Settings.Data d = GSProxy.playerState.GetSettingsData();
 			m_enable_depth_of_field = d.replayDepthOfFieldEnabled != 0;
 			if (m_enable_depth_of_field)
 			{
