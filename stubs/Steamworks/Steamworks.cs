@@ -44,6 +44,12 @@ namespace Steamworks
     {
         public static string GetPersonaName() { return System.Environment.UserName; }
 
+        /// <summary>The overlay's page of a user, which here says whose profile it is.</summary>
+        public static void ActivateGameOverlayToUser( string pchDialog, string user )
+        {
+            PlayerLoop.Output( "[steam] profile of " + user );
+        }
+
         public static void ActivateGameOverlayToStore( AppId_t nAppID, EOverlayToStoreFlag eFlag )
         {
             SteamApps.DLC dlc = Array.Find( SteamApps.dlc(), d => d.appId == nAppID.m_AppId );

@@ -22,6 +22,7 @@ namespace DORNEMEX.GameState
 		public SelectedDrivers selectedDrivers = new SelectedDrivers();
 		public PaintKits paintKits = new PaintKits();
 		ScenarioManager m_scenario_manager = new ScenarioManager();
+		INetGameModel m_net_game_model;
 		public RollingSeasonTracker rollingSeasons = new RollingSeasonTracker();
 		public List<SeasonProgress> seasons = new List<SeasonProgress>();
 		public CareerProgress career;
@@ -67,9 +68,12 @@ namespace DORNEMEX.GameState
 		public ScenarioManager GetScenarioManager() { return m_scenario_manager; }
 
 		/// <summary>
-		/// Online play is not there yet: no net game model, so every race is single player.
+		/// The online game while the player is online; null offline, where every race is single
+		/// player.
 		/// </summary>
-		public INetGameModel GetNetGameModel() { return null; }
+		public INetGameModel GetNetGameModel() { return m_net_game_model; }
+
+		public void SetNetGameModel(INetGameModel model) { m_net_game_model = model; }
 
 		public IRollingSeasonTracker GetRollingSeasonTracker() { return rollingSeasons; }
 	}

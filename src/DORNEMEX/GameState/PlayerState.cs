@@ -51,5 +51,10 @@ namespace DORNEMEX.GameState
 		public Data GetSettingsData() { return settings; }
 
 		public SettingsAddenda GetSettingsAddenda() { return settingsAddenda; }
+
+		/// <summary>
+		/// The driver the player races as: player 0's chosen driver.
+		/// </summary>
+		public PersonaId GetFavoritePersonaId() { return GSProxy.gameState.GetSelectedDrivers()[0].base_persona_id; }
 	}
 }

@@ -13,5 +13,6 @@ namespace DORNEMEX.Platform
 		IDisconnectedControllerMonitor GetDisconnectedControllerMonitor();
 		IPlatformAgeGate GetAgeGate();
 		IPlatformMarketplace GetMarketplace();
+		IPlatformPlayerTools GetPlayerTools();
 	}
 }

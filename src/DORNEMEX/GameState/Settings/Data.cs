@@ -39,6 +39,11 @@ namespace DORNEMEX.GameState.Settings
 		public float throttleSensitivity;
 		public float brakeSensitivity;
 		public bool automaticTransmission;
+		/// <summary>
+		/// The stability help of the physics; online boards and lobbies tell players without it
+		/// (sim physics) apart.
+		/// </summary>
+		public bool stabilityHelp;
 
 		public int steeringRange;
 		public float wheelSteeringSensitivity;
@@ -77,6 +82,7 @@ namespace DORNEMEX.GameState.Settings
 				throttleSensitivity = 0.5f,
 				brakeSensitivity = 0.5f,
 				automaticTransmission = !expert,
+				stabilityHelp = !expert,
 				steeringRange = DEFAULT_STEERING_RANGE,
 				wheelSteeringSensitivity = 0.5f,
 				wheelThrottleSensitivity = 0.5f,

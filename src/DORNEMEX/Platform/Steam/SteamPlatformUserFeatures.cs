@@ -9,10 +9,13 @@ namespace DORNEMEX.Platform.Steam
 		readonly IDisconnectedControllerMonitor m_controller_monitor = new DisconnectedControllerMonitor();
 		readonly IPlatformAgeGate m_age_gate = new SteamAgeGate();
 		readonly IPlatformMarketplace m_marketplace = new SteamMarketplace();
+		readonly IPlatformPlayerTools m_player_tools = new SteamPlayerTools();
 
 		IPlatformAgeGate IPlatformUserFeatures.GetAgeGate() { return m_age_gate; }
 
 		IPlatformMarketplace IPlatformUserFeatures.GetMarketplace() { return m_marketplace; }
+
+		IPlatformPlayerTools IPlatformUserFeatures.GetPlayerTools() { return m_player_tools; }
 
 		IDisconnectedControllerMonitor IPlatformUserFeatures.GetDisconnectedControllerMonitor() { return m_controller_monitor; }
 

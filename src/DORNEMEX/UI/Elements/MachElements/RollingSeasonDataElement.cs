@@ -28,6 +28,8 @@ namespace DORNEMEX.UI.Elements.MachElements
 		}
 
 		public void SetPayload(int payload) { m_payload = payload; }
+
+		public void SetPayload<T>(T payload) { m_payload = System.Convert.ToInt32(payload); }
 		public int GetPayload() { return m_payload; }
 	}
 }

@@ -39,6 +39,14 @@ namespace DORNEMEX.UI.Elements.MachElements
 			m_player_number.text = "PLAYER " + number;
 		}
 
+		/// <summary>
+		/// An online user's name in place of the player number; a verified account is marked.
+		/// </summary>
+		public void Set_Player_Name(string name, bool is_verified)
+		{
+			m_player_number.text = is_verified ? name + " (VERIFIED)" : name;
+		}
+
 		public void Initialize(List<RollingSeasonDataElement> elements, bool is_leader)
 		{
 			m_elements = elements;

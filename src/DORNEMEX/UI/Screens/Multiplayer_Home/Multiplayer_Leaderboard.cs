@@ -1,5 +1,4 @@
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.Screens.MachUIScreenInterfaces;
 using UnityEngine;
 using System.Collections;
 using System.Diagnostics;

@@ -2,20 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.GameState;
 using DORNEMEX.GameState.Settings;
-using DORNEMEX.UI.DL.PrintVars;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.Utility;
-using DORNEMEX.Utility.DebugHelpers;
-using DORNEMEX.Utility.Diagnostics.MemoryManagement;
 using DORNEMEX.Utility.MemCard;
-using DORNEMEX.Utility.Network.Pathfindr;
-using DORNEMEX.Utility.Network.MUA;
-using DORNEMEX.Utility.Network.Player;
-using SampleClassLibrary;
 using UnityEngine;
 using UnityEngine.UI;
 using MachElements = DORNEMEX.UI.Elements.MachElements;
@@ -202,9 +195,8 @@ namespace DORNEMEX.UI.Screens.Multiplayer_RollingSeasonUpdate
 				yield return handle_mp_errors (ngm);
 			}
 
-			// This replaces retVal with a fresh object, so drop_out set during the transition is
-			// not returned unless mach_update sets retVal again.
-			SetReturnValue (new Multiplayer_RollingSeasonUpdateReturn ());
+			// retVal stays, so a drop_out set during the transition reaches the caller.
+			SetReturnValue (retVal);
 		}
 
 		protected override IEnumerator mach_update ()

@@ -1,5 +1,4 @@
 using DORNEMEX.GameState;
-using DORNEMEX.NG;
 using DORNEMEX.Types;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.Utility;
