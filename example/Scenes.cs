@@ -73,6 +73,30 @@ namespace Example
             register_tracks();
             Resources.Register( "InControl", () => make( "InControl", go => go.AddComponent<InControl.InControlManager>() ) );
             screen<Common_MachTitle>( build_title );
+            // MULTIPLAYER: the home screen (with the UI's attach points, for its fader), whose
+            // leaderboard texts sit under the leaderboard display; the create-lobby popup; the
+            // rolling-season update with the local user's display and its continue prompt.
+            screen<DORNEMEX.UI.Screens.Multiplayer_Home.Multiplayer_Home>( go =>
+            {
+                label( go, "MULTIPLAYER" );
+                go.AddComponent<DORNEMEX.UI.Attach.UI_Attach>();
+                var board = field<GameObject>( go, "m_leaderboard_display" );
+                board.transform.SetParent( go.transform );
+                label( board, "LEADERBOARD" );
+                foreach ( string name in new[] { "m_leaderboard_title", "m_global_title", "m_entries", "m_personal_best" } )
+                {
+                    field<Text>( go, name ).transform.SetParent( board.transform );
+                }
+                var waiting = field<GameObject>( go, "m_waiting" );
+                waiting.transform.SetParent( board.transform );
+                label( waiting, "SEARCHING..." );
+            } );
+            screen<DORNEMEX.UI.Screens.Popups.Multiplayer_MachCreateLobby.Multiplayer_MachCreateLobby>( go => { } );
+            screen<DORNEMEX.UI.Screens.Multiplayer_RollingSeasonUpdate.Multiplayer_RollingSeasonUpdate>( go =>
+            {
+                label( go, "ROLLING SEASON" );
+                prompt( go, "m_accept_button", "CONTINUE" );
+            } );
             // MY DRIVER: a card for each make logo, under the make list's container; the paint
             // kit's rows made from a row prefab, its save prompt; the loading screen meanwhile.
             screen<DORNEMEX.UI.Screens.Common_PaintKitMakeSelect.Common_PaintKitMakeSelect>( go =>

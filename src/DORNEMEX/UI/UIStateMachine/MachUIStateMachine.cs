@@ -31,6 +31,8 @@ using DORNEMEX.UI.Screens.Intro_MachShowDriverLicense;
 using DORNEMEX.UI.Screens.Intro_MachShowSpeedPoints;
 using DORNEMEX.UI.Screens.Intro_MachWelcome;
 using DORNEMEX.UI.Screens.Intro_UnknownController;
+using DORNEMEX.UI.Screens.Multiplayer_Home;
+using DORNEMEX.UI.Screens.Multiplayer_RollingSeasonUpdate;
 using DORNEMEX.UI.Screens.Options_AgeVerification;
 using DORNEMEX.UI.Screens.Options_ControllerMapping;
 using DORNEMEX.UI.Screens.Options_ControllerSettings;
@@ -41,6 +43,7 @@ using DORNEMEX.UI.Screens.Options_MachMainMenu;
 using DORNEMEX.UI.Screens.Options_MachMusicCredits;
 using DORNEMEX.UI.Screens.Options_MachSoundSettings;
 using DORNEMEX.UI.Screens.Options_MachVisualSettings;
+using DORNEMEX.UI.Screens.Popups.Multiplayer_MachCreateLobby;
 using DORNEMEX.UI.Screens.RaceLoader;
 using DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate;
 using DORNEMEX.UI.Screens.Step5b_CareerTeamSelect;
@@ -148,6 +151,9 @@ namespace DORNEMEX.UI.UIStateMachine
 						yield break;
 					case Common_MachMainMenuReturn.ReturnValue.RACE:
 						yield return quick_race();
+						break;
+					case Common_MachMainMenuReturn.ReturnValue.MULTIPLAYER:
+						yield return multiplayer();
 						break;
 					case Common_MachMainMenuReturn.ReturnValue.DLC_PACKS:
 						yield return MachUIWindowManager.DoScreen(new Common_StoreHandler());
@@ -641,6 +647,51 @@ namespace DORNEMEX.UI.UIStateMachine
 				}
 				yield return MachUIWindowManager.DoScreen(new Common_PaintKitHandler(league, make.GetReturnValue().GetMake()));
 			}
+		}
+
+		/// <summary>
+		/// Online until cancel, or an online error, goes back to the main menu: the home screen;
+		/// from it the driver, or a lobby to create, whose session's race is followed by the
+		/// rolling-season update.
+		/// </summary>
+		IEnumerator multiplayer()
+		{
+			var online = new NetGameModel();
+			GSProxy.gameState.SetNetGameModel(online);
+			while (true)
+			{
+				var home = new Multiplayer_HomeHandler();
+				yield return MachUIWindowManager.DoScreen(home);
+				Multiplayer_HomeReturn choice = home.GetReturnValue();
+				if (choice.drop_out || choice.selection == Multiplayer_HomeReturn.ReturnValue.NONE)
+				{
+					break;
+				}
+				if (choice.selection == Multiplayer_HomeReturn.ReturnValue.DRIVER_SELECTION)
+				{
+					yield return MachUIWindowManager.DoScreen(new Common_MachDriverSelectionHandler(0));
+					continue;
+				}
+				var lobby = new Multiplayer_MachCreateLobbyHandler();
+				yield return MachUIWindowManager.DoScreen(lobby);
+				if (!lobby.GetReturnValue().accept)
+				{
+					continue;
+				}
+				NGMSessionCreateParams session = lobby.GetReturnValue().lobbyParams;
+				yield return online.CreateSession(session);
+				yield return LeagueManager.Instance.SetCurrentLeague(session.league);
+				yield return race(session.initial_cfg.eventId, 1, null);
+				online.ReportRaceResults(DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler(), session.league);
+				var update = new Multiplayer_RollingSeasonUpdateHandler();
+				yield return MachUIWindowManager.DoScreen(update);
+				if (update.GetReturnValue().drop_out)
+				{
+					break;
+				}
+			}
+			online.Leave();
+			GSProxy.gameState.SetNetGameModel(null);
 		}
 
 		void Update()

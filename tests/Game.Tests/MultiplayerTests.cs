@@ -1,0 +1,141 @@
+using DORNEMEX.GameState;
+using DORNEMEX.Platform.PC;
+using DORNEMEX.Types;
+using UnityEngine;
+using WebAPI;
+using Xunit;
+using UInput = UnityEngine.Input;
+
+namespace Game.Tests
+{
+    public class MultiplayerTests : Host
+    {
+        static readonly string USER = Steamworks.SteamFriends.GetPersonaName();
+
+        public MultiplayerTests() { OnlineServer.Reset(); }
+
+        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
+        void until( string text )
+        {
+            Assert.True( RunUntilScreen( text ) );
+            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
+        }
+
+        void open_multiplayer()
+        {
+            BootToTitle();
+            Press( KeyCode.Return );
+            until( "QUICK RACE" );
+            for ( int i = 0; i < 5; ++i ) { Press( KeyCode.DownArrow ); }
+            Press( KeyCode.Return );
+            until( "TOTAL RACES:" );
+            Assert.NotNull( GSProxy.gameState.GetNetGameModel() );
+        }
+
+        /// <summary>Accept on the create-lobby popup, with the throttle held through the race, until the race is over.</summary>
+        void race_from_lobby()
+        {
+            UInput.KeyDown( KeyCode.LeftControl );
+            Press( KeyCode.Return );
+            Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] finished" ) ) ) );
+            UInput.KeyUp( KeyCode.LeftControl );
+        }
+
+        [Fact]
+        public void Home_shows_the_stats_refreshed_the_leaderboards_and_a_users_profile()
+        {
+            open_multiplayer();
+            Assert.Contains( "TOTAL RACES: 0", PlayerLoop.Screen() );
+            OnlineServer.ReportRace( 1 );
+            until( "TOTAL RACES: 1" );
+            var mode = GSProxy.playerState.GetSettingsData().stabilityHelp ? LeaderboardHelper.SimulationMode.NoStability : LeaderboardHelper.SimulationMode.SimulationStability;
+            OnlineServer.SubmitScore( LeaderboardHelper.GetWinsName( null, DORNEMEX.LeagueType.CUP, mode, null ), ScoreMode.SUM, "RIVAL", 1 );
+            Press( KeyCode.F1 );
+            until( "Races Completed - Today" );
+            Assert.Contains( "NO ENTRIES", PlayerLoop.Screen() );
+            Press( KeyCode.Return );
+            Assert.Contains( "SEARCHING...", PlayerLoop.Screen() );
+            until( "1. RIVAL  1" );
+            Assert.Contains( "Wins - Today", PlayerLoop.Screen() );
+            Press( KeyCode.Escape );
+            Press( KeyCode.Tab );
+            Press( KeyCode.Return );
+            Assert.Contains( "[steam] profile of RIVAL", Output );
+        }
+
+        [Fact]
+        public void Create_lobby_rows_follow_the_race_length_and_cancel_creates_nothing()
+        {
+            open_multiplayer();
+            Press( KeyCode.Return );
+            until( "CREATE LOBBY" );
+            Assert.Contains( "Race Length: 4%", PlayerLoop.Screen() );
+            Assert.Contains( "Max. Players: 20", PlayerLoop.Screen() );
+            Assert.DoesNotContain( "Voice", PlayerLoop.Screen() );
+            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
+            Press( KeyCode.RightArrow );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.RightArrow );
+            Assert.Contains( "Max. Players: 21", PlayerLoop.Screen() );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.RightArrow );
+            Assert.Contains( "Flags: Black Flags Only", PlayerLoop.Screen() );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.RightArrow );
+            Assert.Contains( "Stages: Off", PlayerLoop.Screen() );
+            Press( KeyCode.Tab );
+            Assert.Contains( "Flags: Off", PlayerLoop.Screen() );
+            Assert.Contains( "Max. Players: 20", PlayerLoop.Screen() );
+            Press( KeyCode.Escape );
+            until( "Go To Race Lobbies" );
+            Assert.DoesNotContain( Output, l => l.StartsWith( "[server] session" ) );
+        }
+
+        [Fact]
+        public void Online_race_runs_with_the_sessions_settings_and_its_results_reach_the_rolling_season_and_boards()
+        {
+            open_multiplayer();
+            Press( KeyCode.Return );
+            until( "CREATE LOBBY" );
+            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
+            Press( KeyCode.RightArrow );
+            Press( KeyCode.RightArrow );
+            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
+            Press( KeyCode.RightArrow );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.RightArrow );
+            race_from_lobby();
+            Assert.Contains( Output, l => l.StartsWith( "[server] session 1 by " + USER + ": CUP CHARLOTTE_DAY" ) && l.Contains( "BLACK_FLAGS, 3 stages, 20 players" ) );
+            Assert.Contains( Output, l => l.StartsWith( "[race] CHARLOTTE_DAY" ) && l.Contains( "DMG_OFF, FLAGS_BLACK_ONLY, WEAR_1X, 3 stages, practice off, QT_DISABLED" ) );
+            until( "ROLLING SEASON" );
+            Assert.Contains( USER, PlayerLoop.Screen() );
+            until( "PTS" );
+            until( "CONTINUE" );
+            until( "TOTAL RACES: 1" );
+            Press( KeyCode.F1 );
+            until( "1. " + USER + "  1" );
+        }
+
+        [Fact]
+        public void A_disconnect_returns_to_the_main_menu_offline_also_during_the_rolling_seasons_transition_on()
+        {
+            open_multiplayer();
+            PCNetworkConnectionManager.FakeDisconnect();
+            until( "QUICK RACE" );
+            Assert.Null( GSProxy.gameState.GetNetGameModel() );
+
+            for ( int i = 0; i < 5; ++i ) { Press( KeyCode.DownArrow ); }
+            Press( KeyCode.Return );
+            until( "TOTAL RACES:" );
+            Press( KeyCode.Return );
+            until( "CREATE LOBBY" );
+            race_from_lobby();
+            Assert.True( RunUntilScreen( "ROLLING SEASON" ) );
+            PCNetworkConnectionManager.FakeDisconnect();
+            until( "QUICK RACE" );
+            Assert.Null( GSProxy.gameState.GetNetGameModel() );
+        }
+    }
+}
