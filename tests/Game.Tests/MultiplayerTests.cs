@@ -14,21 +14,14 @@ namespace Game.Tests
 
         public MultiplayerTests() { OnlineServer.Reset(); }
 
-        /// <summary>Until the text shows and the screen is still, so the next press is read.</summary>
-        void until( string text )
-        {
-            Assert.True( RunUntilScreen( text ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-        }
-
         void open_multiplayer()
         {
             BootToTitle();
             Press( KeyCode.Return );
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             for ( int i = 0; i < 5; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
-            until( "TOTAL RACES:" );
+            UntilStill( "TOTAL RACES:" );
             Assert.NotNull( GSProxy.gameState.GetNetGameModel() );
         }
 
@@ -47,15 +40,15 @@ namespace Game.Tests
             open_multiplayer();
             Assert.Contains( "TOTAL RACES: 0", PlayerLoop.Screen() );
             OnlineServer.ReportRace( 1 );
-            until( "TOTAL RACES: 1" );
+            UntilStill( "TOTAL RACES: 1" );
             var mode = GSProxy.playerState.GetSettingsData().stabilityHelp ? LeaderboardHelper.SimulationMode.NoStability : LeaderboardHelper.SimulationMode.SimulationStability;
             OnlineServer.SubmitScore( LeaderboardHelper.GetWinsName( null, DORNEMEX.LeagueType.CUP, mode, null ), ScoreMode.SUM, "RIVAL", 1 );
             Press( KeyCode.F1 );
-            until( "Races Completed - Today" );
+            UntilStill( "Races Completed - Today" );
             Assert.Contains( "NO ENTRIES", PlayerLoop.Screen() );
             Press( KeyCode.Return );
             Assert.Contains( "SEARCHING...", PlayerLoop.Screen() );
-            until( "1. RIVAL  1" );
+            UntilStill( "1. RIVAL  1" );
             Assert.Contains( "Wins - Today", PlayerLoop.Screen() );
             Press( KeyCode.Escape );
             Press( KeyCode.Tab );
@@ -68,7 +61,7 @@ namespace Game.Tests
         {
             open_multiplayer();
             Press( KeyCode.Return );
-            until( "CREATE LOBBY" );
+            UntilStill( "CREATE LOBBY" );
             Assert.Contains( "Race Length: 4%", PlayerLoop.Screen() );
             Assert.Contains( "Max. Players: 20", PlayerLoop.Screen() );
             Assert.DoesNotContain( "Voice", PlayerLoop.Screen() );
@@ -89,7 +82,7 @@ namespace Game.Tests
             Assert.Contains( "Flags: Off", PlayerLoop.Screen() );
             Assert.Contains( "Max. Players: 20", PlayerLoop.Screen() );
             Press( KeyCode.Escape );
-            until( "Go To Race Lobbies" );
+            UntilStill( "Go To Race Lobbies" );
             Assert.DoesNotContain( Output, l => l.StartsWith( "[server] session" ) );
         }
 
@@ -98,7 +91,7 @@ namespace Game.Tests
         {
             open_multiplayer();
             Press( KeyCode.Return );
-            until( "CREATE LOBBY" );
+            UntilStill( "CREATE LOBBY" );
             for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.RightArrow );
             Press( KeyCode.RightArrow );
@@ -109,13 +102,13 @@ namespace Game.Tests
             race_from_lobby();
             Assert.Contains( Output, l => l.StartsWith( "[server] session 1 by " + USER + ": CUP CHARLOTTE_DAY" ) && l.Contains( "BLACK_FLAGS, 3 stages, 20 players" ) );
             Assert.Contains( Output, l => l.StartsWith( "[race] CHARLOTTE_DAY" ) && l.Contains( "DMG_OFF, FLAGS_BLACK_ONLY, WEAR_1X, 3 stages, practice off, QT_DISABLED" ) );
-            until( "ROLLING SEASON" );
+            UntilStill( "ROLLING SEASON" );
             Assert.Contains( USER, PlayerLoop.Screen() );
-            until( "PTS" );
-            until( "CONTINUE" );
-            until( "TOTAL RACES: 1" );
+            UntilStill( "PTS" );
+            UntilStill( "CONTINUE" );
+            UntilStill( "TOTAL RACES: 1" );
             Press( KeyCode.F1 );
-            until( "1. " + USER + "  1" );
+            UntilStill( "1. " + USER + "  1" );
         }
 
         [Fact]
@@ -123,18 +116,18 @@ namespace Game.Tests
         {
             open_multiplayer();
             PCNetworkConnectionManager.FakeDisconnect();
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             Assert.Null( GSProxy.gameState.GetNetGameModel() );
 
             for ( int i = 0; i < 5; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
-            until( "TOTAL RACES:" );
+            UntilStill( "TOTAL RACES:" );
             Press( KeyCode.Return );
-            until( "CREATE LOBBY" );
+            UntilStill( "CREATE LOBBY" );
             race_from_lobby();
             Assert.True( RunUntilScreen( "ROLLING SEASON" ) );
             PCNetworkConnectionManager.FakeDisconnect();
-            until( "QUICK RACE" );
+            UntilStill( "QUICK RACE" );
             Assert.Null( GSProxy.gameState.GetNetGameModel() );
         }
     }
