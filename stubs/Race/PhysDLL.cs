@@ -1,8 +1,10 @@
 // Stand-in for the physics DLL (DORNEMEX.Types.PhysDLL): the race itself is not rebuilt. A race
 // runs from its own inputs to its end: the laps come from the options hub, each AI car's pace is
 // drawn from the track's skill table for the set AI skill (through the series' tweaker), and each
-// player's pace is their THROTTLE minus BRAKE in every frame. The finishes go to the game's race
-// results handler in the order the cars cross the line. The cars go into the game's car list, and
+// player's pace is their THROTTLE minus BRAKE in every frame. Every driver of the series races, and
+// in a challenge its challenger too. Each car's laps and finish are timed, in race seconds, from the
+// distance it covers; the finishes, with their times and best laps, go to the game's race results
+// handler in the order the cars cross the line. The cars go into the game's car list, and
 // each car's pit box graphics are asked of the game's provider. A short replay ends the race: it
 // starts on the TV camera, cuts to the chase camera and back, and then the race is over.
 using System;
@@ -37,12 +39,19 @@ namespace DORNEMEX.Types
             public float pace;
             public float miles;
             public bool finished;
+            public int laps;
+            // The race seconds when the car last crossed the line, and its best lap.
+            public float lap_start;
+            public float best_lap = float.MaxValue;
         }
 
         static readonly List<Car> s_cars = new List<Car>();
         static RaceResultsHandler s_results;
         static float s_race_miles;
+        static float s_lap_miles;
         static int s_laps;
+        // The race seconds so far.
+        static float s_time;
         // The replay's seconds so far; negative while the race runs.
         const float REPLAY_SECONDS = 2f;
         static float s_replay_time = -1f;
@@ -54,7 +63,9 @@ namespace DORNEMEX.Types
             s_results = hub.GetRaceResultsHandler();
             IEventInfo info = EventListUtil.GetEventInfo( s_results.EventId );
             s_laps = hub.GetRaceLaps();
-            s_race_miles = s_laps * info.track.trackLength;
+            s_lap_miles = info.track.trackLength;
+            s_race_miles = s_laps * s_lap_miles;
+            s_time = 0f;
             s_cars.Clear();
             for ( int i = 0; i < hub.GetNumberPlayers(); ++i )
             {
@@ -69,9 +80,11 @@ namespace DORNEMEX.Types
             ID2DTrackDataTweaker tweaker = data.GetTweaker( hub.GetLeague() );
             if ( tweaker != null ) { table = tweaker.TweakSkillTable( skill, table ); }
             LeagueInfo league = GameDataProvider.loaded.leagues.Find( l => l.leagueType == hub.GetLeague() );
-            foreach ( Persona persona in league.personas.Where( p => !s_cars.Any( c => c.driver == p.id ) ) )
+            IEnumerable<PersonaId> field = league.personas.Select( p => p.id );
+            if ( hub.GetScenario() != null ) { field = field.Append( hub.GetScenario().m_challengingDriver ).Distinct(); }
+            foreach ( PersonaId driver in field )
             {
-                s_cars.Add( new Car { driver = persona.id, pace = UnityEngine.Random.Range( table.Min, table.Max ) * ai_strength } );
+                s_cars.Add( new Car { driver = driver, pace = UnityEngine.Random.Range( table.Min, table.Max ) * ai_strength } );
             }
 
             CarList cars = CarList.GetGlobal();
@@ -125,13 +138,16 @@ namespace DORNEMEX.Types
             if ( s_results == null ) { return; }
             foreach ( Car car in s_cars.Where( c => !c.finished ) )
             {
-                car.miles += ( car.player < 0 ? car.pace : player_pace( car.player ) ) * MILES_PER_SECOND * dt;
+                float miles = ( car.player < 0 ? car.pace : player_pace( car.player ) ) * MILES_PER_SECOND * dt;
+                time_laps( car, miles, dt );
+                car.miles += miles;
             }
-            // Cars that reach the line in the same frame finish in the order of how far they got.
-            foreach ( Car car in s_cars.Where( c => !c.finished && c.miles >= s_race_miles ).OrderByDescending( c => c.miles ).ToList() )
+            s_time += dt * TIME_SCALE;
+            // Cars that reach the line in the same frame finish in the order they crossed it.
+            foreach ( Car car in s_cars.Where( c => !c.finished && c.miles >= s_race_miles ).OrderBy( c => c.lap_start ).ToList() )
             {
                 car.finished = true;
-                s_results.OnCarFinished( car.player, car.driver );
+                s_results.OnCarFinished( car.player, car.driver, car.lap_start, car.best_lap );
             }
             if ( s_cars.All( c => c.finished ) && s_replay_time < REPLAY_SECONDS )
             {
@@ -142,9 +158,22 @@ namespace DORNEMEX.Types
                 DORNEMEXReplayController.GetGlobal().set_status( false );
                 DORNEMEXGameMaster.GetGlobal().set_camera( 0, PhysType.CameraTypeEnum.CAMERA_NEAR_CHASE );
                 s_results.OnRaceOver();
-                var places = s_cars.Where( c => c.player >= 0 ).Select( c => s_results.GetPlace( c.player ) );
-                PlayerLoop.Output( "[race] finished: place " + string.Join( ", ", places ) + " of " + s_cars.Count );
+                var players = s_cars.Where( c => c.player >= 0 ).ToList();
+                PlayerLoop.Output( "[race] finished: place " + string.Join( ", ", players.Select( c => s_results.GetPlace( c.player ) ) ) + " of " + s_cars.Count
+                    + ", best lap " + string.Join( ", ", players.Select( c => c.best_lap.ToString( "0.000" ) ) ) );
                 s_results = null;
+            }
+        }
+
+        /// <summary>Each line the car crosses in this frame's miles: when it crossed, from how far it had to go.</summary>
+        static void time_laps( Car car, float miles, float dt )
+        {
+            while ( car.laps < s_laps && ( car.laps + 1 ) * s_lap_miles <= car.miles + miles )
+            {
+                float crossed = s_time + ( ( car.laps + 1 ) * s_lap_miles - car.miles ) / miles * dt * TIME_SCALE;
+                car.best_lap = Math.Min( car.best_lap, crossed - car.lap_start );
+                car.lap_start = crossed;
+                ++car.laps;
             }
         }
 

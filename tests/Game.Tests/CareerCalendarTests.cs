@@ -1,6 +1,7 @@
 using System.Linq;
 using DORNEMEX;
 using DORNEMEX.GameState;
+using DORNEMEX.GameState.Settings;
 using UnityEngine;
 using Xunit;
 using UInput = UnityEngine.Input;
@@ -49,6 +50,14 @@ namespace Game.Tests
             UntilStill( "YOU" );
             Assert.Equal( 1, career.GetSeasonProgressByLeague( LeagueType.TRUCK ).GetCurrentEventIdx() );
             Assert.True( career.GetCareerPlayerState().GetFans() > 0 );
+            // Flat out the player wins: no car ahead, and the gap to the second at the line.
+            ICareerPlayerState player = career.GetCareerPlayerState();
+            Assert.Equal( -1f, player.GetRecentPosUpRaceTimeDelta() );
+            Assert.Equal( DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler().GetGapBehind( 0 ), player.GetRecentPosDownRaceTimeDelta() );
+            Assert.True( player.GetRecentPosDownRaceTimeDelta() > 0f );
+            // A close-win post whose margin that gap is within shows on the calendar.
+            TweetList tweets = GSProxy.gameState.GetGameDataProvider().tweetList;
+            ( (TweetInfo)Enumerable.Range( 0, tweets.Count ).Select( i => tweets[i] ).Single( t => t.id == 24 ) ).closeWinFactor = player.GetRecentPosDownRaceTimeDelta();
 
             // Every day on: the player's races, the days simulated, popups and screens, to the season's end.
             for ( int i = 0; i < 1000 && career.GetCurrentState() != CareerProgressState.POST_SEASON; ++i )
@@ -60,6 +69,7 @@ namespace Game.Tests
             Assert.All( new[] { LeagueType.CUP, LeagueType.XFINITY, LeagueType.TRUCK }, l => Assert.True( career.GetSeasonProgressByLeague( l ).IsSeasonFinished() ) );
             Assert.Contains( Output, l => l.StartsWith( "[race] NORTH_CAROLINA_DAY" ) );
             Assert.DoesNotContain( Output, l => l.StartsWith( "[race] NEW_HAMPSHIRE_DAY" ) );
+            Assert.Contains( Output, l => l.Contains( "Held me off" ) );
             Assert.Equal( 2, career.GetCurrentSeasonCount() );
             UntilStill( "SEASON 1 FINISHED" );
             Press( KeyCode.Return );

@@ -43,6 +43,9 @@ namespace Game.Tests
             Assert.Contains( "NEXT RACE\nMar 8\nTalladega", PlayerLoop.Screen() );
             Assert.Equal( 1, GSProxy.gameState.GetSeasonProgress().GetCurrentEventIdx() );
             int place = GSProxy.gameState.GetSeasonProgressPlayerViewModel().GetFinishPos( 0 );
+            // Every driver of the standings raced, Ace Ashford's AI car too while the player drove his.
+            List<string> raced = ( (SeasonProgress)GSProxy.gameState.GetSeasonProgress() ).finishes[0];
+            Assert.All( GSProxy.gameState.GetSeasonProgressViewModel().GetPointsSortedStandings(), r => Assert.Contains( r.participantId.value, raced ) );
 
             PlayerLoop.Reset();
             Example.Scenes.RegisterAll();

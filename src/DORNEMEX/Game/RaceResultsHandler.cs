@@ -4,8 +4,8 @@ using DORNEMEX.GameState;
 namespace DORNEMEX.Game
 {
 	/// <summary>
-	/// The results of one race: the cars in the order they finished, and what the race did to
-	/// player 0's record at the track.
+	/// The results of one race: the cars in the order they finished, with their race times and best
+	/// laps in seconds, and what the race did to player 0's record at the track.
 	/// </summary>
 	public class RaceResultsHandler
 	{
@@ -13,6 +13,8 @@ namespace DORNEMEX.Game
 		{
 			public int player;
 			public PersonaId driver;
+			public float time;
+			public float best_lap;
 		}
 
 		public TrackId TrackId;
@@ -31,17 +33,22 @@ namespace DORNEMEX.Game
 		/// <summary>
 		/// The physics calls this as each car takes the flag; player is -1 for an AI car.
 		/// </summary>
-		public void OnCarFinished(int player, PersonaId driver)
+		public void OnCarFinished(int player, PersonaId driver, float time, float best_lap)
 		{
-			m_finishes.Add(new Finish { player = player, driver = driver });
+			m_finishes.Add(new Finish { player = player, driver = driver, time = time, best_lap = best_lap });
 		}
 
 		/// <summary>
 		/// Once every car is in: player 0's race goes into the track record. Each car beaten is a
-		/// rating point, and a win a win badge.
+		/// rating point, a win a win badge, and a lap faster than the record's the fastest lap.
 		/// </summary>
 		public void OnRaceOver()
 		{
+			float best_lap = m_finishes[GetPlace(0) - 1].best_lap;
+			if (m_track_record.fastest_lap <= 0f || best_lap < m_track_record.fastest_lap)
+			{
+				m_track_record.fastest_lap = best_lap;
+			}
 			int rating_increase = m_finishes.Count - GetPlace(0);
 			m_track_record.rating += rating_increase;
 			m_track_record.races += 1;
@@ -70,6 +77,24 @@ namespace DORNEMEX.Game
 		public int GetPlace(int player)
 		{
 			return m_finishes.FindIndex(f => f.player == player) + 1;
+		}
+
+		/// <summary>
+		/// The seconds the player finished behind the car just ahead; -1 for the winner.
+		/// </summary>
+		public float GetGapAhead(int player)
+		{
+			int i = GetPlace(player) - 1;
+			return i > 0 ? m_finishes[i].time - m_finishes[i - 1].time : -1f;
+		}
+
+		/// <summary>
+		/// The seconds the player finished ahead of the car just behind; -1 for the last.
+		/// </summary>
+		public float GetGapBehind(int player)
+		{
+			int i = GetPlace(player) - 1;
+			return i + 1 < m_finishes.Count ? m_finishes[i + 1].time - m_finishes[i].time : -1f;
 		}
 
 		/// <summary>

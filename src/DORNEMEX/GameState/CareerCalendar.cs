@@ -182,6 +182,8 @@ namespace DORNEMEX.GameState
 			playerState.fans += FANS_PER_PLACE * (cars - place + 1);
 			playerState.justGainedMomentum = place == 1 && !playerState.momentum;
 			playerState.momentum = place == 1 || playerState.momentum && place <= cars / 2;
+			playerState.recentPosUpRaceTimeDelta = results.GetGapAhead(0);
+			playerState.recentPosDownRaceTimeDelta = results.GetGapBehind(0);
 			HotSeatDisplay hot_seat = playerState.activeHotSeat;
 			if (hot_seat != null)
 			{

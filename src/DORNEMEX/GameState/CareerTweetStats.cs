@@ -61,6 +61,10 @@ namespace DORNEMEX.GameState
 
 	public partial class CareerPlayerState
 	{
+		// The gaps at the finish of the player's last race, in seconds; -1 for none.
+		public float recentPosUpRaceTimeDelta = -1f;
+		public float recentPosDownRaceTimeDelta = -1f;
+
 		/// <summary>
 		/// Null: the career keeps the team the player drives for now in each series, not the one
 		/// of last season.
@@ -68,11 +72,14 @@ namespace DORNEMEX.GameState
 		public TeamDisplay GetJoinedTeamByLeagueInRecentSeason(LeagueType league) { return null; }
 
 		/// <summary>
-		/// -1, no position changed hands: a race keeps its finishing order only, no gaps between
-		/// the cars.
+		/// The seconds between the player and the car just ahead at the finish of the player's
+		/// last race; -1 when none was ahead, or before a race.
 		/// </summary>
-		public float GetRecentPosUpRaceTimeDelta() { return -1f; }
+		public float GetRecentPosUpRaceTimeDelta() { return recentPosUpRaceTimeDelta; }
 
-		public float GetRecentPosDownRaceTimeDelta() { return -1f; }
+		/// <summary>
+		/// The same to the car just behind; -1 when none was behind.
+		/// </summary>
+		public float GetRecentPosDownRaceTimeDelta() { return recentPosDownRaceTimeDelta; }
 	}
 }
