@@ -1,8 +1,8 @@
 // Stand-in for the physics DLL (DORNEMEX.Types.PhysDLL): the race itself is not rebuilt. A race
 // runs from its own inputs to its end: the laps come from the options hub, each AI car's pace is
 // drawn from the track's skill table for the set AI skill (through the series' tweaker), and each
-// player's pace is their THROTTLE minus BRAKE in every frame. Every driver of the series races, and
-// in a challenge its challenger too. Each car's laps and finish are timed, in race seconds, from the
+// player's pace is their THROTTLE minus BRAKE in every frame. The AI cars are a season's drivers, or
+// else the series' drivers (and a challenge's challenger) but those in the players' seats. Each car's laps and finish are timed, in race seconds, from the
 // distance it covers; the finishes, with their times and best laps, go to the game's race results
 // handler in the order the cars cross the line. The cars go into the game's car list, and
 // each car's pit box graphics are asked of the game's provider. A short replay ends the race: it
@@ -81,8 +81,8 @@ namespace DORNEMEX.Types
             if ( tweaker != null ) { table = tweaker.TweakSkillTable( skill, table ); }
             LeagueInfo league = GameDataProvider.loaded.leagues.Find( l => l.leagueType == hub.GetLeague() );
             IEnumerable<PersonaId> field = league.personas.Select( p => p.id );
-            if ( hub.GetScenario() != null ) { field = field.Append( hub.GetScenario().m_challengingDriver ).Distinct(); }
-            foreach ( PersonaId driver in field )
+            if ( hub.GetScenario() != null ) { field = field.Append( hub.GetScenario().m_challengingDriver ); }
+            foreach ( PersonaId driver in hub.GetAIDrivers() ?? field.Distinct().Where( d => !s_cars.Any( c => c.driver == d ) ).ToList() )
             {
                 s_cars.Add( new Car { driver = driver, pace = UnityEngine.Random.Range( table.Min, table.Max ) * ai_strength } );
             }

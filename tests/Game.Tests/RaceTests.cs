@@ -63,8 +63,8 @@ namespace Game.Tests
             set_race( "IOWA_DAY", LeagueType.CUP );
             RaceResultsHandler throttle = race( KeyCode.LeftControl, "Iowa_Trk" );
 
-            // 4% of a 400-mile race on Iowa's 0.875-mile track; the player and the six Cup drivers.
-            Assert.Contains( Output, l => l.StartsWith( "[race] IOWA_DAY: 18 laps, 7 cars, CUP AI Medium" ) );
+            // 4% of a 400-mile race on Iowa's 0.875-mile track; the player and the other five Cup drivers.
+            Assert.Contains( Output, l => l.StartsWith( "[race] IOWA_DAY: 18 laps, 6 cars, CUP AI Medium" ) );
             Assert.Contains( "[scene] loaded Iowa_Trk (additive)", Output );
             Assert.Contains( "[scene] unloaded Iowa_Trk", Output );
             Assert.Contains( "[scene] unloaded " + RaceLauncher.RACE_LOADER_SCENE, Output );
@@ -72,7 +72,7 @@ namespace Game.Tests
             Assert.Contains( TITLE, PlayerLoop.Screen() );
             Assert.Equal( new EventId( "IOWA_DAY" ), throttle.EventId );
             Assert.Equal( 1, throttle.GetPlayerResult().GetRacesIncrease() );
-            Assert.Equal( 7 - throttle.GetPlace( 0 ), throttle.GetPlayerResult().GetRatingIncrease() );
+            Assert.Equal( 6 - throttle.GetPlace( 0 ), throttle.GetPlayerResult().GetRatingIncrease() );
             int rating = throttle.GetPlayerResult().TrackRating;
             // Flat out at 200 mph, each lap of 0.875 miles takes 15.75 s.
             Assert.Equal( 15.75f, GSProxy.playerState.GetTrackRecord( LeagueType.CUP, new TrackId( "Iowa" ), TrackRecordIDs.RACE ).fastest_lap, 3 );
@@ -102,11 +102,11 @@ namespace Game.Tests
             set_race( "IOWA_DAY", LeagueType.CUP, 2 );
             RaceResultsHandler results = race( KeyCode.LeftControl, "Iowa_Trk" );
 
-            Assert.Contains( "[race] IOWA_DAY: 32 laps, 8 cars, CUP AI Hard, DMG_NORMAL, FLAGS_BLACK_ONLY, WEAR_1X, 0 stages, "
+            Assert.Contains( "[race] IOWA_DAY: 32 laps, 7 cars, CUP AI Hard, DMG_NORMAL, FLAGS_BLACK_ONLY, WEAR_1X, 0 stages, "
                 + "practice on, QT_CLASSIC_2002_STYLE, SPLIT", Output );
-            // Player 1 has no controller, so their car crawls in last: 37 - 8 points.
-            Assert.Equal( 8, results.GetPlace( 1 ) );
-            Assert.Equal( 29, results.GetPoints( 1 ) );
+            // Player 1 has no controller, so their car crawls in last: 37 - 7 points.
+            Assert.Equal( 7, results.GetPlace( 1 ) );
+            Assert.Equal( 30, results.GetPoints( 1 ) );
         }
 
         [Fact]
@@ -119,8 +119,8 @@ namespace Game.Tests
             set_race( "ELDORA_DAY", LeagueType.CUP );
             RaceResultsHandler results = race( KeyCode.LeftAlt, "Eldora_Trk" );
 
-            // The Cup drivers and the truck series' challenger.
-            Assert.Contains( "[race] ELDORA_DAY: 20 laps, 8 cars, CUP AI Medium, DMG_OFF, FLAGS_NONE, WEAR_1X, 0 stages, "
+            // The other Cup drivers and the truck series' challenger.
+            Assert.Contains( "[race] ELDORA_DAY: 20 laps, 7 cars, CUP AI Medium, DMG_OFF, FLAGS_NONE, WEAR_1X, 0 stages, "
                 + "practice off, QT_DISABLED, SINGLE, challenge by TRUCK_01", Output );
             Assert.Contains( results.GetFinishOrder(), f => f.player < 0 && f.driver == new PersonaId( "TRUCK_01" ) );
         }

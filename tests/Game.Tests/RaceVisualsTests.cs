@@ -58,7 +58,7 @@ namespace Game.Tests
 
             Assert.True( held );
             Assert.False( started_while_held );
-            Assert.Contains( "[race] pit boxes: 7 cars, 3 levels of detail each", Output );
+            Assert.Contains( "[race] pit boxes: 6 cars, 3 levels of detail each", Output );
             Assert.Equal( 3, graphics.lod_chain.Length );
             string wagon = "WarWagon_0" + ( (int)appearance.model + 1 );
             for ( int i = 0; i < 3; ++i )

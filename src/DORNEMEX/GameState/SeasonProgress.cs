@@ -50,6 +50,11 @@ namespace DORNEMEX.GameState
 
 		public ParticipantId GetPlayerParticipantId() { return new ParticipantId(PLAYER); }
 
+		/// <summary>
+		/// The season's drivers but the player.
+		/// </summary>
+		public List<PersonaId> GetDrivers() { return participants.FindAll(p => p != PLAYER).ConvertAll(p => new PersonaId(p)); }
+
 		public bool IsSeasonFinished() { return finishes.Count >= GetSeasonInfo().seasonEventList.Count; }
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using D2DConvertedDataWarehouse;
 using DORNEMEX.Game;
 using DORNEMEX.Types;
@@ -17,6 +18,7 @@ namespace DORNEMEX.GameState.Settings
 		int m_number_players = 1;
 		RaceResultsHandler m_race_results_handler;
 		DORNEMEXScenario m_scenario;
+		List<PersonaId> m_ai_drivers;
 		PhysType.DamageMode m_damage_mode;
 		PhysType.Rules m_rules;
 		TrackSettingsConfig.WearFactorType m_wear_factor;
@@ -68,6 +70,14 @@ namespace DORNEMEX.GameState.Settings
 		}
 
 		public DORNEMEXScenario GetScenario() { return m_scenario; }
+
+		/// <summary>
+		/// The AI cars' drivers of a race whose field is a season's; null: the series' drivers but
+		/// those in the players' seats.
+		/// </summary>
+		public void SetAIDrivers(List<PersonaId> drivers) { m_ai_drivers = drivers; }
+
+		public List<PersonaId> GetAIDrivers() { return m_ai_drivers; }
 
 		public void SetDamageMode(PhysType.DamageMode mode) { m_damage_mode = mode; }
 

@@ -423,7 +423,7 @@ namespace DORNEMEX.UI.UIStateMachine
 				}
 				var season = (SeasonProgress)GSProxy.gameState.GetSeasonProgress() ?? GSProxy.gameState.StartSeason(LeagueManager.Instance.GetCurrentLeagueInfo().leagueType);
 				int event_idx = season.GetCurrentEventIdx();
-				yield return race(season.GetSeasonInfo().seasonEventList[event_idx].eventInfo.id, 1, null);
+				yield return race(season.GetSeasonInfo().seasonEventList[event_idx].eventInfo.id, 1, null, season.GetDrivers());
 				season.AddEventResults(DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler());
 				yield return MemCardSystem.Save();
 				yield return MachUIWindowManager.DoScreen(new Common_MachRaceResultsHandler(event_idx));
@@ -548,9 +548,9 @@ namespace DORNEMEX.UI.UIStateMachine
 
 		/// <summary>
 		/// The event's race in the current series; the record at its track is kept from before,
-		/// for track selection to count up from.
+		/// for track selection to count up from. A season's race has that season's drivers as its AI cars.
 		/// </summary>
-		IEnumerator race(EventId event_id, int number_players, DORNEMEXScenario scenario)
+		IEnumerator race(EventId event_id, int number_players, DORNEMEXScenario scenario, List<PersonaId> ai_drivers = null)
 		{
 			IEventInfo event_info = EventListUtil.GetEventInfo(event_id);
 			LeagueType league = LeagueManager.Instance.GetCurrentLeagueInfo().leagueType;
@@ -558,6 +558,7 @@ namespace DORNEMEX.UI.UIStateMachine
 			hub.SetEventInfo(event_info);
 			hub.SetLeague(league);
 			hub.SetNumberPlayers(number_players);
+			hub.SetAIDrivers(ai_drivers);
 			GSProxy.gameState.GetScenarioManager().SetCurrentScenario(scenario);
 			GSProxy.CacheTrackRecord(league, event_info.track.id);
 			yield return RaceLauncher.RunRace();
