@@ -74,6 +74,8 @@ namespace Game.Tests
             Assert.Equal( 1, throttle.GetPlayerResult().GetRacesIncrease() );
             Assert.Equal( 6 - throttle.GetPlace( 0 ), throttle.GetPlayerResult().GetRatingIncrease() );
             int rating = throttle.GetPlayerResult().TrackRating;
+            // Flat out at 200 mph, each lap of 0.875 miles takes 15.75 s.
+            Assert.Equal( 15.75f, GSProxy.playerState.GetTrackRecord( LeagueType.CUP, new TrackId( "Iowa" ), TrackRecordIDs.RACE ).fastest_lap, 3 );
 
             restart();
             TrackRecord record = GSProxy.playerState.GetTrackRecord( LeagueType.CUP, new TrackId( "Iowa" ), TrackRecordIDs.RACE );
@@ -84,6 +86,7 @@ namespace Game.Tests
             RaceResultsHandler brake = race( KeyCode.LeftAlt, "Iowa_Trk" );
             Assert.True( brake.GetPlace( 0 ) > throttle.GetPlace( 0 ) );
             Assert.Equal( 2, record.races );
+            Assert.Equal( 15.75f, record.fastest_lap, 3 );
         }
 
         [Fact]
@@ -107,17 +110,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A_challenge_replaces_the_race_settings()
+        public void A_challenge_replaces_the_race_settings_and_races_its_challenger()
         {
             BootToTitle();
-            DORNEMEXScenario challenge = GSProxy.gameState.GetGameDataProvider().scenarioList[0];
+            DORNEMEXScenario challenge = GSProxy.gameState.GetGameDataProvider().scenarioList[1];
             GSProxy.gameState.GetScenarioManager().SetCurrentScenario( challenge );
             GSProxy.gameState.GetTrackSettingsData().raceLength = TrackSettingsConfig.RaceLengthType.PERCENT_100;
-            set_race( "TALLADEGA_DAY", LeagueType.CUP );
-            race( KeyCode.LeftAlt, "Talladega_Trk" );
+            set_race( "ELDORA_DAY", LeagueType.CUP );
+            RaceResultsHandler results = race( KeyCode.LeftAlt, "Eldora_Trk" );
 
-            Assert.Contains( "[race] TALLADEGA_DAY: 4 laps, 6 cars, CUP AI Medium, DMG_OFF, FLAGS_NONE, WEAR_1X, 0 stages, "
-                + "practice off, QT_DISABLED, SINGLE, challenge by CUP_02", Output );
+            // The other Cup drivers and the truck series' challenger.
+            Assert.Contains( "[race] ELDORA_DAY: 20 laps, 7 cars, CUP AI Medium, DMG_OFF, FLAGS_NONE, WEAR_1X, 0 stages, "
+                + "practice off, QT_DISABLED, SINGLE, challenge by TRUCK_01", Output );
+            Assert.Contains( results.GetFinishOrder(), f => f.player < 0 && f.driver == new PersonaId( "TRUCK_01" ) );
         }
     }
 }
