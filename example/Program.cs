@@ -49,7 +49,8 @@ namespace Example
                 if ( PlayerLoop.quitRequested ) { return 0; }
                 if ( button != null )
                 {
-                    // A click on the demo screen's button of that id.
+                    // A click on the demo screen's button of that id, once the screen is there.
+                    PlayerLoop.RunUntil( () => UnityEngine.Object.FindObjectOfType<DORNEMEX.UI.Screens.StandardScreen>() != null, MAX_FRAMES );
                     PlayerLoop.Output( "[button] " + button );
                     UnityEngine.Object.FindObjectOfType<DORNEMEX.UI.Screens.StandardScreen>().HandleButton( button );
                     continue;

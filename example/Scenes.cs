@@ -411,7 +411,7 @@ namespace Example
             make( "LoadingListener", go => go.AddComponent<DORNEMEX.UI.IntroScreen.LoadingListener>() );
         }
 
-        /// <summary>The demo's three races: a driver, an event and the AI strength the prompts name.</summary>
+        /// <summary>The demo's three races: a driver, an event and the AI strength the prompts name; and its exit.</summary>
         static void build_demo_screen( GameObject go )
         {
             var options = new[] { ( "CUP_01", "CHARLOTTE_DAY", 90 ), ( "XFINITY_01", "DOVER_DOWNS_DAY", 95 ), ( "TRUCK_01", "TALLADEGA_DAY", 100 ) };
@@ -423,6 +423,7 @@ namespace Example
                 speedRating = o.Item3,
             } ) );
             SerializedFields.Set( screen, "m_button_prompts", Array.ConvertAll( options, o => make( "Prompt", p => p.AddComponent<MUI_ButtonPrompt>(), go.transform ).GetComponent<MUI_ButtonPrompt>() ) );
+            make( "ExitButton", b => label( b, "EXIT" ), go.transform );
         }
 
         static void build_ui()

@@ -1,8 +1,9 @@
 // Stand-in for the race camera package of the physics prefabs (RaceCameras): it shows only the
 // players' laps. As the physics prefab does in the game, it runs the race: once it is in the scene
 // and the race's messages are allowed (DORNEMEXRaceMessageRelayer), it starts the race with the
-// shadow presets of the event's time of day and the PC's replay camera effects, and steps it each
-// frame. Its camera carries the depth of field effect (Beautify).
+// shadow presets of the event's time of day, applied again at each camera change, and the PC's
+// replay camera effects, and steps it each frame; while it runs, up to the end of its replay, the
+// loop is never still. Its camera carries the depth of field effect (Beautify).
 using DORNEMEX;
 using DORNEMEX.GameState;
 using DORNEMEX.GameState.Settings;
@@ -71,17 +72,26 @@ namespace RaceCameras
             }
             PhysDLL.Step( Time.deltaTime );
             m_hud.text = PhysDLL.Hud();
+            // Never still until the race's scenes go, after its replay: no key is pressed meanwhile.
+            PlayerLoop.lastChangeFrame = Time.frameCount;
         }
 
         void start_race()
         {
             m_started = true;
             PhysDLL.StartRace( m_mode, transform );
+            apply_shadows();
+            DORNEMEXGameMaster.GetGlobal().CameraChangedEvent += ( viewport, type ) => apply_shadows();
+            m_replay_effects = new PCReplayCameraEffects();
+            m_replay_effects.Startup();
+        }
+
+        /// <summary>The shadow presets of the event's time of day, for the camera now shown.</summary>
+        void apply_shadows()
+        {
             IEventInfo info = EventListUtil.GetEventInfo( DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler().EventId );
             if ( info.timeOfDay == TimeOfDay.NIGHT ) { DORNEMEXShadowQualitySettings.ApplyNightSettings(); }
             else { DORNEMEXShadowQualitySettings.ApplyDaySettings(); }
-            m_replay_effects = new PCReplayCameraEffects();
-            m_replay_effects.Startup();
         }
 
         void OnDestroy()

@@ -42,10 +42,12 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-    /// <summary>Seeded, so runs and tests are repeatable.</summary>
+    /// <summary>As Unity's, it starts from a new seed each run; InitState sets the seed.</summary>
     public static class Random
     {
-        static readonly System.Random s_random = new System.Random( 0 );
+        static System.Random s_random = new System.Random();
+
+        public static void InitState( int seed ) { s_random = new System.Random( seed ); }
 
         public static int Range( int min, int max_exclusive ) { return s_random.Next( min, max_exclusive ); }
 

@@ -157,8 +157,8 @@ namespace UnityEngine
 
         public static bool quitRequested { get; internal set; }
 
-        /// <summary>The last frame in which the screen changed or a scene loaded.</summary>
-        public static int lastChangeFrame { get; internal set; }
+        /// <summary>The last frame in which the screen changed, a scene loaded or a race ran.</summary>
+        public static int lastChangeFrame { get; set; }
 
         /// <summary>Clears every scene, object, key and clock: a fresh start for a test.</summary>
         public static void Reset()

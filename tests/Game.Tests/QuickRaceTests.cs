@@ -120,24 +120,25 @@ namespace Game.Tests
             Assert.Contains( "[LEADER]", PlayerLoop.Screen() );
             Press( KeyCode.Return );
             UntilStill( "PLAYER 2'S CHOICE" );
+
+            // The rolling season is in the save: after a restart it still holds the race.
+            PlayerLoop.Reset();
+            Example.Scenes.RegisterAll();
+            GSProxy.gameState = new GameState();
+            BootToUI();
             Assert.Single( GSProxy.gameState.GetRollingSeasonTracker().GetList( ParticipantId.QUICKRACE_PLAYER_ID[1] ), e => e != null );
         }
 
         [Fact]
-        public void The_demo_races_each_button_with_its_driver_and_AI_strength_and_exit_quits()
+        public void The_demo_shows_its_races_and_exit_races_a_button_with_its_driver_and_AI_strength_and_exit_quits()
         {
-            Example.Scenes.demo = true;
-            Boot();
-            Assert.True( PlayerLoop.RunUntil( () => Object.FindObjectOfType<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>() != null ) );
-            Object.FindObjectOfType<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>().HandleButton( "TRACK2" );
-            Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] finished" ) ) ) );
-            Assert.Contains( Output, l => l.StartsWith( "[race] DOVER_DOWNS_DAY:" ) && l.Contains( "AI Medium at 95%" ) );
-            Assert.Equal( new PersonaId( "XFINITY_01" ), driver( 0 ).base_persona_id );
-
-            Assert.True( PlayerLoop.RunUntil( () => Object.FindObjectOfType<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>() != null ) );
-            Object.FindObjectOfType<DORNEMEX.UI.Screens.Common_Demo.Common_Demo>().HandleButton( "EXIT_GAME" );
-            Assert.False( PlayerLoop.RunUntil( () => false, 60 ) );
-            Assert.True( PlayerLoop.quitRequested );
+            // The start command without the throttle: exit is clicked once the race and its replay are over.
+            Assert.Equal( 0, Example.Program.Main( new[] { "--data", DataDir, "--demo", "TRACK3", "EXIT_GAME" } ) );
+            Assert.Contains( Output, l => l.Contains( "Charlotte (90)\nDover Downs (95)\nTalladega (100)\nEXIT" ) );
+            Assert.Contains( Output, l => l.StartsWith( "[race] TALLADEGA_DAY:" ) && l.Contains( "AI Medium at 100%" ) );
+            Assert.Equal( new PersonaId( "TRUCK_01" ), driver( 0 ).base_persona_id );
+            Assert.True( Output.IndexOf( "[race] replay over" ) < Output.IndexOf( "[button] EXIT_GAME" ) );
+            Assert.Equal( "[app] quit", Output[^1] );
         }
     }
 }

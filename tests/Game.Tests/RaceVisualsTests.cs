@@ -124,9 +124,7 @@ namespace Game.Tests
             race( "IOWA_DAY", watch: () =>
             {
                 if ( tv_checked || DORNEMEXGameMaster.TryGlobal()?.GetCameraType( 0 ) != DORNEMEX.Types.PhysType.CameraTypeEnum.CAMERA_TV ) { return; }
-                // The race starts on the chase camera; on the TV camera the day presets are the TV's.
-                Assert.Equal( medium.nearChaseShadowSettings.shadowDistance, QualitySettings.shadowDistance );
-                DORNEMEXShadowQualitySettings.ApplyDaySettings();
+                // The race starts on the chase camera; the replay's TV camera sets the TV's day presets.
                 assert_shadows( medium.tvCamShadowSettings );
                 tv_checked = true;
             } );

@@ -12,8 +12,8 @@ namespace DORNEMEX.UI.Elements
 	}
 
 	/// <summary>
-	/// A button's icon with what the button does: the text shows as it is set, the rest of the
-	/// settings on UpdateData; the icon is the platform's image of the button; hiding and showing at once.
+	/// A button's icon with what the button does: the text shows as it is set, and at start; the rest
+	/// of the settings on UpdateData; the icon is the platform's image of the button; hiding and showing at once.
 	/// </summary>
 	public class MUI_ButtonPrompt : MonoBehaviour
 	{
@@ -45,6 +45,11 @@ namespace DORNEMEX.UI.Elements
 			m_text.text = buttonPromptText;
 			update_icon();
 			gameObject.SetActive(!m_hidden);
+		}
+
+		void Start()
+		{
+			m_text.text = buttonPromptText;
 		}
 
 		void OnEnable()

@@ -540,6 +540,7 @@ namespace DORNEMEX.UI.UIStateMachine
 					{
 						GSProxy.gameState.GetRollingSeasonTracker().AddRace(ParticipantId.QUICKRACE_PLAYER_ID[player], results.TrackId, results.GetPlace(player), results.GetPoints(player));
 					}
+					yield return MemCardSystem.Save();
 					yield return MachUIWindowManager.DoScreen(new SplitScreen_RollingSeasonUpdateHandler());
 					chooser = (chooser + 1) % number_players;
 				}
