@@ -19,15 +19,21 @@ namespace Game.Tests
             career.JoinTeam( harbor, harbor.memberIds[0], new CarAppearanceId( harbor.memberIds[0].value + "_A" ) );
             career.StartSeason();
             GSProxy.gameState.career = career;
+            continue_career();
+            UntilStill( "NEXT RACE" );
+            Press( KeyCode.Escape );
+            return career;
+        }
+
+        /// <summary>From the title: CAREER, then CONTINUE CAREER.</summary>
+        void continue_career()
+        {
             Press( KeyCode.Return );
             UntilStill( "QUICK RACE" );
             for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             UntilStill( "CONTINUE CAREER" );
             Press( KeyCode.Return );
-            UntilStill( "NEXT RACE" );
-            Press( KeyCode.Escape );
-            return career;
         }
 
         [Fact]
@@ -49,6 +55,13 @@ namespace Game.Tests
             UntilStill( "YOU" );
             Assert.Equal( 1, career.GetSeasonProgressByLeague( LeagueType.TRUCK ).GetCurrentEventIdx() );
             Assert.True( career.GetCareerPlayerState().GetFans() > 0 );
+            // The standings hold the drivers who race, not the one whose seat the player took.
+            Press( KeyCode.Return );
+            UntilStill( "POINTS STANDINGS" );
+            LeagueInfo trucks = GSProxy.gameState.GetGameDataProvider().leagues.Single( l => l.leagueType == LeagueType.TRUCK );
+            Persona taken = GameDataProvider.loaded.GetPersona( trucks.teams.Last().memberIds[0] );
+            Assert.DoesNotContain( taken.driverName, PlayerLoop.Screen() );
+            Assert.All( trucks.personas.Where( p => p != taken ), p => Assert.Contains( p.driverName, PlayerLoop.Screen() ) );
 
             // Every day on: the player's races, the days simulated, popups and screens, to the season's end.
             for ( int i = 0; i < 1000 && career.GetCurrentState() != CareerProgressState.POST_SEASON; ++i )
@@ -61,6 +74,10 @@ namespace Game.Tests
             Assert.Contains( Output, l => l.StartsWith( "[race] NORTH_CAROLINA_DAY" ) );
             Assert.DoesNotContain( Output, l => l.StartsWith( "[race] NEW_HAMPSHIRE_DAY" ) );
             Assert.Equal( 2, career.GetCurrentSeasonCount() );
+            // The incentive contract counted race by race, ended with its popup, and a new one came with the next race.
+            int complete = Output.FindIndex( l => l.Contains( "INCENTIVE CONTRACT COMPLETE" ) );
+            Assert.Contains( Output.Take( complete ), l => l.Contains( "(2 OF 3 RACES)" ) );
+            Assert.Contains( Output.Skip( complete ), l => l.Contains( "(0 OF 3 RACES)" ) );
             UntilStill( "SEASON 1 FINISHED" );
             Press( KeyCode.Return );
             UntilStill( "SIGNED WITH Harbor Motorsports" );
@@ -72,6 +89,28 @@ namespace Game.Tests
             BootToUI();
             Assert.Equal( CareerProgressState.POST_SEASON, GSProxy.gameState.career.GetCurrentState() );
             Assert.Equal( money, GSProxy.gameState.career.GetCareerPlayerState().GetMoney() );
+
+            // Continued, the finished season goes to the contracts; another truck team leads into season 2, whose news reads last season's team.
+            UntilStill( "PRESS ACCEPT TO START" );
+            continue_career();
+            UntilStill( "Finished" );
+            Press( KeyCode.Escape );
+            UntilStill( "AVAILABLE CONTRACTS" );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.Return );
+            UntilStill( "SIGN DIFFERENT CONTRACT" );
+            Press( KeyCode.Return );
+            UntilStill( "RIDGELINE RACING" );
+            Press( KeyCode.Return );
+            UntilStill( "CONFIRM SEASON 2 TRUCK SERIES CONTRACT" );
+            Press( KeyCode.Return );
+            UntilStill( "SELECT AN INCENTIVE CONTRACT" );
+            Assert.Equal( "TRUCK_RIDGE", GSProxy.gameState.career.GetCareerPlayerState().GetJoinedTeamByLeague( LeagueType.TRUCK ).id.value );
+            Press( KeyCode.Return );
+            UInput.KeyDown( KeyCode.LeftControl );
+            Press( KeyCode.Return );
+            for ( int i = 0; i < 10 && !PlayerLoop.Screen().Contains( "New season, new team." ); ++i ) { Press( KeyCode.Return ); }
+            Assert.Contains( "New season, new team.", PlayerLoop.Screen() );
         }
     }
 }

@@ -24,7 +24,14 @@ namespace DORNEMEX.GameState
 		/// </summary>
 		public HotSeatDisplay GetActiveHotSeat() { return activeHotSeat; }
 
-		public IncentiveDisplay GetCurrentIncentive(LeagueType league) { return incentives.Find(i => i.team.league == league); }
+		/// <summary>
+		/// A copy of the series' contract, as the calendar writes a race's starting values into it.
+		/// </summary>
+		public IncentiveDisplay GetCurrentIncentive(LeagueType league)
+		{
+			IncentiveDisplay stored = incentives.Find(i => i.team.league == league);
+			return stored == null ? null : new IncentiveDisplay { id = stored.id, team = stored.team, goals = stored.goals.Select(CareerProgress.copy).ToArray(), numberOfRaces = stored.numberOfRaces, numberOfRacesCompleted = stored.numberOfRacesCompleted, payout = stored.payout };
+		}
 
 		public void AcceptIncentiveContract(IncentiveId id, LeagueType league)
 		{
@@ -118,11 +125,13 @@ namespace DORNEMEX.GameState
 		public SimResultDisplay GetSimResult() { return simResult; }
 
 		/// <summary>
-		/// A new season of each series, from its first day.
+		/// A new season of each series, from its first day; a driver whose car the player took is
+		/// out of the series' season, as the player races in the seat.
 		/// </summary>
 		public void StartSeason()
 		{
 			seasons = DAY_LEAGUES.Select(SeasonProgress.Start).ToList();
+			playerState.joinedTeams.ForEach(j => seasons.Find(s => s.league == j.league).participants.Remove(j.driver.value));
 			week = 0;
 			dayIdx = 0;
 			state = CareerProgressState.PRE_SEASON;
@@ -215,6 +224,8 @@ namespace DORNEMEX.GameState
 			hotSeatResult = null;
 			incentiveResult = null;
 			playerState.justGainedMomentum = false;
+			// A contract whose races are run goes once its day, and its popup, are over.
+			playerState.incentives.RemoveAll(i => i.numberOfRacesCompleted == i.numberOfRaces);
 			if (++dayIdx == DAY_LEAGUES.Length)
 			{
 				dayIdx = 0;
@@ -246,6 +257,7 @@ namespace DORNEMEX.GameState
 				}
 			}
 			playerState.incentives.Clear();
+			playerState.recentSeasonTeams = playerState.joinedTeams.ToList();
 			++seasonCount;
 			state = CareerProgressState.POST_SEASON;
 		}
@@ -349,7 +361,7 @@ namespace DORNEMEX.GameState
 		/// </summary>
 		void update_incentive(LeagueType league, int place)
 		{
-			IncentiveDisplay incentive = playerState.GetCurrentIncentive(league);
+			IncentiveDisplay incentive = playerState.incentives.Find(i => i.team.league == league);
 			if (incentive == null)
 			{
 				return;
@@ -376,13 +388,12 @@ namespace DORNEMEX.GameState
 			if (incentiveResult.complete)
 			{
 				playerState.money += incentiveResult.success ? incentive.payout : 0;
-				playerState.incentives.Remove(incentive);
 			}
 			incentiveResult.fanFinish = playerState.fans;
 			incentiveResult.moneyFinish = playerState.money;
 		}
 
-		static IncentiveGoal copy(IncentiveGoal goal)
+		internal static IncentiveGoal copy(IncentiveGoal goal)
 		{
 			return new IncentiveGoal { goalDescription = goal.goalDescription, finishPos = goal.finishPos, numberOfRaces = goal.numberOfRaces, successes = goal.successes };
 		}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 
 namespace DORNEMEX.GameState
@@ -61,11 +62,17 @@ namespace DORNEMEX.GameState
 
 	public partial class CareerPlayerState
 	{
+		// The contracts of the season last finished.
+		public List<JoinedTeam> recentSeasonTeams = new List<JoinedTeam>();
+
 		/// <summary>
-		/// Null: the career keeps the team the player drives for now in each series, not the one
-		/// of last season.
+		/// The team the player drove for in the series last season; null when none.
 		/// </summary>
-		public TeamDisplay GetJoinedTeamByLeagueInRecentSeason(LeagueType league) { return null; }
+		public TeamDisplay GetJoinedTeamByLeagueInRecentSeason(LeagueType league)
+		{
+			JoinedTeam joined = recentSeasonTeams.Find(j => j.league == league);
+			return joined == null ? null : find_team(league, joined.teamId);
+		}
 
 		/// <summary>
 		/// -1, no position changed hands: a race keeps its finishing order only, no gaps between

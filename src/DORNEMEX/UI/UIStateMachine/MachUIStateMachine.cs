@@ -229,16 +229,15 @@ namespace DORNEMEX.UI.UIStateMachine
 
 		/// <summary>
 		/// The career's schedule, then its calendar; each race the player runs there is followed by
-		/// its results and the standings, and then the calendar again. After the season the player
-		/// signs for the next one. Until the calendar is left for the main menu.
+		/// its results and the standings, and then the calendar again. After the season (also when a
+		/// career is continued then) the player signs for the next one. Until the calendar is left for
+		/// the main menu.
 		/// </summary>
 		IEnumerator career_season()
 		{
 			yield return career_schedule();
 			while (true)
 			{
-				var calendar = new Career_EventHandler();
-				yield return MachUIWindowManager.DoScreen(calendar);
 				CareerProgress career = GSProxy.gameState.career;
 				if (career.GetCurrentState() == CareerProgressState.POST_SEASON)
 				{
@@ -249,6 +248,12 @@ namespace DORNEMEX.UI.UIStateMachine
 					}
 					career.StartSeason();
 					yield return MemCardSystem.Save();
+					continue;
+				}
+				var calendar = new Career_EventHandler();
+				yield return MachUIWindowManager.DoScreen(calendar);
+				if (career.GetCurrentState() == CareerProgressState.POST_SEASON)
+				{
 					continue;
 				}
 				if (calendar.GetReturnValue().back)

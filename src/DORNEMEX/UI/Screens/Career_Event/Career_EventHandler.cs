@@ -702,7 +702,7 @@ namespace DORNEMEX.UI.Screens.Career_Event
 					var incentive_result = career_progress.GetIncentiveResult();
 					if (incentive_result != null)
 					{
-						// This writes the earlier progress into the live incentive object, so the
+						// This writes the earlier progress into the incentive copy shown, so the
 						// bar can animate from the old values. Both goal arrays must have the same
 						// length.
 						incentive.numberOfRacesCompleted = incentive_result.initialNumberOfRacesCompleted;
