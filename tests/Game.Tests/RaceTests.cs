@@ -32,6 +32,7 @@ namespace Game.Tests
             hub.SetEventInfo( EventListUtil.GetEventInfo( new EventId( event_id ) ) );
             hub.SetLeague( league );
             hub.SetNumberPlayers( players );
+            hub.SetAIDrivers( null );
         }
 
         /// <summary>Runs the race from the UI with the key held down all through it.</summary>

@@ -23,6 +23,7 @@ namespace Game.Tests
             hub.SetEventInfo( EventListUtil.GetEventInfo( new EventId( event_id ) ) );
             hub.SetLeague( LeagueType.CUP );
             hub.SetNumberPlayers( players );
+            hub.SetAIDrivers( null );
             bool done = false;
             IEnumerator run()
             {

@@ -196,8 +196,8 @@ namespace DORNEMEX.UI.UIStateMachine
 
 		/// <summary>
 		/// A started career: continue, or reset and begin anew. A new career: the series, the
-		/// contract and its confirmation, after which the player drives for the team. Until cancel
-		/// goes back to the main menu; the career's calendar is not there yet, so continuing does too.
+		/// contract and its confirmation, after which the player drives for the team, as a continued
+		/// career does: its season. Until cancel goes back to the main menu.
 		/// </summary>
 		IEnumerator career()
 		{
@@ -229,16 +229,15 @@ namespace DORNEMEX.UI.UIStateMachine
 
 		/// <summary>
 		/// The career's schedule, then its calendar; each race the player runs there is followed by
-		/// its results and the standings, and then the calendar again. After the season the player
-		/// signs for the next one. Until the calendar is left for the main menu.
+		/// its results and the standings, and then the calendar again. After the season (also when a
+		/// career is continued then) the player signs for the next one. Until the calendar is left for
+		/// the main menu.
 		/// </summary>
 		IEnumerator career_season()
 		{
 			yield return career_schedule();
 			while (true)
 			{
-				var calendar = new Career_EventHandler();
-				yield return MachUIWindowManager.DoScreen(calendar);
 				CareerProgress career = GSProxy.gameState.career;
 				if (career.GetCurrentState() == CareerProgressState.POST_SEASON)
 				{
@@ -249,6 +248,12 @@ namespace DORNEMEX.UI.UIStateMachine
 					}
 					career.StartSeason();
 					yield return MemCardSystem.Save();
+					continue;
+				}
+				var calendar = new Career_EventHandler();
+				yield return MachUIWindowManager.DoScreen(calendar);
+				if (career.GetCurrentState() == CareerProgressState.POST_SEASON)
+				{
 					continue;
 				}
 				if (calendar.GetReturnValue().back)
@@ -303,7 +308,8 @@ namespace DORNEMEX.UI.UIStateMachine
 			CarAppearanceId own_appearance = own.appearance_id;
 			GSProxy.gameState.GetSelectedDrivers().Set(0, driver, appearance);
 			yield return LeagueManager.Instance.SetCurrentLeague(league);
-			yield return race(season.GetSeasonInfo().seasonEventList[event_idx].eventInfo.id, 1, null);
+			// The season's drivers but the one whose car the player drives (a guest drive's).
+			yield return race(season.GetSeasonInfo().seasonEventList[event_idx].eventInfo.id, 1, null, ((SeasonProgress)season).GetDrivers().FindAll(d => d != driver));
 			GSProxy.gameState.GetSelectedDrivers().Set(0, own_driver, own_appearance);
 			career.OnPlayerRace(DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler());
 			yield return MemCardSystem.Save();
