@@ -42,7 +42,7 @@ namespace Game.Tests
             OnlineServer.ReportRace( 1 );
             UntilStill( "TOTAL RACES: 1" );
             var mode = GSProxy.playerState.GetSettingsData().stabilityHelp ? LeaderboardHelper.SimulationMode.NoStability : LeaderboardHelper.SimulationMode.SimulationStability;
-            OnlineServer.SubmitScore( LeaderboardHelper.GetWinsName( null, DORNEMEX.LeagueType.CUP, mode, null ), ScoreMode.SUM, "RIVAL", 1 );
+            OnlineServer.SubmitScore( LeaderboardHelper.GetWinsName( null, DORNEMEX.LeagueType.MAX, mode, null ), ScoreMode.SUM, "RIVAL", 1 );
             Press( KeyCode.F1 );
             UntilStill( "Races Completed - Today" );
             Assert.Contains( "NO ENTRIES", PlayerLoop.Screen() );
@@ -92,6 +92,7 @@ namespace Game.Tests
             open_multiplayer();
             Press( KeyCode.Return );
             UntilStill( "CREATE LOBBY" );
+            Press( KeyCode.RightArrow );
             for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.RightArrow );
             Press( KeyCode.RightArrow );
@@ -100,8 +101,8 @@ namespace Game.Tests
             Press( KeyCode.DownArrow );
             Press( KeyCode.RightArrow );
             race_from_lobby();
-            Assert.Contains( Output, l => l.StartsWith( "[server] session 1 by " + USER + ": CUP CHARLOTTE_DAY" ) && l.Contains( "BLACK_FLAGS, 3 stages, 20 players" ) );
-            Assert.Contains( Output, l => l.StartsWith( "[race] CHARLOTTE_DAY" ) && l.Contains( "DMG_OFF, FLAGS_BLACK_ONLY, WEAR_1X, 3 stages, practice off, QT_DISABLED" ) );
+            Assert.Contains( Output, l => l.StartsWith( "[server] session 1 by " + USER + ": XFINITY IOWA_DAY" ) && l.Contains( "BLACK_FLAGS, 3 stages, 20 players" ) );
+            Assert.Contains( Output, l => l.StartsWith( "[race] IOWA_DAY" ) && l.Contains( "DMG_OFF, FLAGS_BLACK_ONLY, WEAR_1X, 3 stages, practice off, QT_DISABLED" ) );
             UntilStill( "ROLLING SEASON" );
             Assert.Contains( USER, PlayerLoop.Screen() );
             UntilStill( "PTS" );

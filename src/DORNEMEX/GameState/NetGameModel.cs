@@ -150,8 +150,8 @@ namespace DORNEMEX.GameState
 
 		/// <summary>
 		/// Player 0's race in the session, in the series: a race for the stats; a race completed,
-		/// a win and the track record's best lap (when it holds one) on the global and the
-		/// player's boards, at the track and over all tracks; and the player's rolling season.
+		/// a win (over all series) and the track record's best lap (when it holds one) on the global
+		/// and the player's boards, at the track and over all tracks; and the player's rolling season.
 		/// </summary>
 		public void ReportRaceResults(RaceResultsHandler results, LeagueType league)
 		{
@@ -168,10 +168,10 @@ namespace DORNEMEX.GameState
 			{
 				foreach (PersonaId board_persona in new[] { null, persona })
 				{
-					OnlineServer.SubmitScore(LeaderboardHelper.GetRacesCompletedName(track, league, mode, board_persona), ScoreMode.SUM, user, 1);
+					OnlineServer.SubmitScore(LeaderboardHelper.GetRacesCompletedName(track, LeagueType.MAX, mode, board_persona), ScoreMode.SUM, user, 1);
 					if (place == 1)
 					{
-						OnlineServer.SubmitScore(LeaderboardHelper.GetWinsName(track, league, mode, board_persona), ScoreMode.SUM, user, 1);
+						OnlineServer.SubmitScore(LeaderboardHelper.GetWinsName(track, LeagueType.MAX, mode, board_persona), ScoreMode.SUM, user, 1);
 					}
 				}
 			}

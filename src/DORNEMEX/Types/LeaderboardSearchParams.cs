@@ -5,8 +5,8 @@ namespace DORNEMEX.Types
 {
 	/// <summary>
 	/// The leaderboards one can look at, in a fixed cycle, and the one looked at now. For each
-	/// timeframe: races and wins of each series over all tracks, then the fastest lap of each
-	/// series at each track.
+	/// timeframe: races and wins over all series and tracks (series MAX), then the fastest lap of
+	/// each series at each track.
 	/// </summary>
 	public class LeaderboardSearchParams
 	{
@@ -50,10 +50,7 @@ namespace DORNEMEX.Types
 			{
 				foreach (LeaderboardType type in new[] { LeaderboardType.RACES, LeaderboardType.WINS })
 				{
-					foreach (LeagueType series in SERIES)
-					{
-						m_options.Add(new Option { type = type, kind = kind, series = series });
-					}
+					m_options.Add(new Option { type = type, kind = kind, series = LeagueType.MAX });
 				}
 				foreach (LeagueType series in SERIES)
 				{
