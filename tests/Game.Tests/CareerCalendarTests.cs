@@ -61,9 +61,9 @@ namespace Game.Tests
             Assert.Equal( -1f, player.GetRecentPosUpRaceTimeDelta() );
             Assert.Equal( DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler().GetGapBehind( 0 ), player.GetRecentPosDownRaceTimeDelta() );
             Assert.True( player.GetRecentPosDownRaceTimeDelta() > 0f );
-            // A close-win post whose margin that gap is within shows on the calendar.
-            TweetList tweets = GSProxy.gameState.GetGameDataProvider().tweetList;
-            ( (TweetInfo)Enumerable.Range( 0, tweets.Count ).Select( i => tweets[i] ).Single( t => t.id == 24 ) ).closeWinFactor = player.GetRecentPosDownRaceTimeDelta();
+            // A close-win post whose margin every win's gap is within shows on the calendar, once no earlier post takes its turn.
+            TweetList tweets = TweetManager.Instance.tweetList;
+            ( (TweetInfo)Enumerable.Range( 0, tweets.Count ).Select( i => tweets[i] ).Single( t => t.id == 24 ) ).closeWinFactor = 1000f;
 
             // The standings hold the drivers who race, not the one whose seat the player took.
             Press( KeyCode.Return );

@@ -102,7 +102,8 @@ namespace Game.Tests
             Press( KeyCode.RightArrow );
             race_from_lobby();
             Assert.Contains( Output, l => l.StartsWith( "[server] session 1 by " + USER + ": XFINITY IOWA_DAY" ) && l.Contains( "BLACK_FLAGS, 3 stages, 20 players" ) );
-            Assert.Contains( Output, l => l.StartsWith( "[race] IOWA_DAY" ) && l.Contains( "DMG_OFF, FLAGS_BLACK_ONLY, WEAR_1X, 3 stages, practice off, QT_DISABLED" ) );
+            // AI cars off: the player alone.
+            Assert.Contains( Output, l => l.StartsWith( "[race] IOWA_DAY" ) && l.Contains( " 1 cars, " ) && l.Contains( "DMG_OFF, FLAGS_BLACK_ONLY, WEAR_1X, 3 stages, practice off, QT_DISABLED" ) );
             UntilStill( "ROLLING SEASON" );
             Assert.Contains( USER, PlayerLoop.Screen() );
             UntilStill( "PTS" );
@@ -110,6 +111,24 @@ namespace Game.Tests
             UntilStill( "TOTAL RACES: 1" );
             Press( KeyCode.F1 );
             UntilStill( "1. " + USER + "  1" );
+        }
+
+        [Fact]
+        public void An_online_races_own_best_lap_is_on_its_tracks_best_lap_board()
+        {
+            open_multiplayer();
+            // An earlier quick race's faster lap stays the track's record, but is not this race's.
+            GSProxy.playerState.GetTrackRecord( DORNEMEX.LeagueType.CUP, new DORNEMEX.TrackId( "Charlotte" ), TrackRecordIDs.RACE ).fastest_lap = 20f;
+            Press( KeyCode.Return );
+            UntilStill( "CREATE LOBBY" );
+            race_from_lobby();
+            UntilStill( "TOTAL RACES: 1" );
+            Press( KeyCode.F1 );
+            Press( KeyCode.Return );
+            Press( KeyCode.Return );
+            UntilStill( "1. " + USER + "  27.000" );
+            Assert.Contains( "Best Lap - Today - Charlotte", PlayerLoop.Screen() );
+            Assert.Contains( "MY BEST: 20.000", PlayerLoop.Screen() );
         }
 
         [Fact]

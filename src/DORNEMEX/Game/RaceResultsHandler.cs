@@ -44,7 +44,7 @@ namespace DORNEMEX.Game
 		/// </summary>
 		public void OnRaceOver()
 		{
-			float best_lap = m_finishes[GetPlace(0) - 1].best_lap;
+			float best_lap = GetBestLap(0);
 			if (m_track_record.fastest_lap <= 0f || best_lap < m_track_record.fastest_lap)
 			{
 				m_track_record.fastest_lap = best_lap;
@@ -78,6 +78,11 @@ namespace DORNEMEX.Game
 		{
 			return m_finishes.FindIndex(f => f.player == player) + 1;
 		}
+
+		/// <summary>
+		/// The player's fastest lap of this race, in seconds.
+		/// </summary>
+		public float GetBestLap(int player) { return m_finishes[GetPlace(player) - 1].best_lap; }
 
 		/// <summary>
 		/// The seconds the player finished behind the car just ahead; -1 for the winner.

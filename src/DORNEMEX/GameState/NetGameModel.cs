@@ -150,8 +150,8 @@ namespace DORNEMEX.GameState
 
 		/// <summary>
 		/// Player 0's race in the session, in the series: a race for the stats; a race completed,
-		/// a win (over all series) and the track record's best lap (when it holds one) on the global
-		/// and the player's boards, at the track and over all tracks; and the player's rolling season.
+		/// a win (over all series) and the race's best lap (when it has one) on the global and the
+		/// player's boards, at the track and over all tracks; and the player's rolling season.
 		/// </summary>
 		public void ReportRaceResults(RaceResultsHandler results, LeagueType league)
 		{
@@ -175,7 +175,7 @@ namespace DORNEMEX.GameState
 					}
 				}
 			}
-			float best_lap = GSProxy.playerState.GetTrackRecord(league, results.TrackId, TrackRecordIDs.RACE).fastest_lap;
+			float best_lap = results.GetBestLap(0);
 			if (best_lap > 0f)
 			{
 				foreach (PersonaId board_persona in new[] { null, persona })

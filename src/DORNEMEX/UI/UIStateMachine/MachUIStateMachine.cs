@@ -689,7 +689,8 @@ namespace DORNEMEX.UI.UIStateMachine
 				NGMSessionCreateParams session = lobby.GetReturnValue().lobbyParams;
 				yield return online.CreateSession(session);
 				yield return LeagueManager.Instance.SetCurrentLeague(session.league);
-				yield return race(session.initial_cfg.eventId, 1, null);
+				// The series' drivers as AI cars only when the lobby has them on.
+				yield return race(session.initial_cfg.eventId, 1, null, session.enableAI ? null : new List<PersonaId>());
 				online.ReportRaceResults(DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler(), session.league);
 				var update = new Multiplayer_RollingSeasonUpdateHandler();
 				yield return MachUIWindowManager.DoScreen(update);
