@@ -1,4 +1,4 @@
-// Stand-in for Unity's keyboard input: the host (the example or a test) presses the keys.
+// Stand-in for Unity's keyboard and joystick input: the host (the example or a test) presses the keys and plugs the joysticks in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,12 +57,17 @@ namespace UnityEngine
         static readonly Dictionary<(int, int), bool> s_joystick_buttons = new Dictionary<(int, int), bool>();
         static readonly Dictionary<(int, int), float> s_joystick_axes = new Dictionary<(int, int), float>();
 
-        /// <summary>Host side: plugs a joystick in; gives its number (1 for the first slot).</summary>
+        // The axes a device reports at 1 when let go, by its name: the Thrustmaster TX wheel's ("B669")
+        // brake, throttle and clutch pedals. Other axes rest at 0.
+        static readonly Dictionary<string, int[]> s_released_at_one = new Dictionary<string, int[]> { { "B669", new[] { 1, 2, 3 } } };
+
+        /// <summary>Host side: plugs a joystick in, its axes at rest; gives its number (1 for the first slot).</summary>
         public static int ConnectJoystick( string name )
         {
             int slot = s_joystick_names.IndexOf( "" );
             if ( slot < 0 ) { slot = s_joystick_names.Count; s_joystick_names.Add( name ); }
             else { s_joystick_names[slot] = name; }
+            foreach ( int axis in s_released_at_one.GetValueOrDefault( name, new int[0] ) ) { s_joystick_axes[( slot + 1, axis )] = 1f; }
             return slot + 1;
         }
 

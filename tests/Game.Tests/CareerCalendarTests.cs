@@ -21,7 +21,7 @@ namespace Game.Tests
             GSProxy.gameState.career = career;
             Press( KeyCode.Return );
             UntilStill( "QUICK RACE" );
-            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
+            for ( int i = 0; i < 3; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             UntilStill( "CONTINUE CAREER" );
             Press( KeyCode.Return );

@@ -168,7 +168,7 @@ namespace Game.Tests
             BootToTitle();
             Press( KeyCode.Return );
             UntilStill( "QUICK RACE" );
-            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
+            for ( int i = 0; i < 3; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             UntilStill( "TEAMS INTERESTED" );
             Press( KeyCode.Return );
@@ -185,7 +185,7 @@ namespace Game.Tests
             BootToTitle();
             Press( KeyCode.Return );
             UntilStill( "QUICK RACE" );
-            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
+            for ( int i = 0; i < 3; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             UntilStill( "CONTINUE CAREER" );
         }

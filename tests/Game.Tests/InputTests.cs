@@ -232,7 +232,7 @@ namespace Game.Tests
             DirectInputFFImport.DevicesPresent = 1;
             BootToTitle();
             Press( KeyCode.Return );
-            for ( int i = 0; i < 9; ++i ) { Press( KeyCode.DownArrow ); }
+            for ( int i = 0; i < 7; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Joystick1Button3 );
             Assert.True( RunUntilScreen( "GAME SETTINGS" ) );
 

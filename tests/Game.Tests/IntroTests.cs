@@ -123,21 +123,31 @@ namespace Game.Tests
             Assert.DoesNotContain( "^ SPEED POINTS", screen() );
         }
 
-        [Fact]
-        public void The_first_start_shows_the_profile_screens_applies_the_choices_and_a_later_start_skips_them()
+        /// <summary>The game's first start (or one cut short), up to the input choice.</summary>
+        void to_profile()
         {
             BootToUI();
             Assert.True( RunUntilScreen( "PRESS ACCEPT TO START" ) );
             PlayerLoop.RunFrames( 30 );
             Press( KeyCode.Return );
-            Assert.True( RunUntilScreen( "CONTROLLER" ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
+            UntilStill( "CHOOSE YOUR INPUT DEVICE" );
+        }
+
+        /// <summary>The controller, the experience and the popups, to the main menu.</summary>
+        void finish_profile( bool expert )
+        {
             Press( KeyCode.Return );
-            Assert.True( RunUntilScreen( "EXPERT" ) );
-            PlayerLoop.RunUntil( () => Time.frameCount - PlayerLoop.lastChangeFrame >= 20 );
-            Press( KeyCode.RightArrow );
+            UntilStill( "EXPERT" );
+            if ( expert ) { Press( KeyCode.RightArrow ); }
             for ( int i = 0; i < 4; ++i ) { Press( KeyCode.Return, 60 ); }
-            Assert.True( RunUntilScreen( "QUICK RACE" ) );
+            UntilStill( "QUICK RACE" );
+        }
+
+        [Fact]
+        public void The_first_start_shows_the_profile_screens_applies_the_choices_and_a_later_start_skips_them()
+        {
+            to_profile();
+            finish_profile( true );
             Assert.Equal( DORNEMEX.GameState.Settings.Experience.EXPERT, GSProxy.playerState.GetSettingsData().experience );
             Assert.False( GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint );
             Assert.True( DORNEMEX.Utility.MemCard.MemCardSystem.SaveExists() );
@@ -150,6 +160,47 @@ namespace Game.Tests
             Press( KeyCode.Return );
             Assert.True( RunUntilScreen( "QUICK RACE" ) );
             Assert.Equal( DORNEMEX.GameState.Settings.Experience.EXPERT, GSProxy.playerState.GetSettingsData().experience );
+        }
+
+        [Fact]
+        public void A_first_start_cut_short_after_the_wheel_setup_shows_the_profile_again()
+        {
+            to_profile();
+            Press( KeyCode.RightArrow );
+            Press( KeyCode.Return, 40 );
+            Press( KeyCode.Return, 60 );
+            UntilStill( "CHOOSE YOUR DRIVING EXPERIENCE" );
+            Assert.True( DORNEMEX.Utility.MemCard.MemCardSystem.SaveExists() );
+
+            PlayerLoop.Reset();
+            Example.Scenes.RegisterAll();
+            to_profile();
+            Assert.DoesNotContain( "QUICK RACE", screen() );
+        }
+
+        /// <summary>From the main menu to quick race's track selection: its laps at Charlotte.</summary>
+        int charlotte_laps()
+        {
+            Press( KeyCode.Return );
+            UntilStill( "ACE ASHFORD" );
+            Press( KeyCode.Return );
+            UntilStill( "Charlotte" );
+            return int.Parse( System.Text.RegularExpressions.Regex.Match( screen(), @"(\d+) Laps" ).Groups[1].Value );
+        }
+
+        [Fact]
+        public void Expert_races_longer_than_normal_at_the_same_track()
+        {
+            to_profile();
+            finish_profile( false );
+            int normal = charlotte_laps();
+
+            PlayerLoop.Reset();
+            Example.Scenes.RegisterAll();
+            System.IO.File.Delete( System.IO.Path.Combine( DataDir, "SaveData", "savedata.dat" ) );
+            to_profile();
+            finish_profile( true );
+            Assert.True( charlotte_laps() > normal );
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Game.Tests
             BootToTitle();
             Press( KeyCode.Return );
             UntilStill( "QUICK RACE" );
-            for ( int i = 0; i < 5; ++i ) { Press( KeyCode.DownArrow ); }
+            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             UntilStill( "TOTAL RACES:" );
             Assert.NotNull( GSProxy.gameState.GetNetGameModel() );
@@ -119,7 +119,7 @@ namespace Game.Tests
             UntilStill( "QUICK RACE" );
             Assert.Null( GSProxy.gameState.GetNetGameModel() );
 
-            for ( int i = 0; i < 5; ++i ) { Press( KeyCode.DownArrow ); }
+            for ( int i = 0; i < 4; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             UntilStill( "TOTAL RACES:" );
             Press( KeyCode.Return );

@@ -32,7 +32,7 @@ namespace Game.Tests
             Press( KeyCode.Return );
             Assert.True( RunUntilScreen( "[Selected]" ) );
             PlayerLoop.RunFrames( 20 );
-            press( KeyCode.DownArrow, 9 );
+            press( KeyCode.DownArrow, 7 );
             Press( KeyCode.Return );
             Assert.True( RunUntilScreen( "GAME SETTINGS" ) );
             PlayerLoop.RunFrames( 20 );
@@ -194,11 +194,29 @@ namespace Game.Tests
             Assert.Equal( 720, settings.steeringRange );
             Assert.True( RunUntilScreen( "Shift Type: Paddle" ) );
 
-            Press( KeyCode.DownArrow );
+            // The rotation row is hidden: the first right changes the first row shown.
             Press( KeyCode.RightArrow );
+            Assert.Equal( "Steering Sensitivity: 0.6", row( "Steering Sensitivity" ) );
             Press( KeyCode.Return );
             Press( KeyCode.Return, 60 );
             Assert.Equal( 0.6f, settings.wheelSteeringSensitivity, 4 );
+        }
+
+        [Fact]
+        public void Choosing_the_wheel_sets_the_wheel_hint_kept_on_the_next_run()
+        {
+            open_options();
+            choose( 1 );
+            Press( KeyCode.RightArrow );
+            Press( KeyCode.Return, 40 );
+            Press( KeyCode.Return, 60 );
+            Assert.True( RunUntilScreen( "Shift Type: Paddle" ) );
+            Assert.True( GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint );
+
+            PlayerLoop.Reset();
+            Example.Scenes.RegisterAll();
+            BootToUI();
+            Assert.True( GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint );
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace Game.Tests
         {
             Press( KeyCode.Return );
             UntilStill( "MY DRIVER" );
-            for ( int i = 0; i < 7; ++i ) { Press( KeyCode.DownArrow ); }
+            for ( int i = 0; i < 5; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             UntilStill( "CHOOSE YOUR MAKE" );
         }

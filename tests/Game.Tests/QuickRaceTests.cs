@@ -94,6 +94,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void A_plugged_in_wheel_at_rest_leaves_the_keyboards_held_throttle_to_win()
+        {
+            UInput.ConnectJoystick( "B669" );
+            open_quick_race();
+            Press( KeyCode.Return );
+            UntilStill( "Laps" );
+            race( KeyCode.Return );
+            Assert.Contains( Output, l => l.StartsWith( "[race] finished: place 1 of" ) );
+        }
+
+        [Fact]
         public void Split_screen_gives_player_2_a_pad_races_both_and_shows_the_rolling_season()
         {
             string profiles = Path.Combine( DataDir, "DeviceProfiles" );

@@ -13,12 +13,12 @@ namespace Game.Tests
         int pages_opened() { return Output.FindAll( l => l.StartsWith( "[steam] store page" ) ).Count; }
 
         [Fact]
-        public void Store_lists_the_products_and_blank_rows_opens_the_selected_products_page_and_goes_back()
+        public void Store_lists_the_products_and_blank_rows_skips_the_blanks_opens_the_selected_products_page_and_goes_back()
         {
             BootToTitle();
             Press( KeyCode.Return );
             UntilStill( "QUICK RACE" );
-            for ( int i = 0; i < 8; ++i ) { Press( KeyCode.DownArrow ); }
+            for ( int i = 0; i < 6; ++i ) { Press( KeyCode.DownArrow ); }
             Press( KeyCode.Return );
             UntilStill( "$2.99" );
             // Two products with a store page (the third has none yet), three blank rows; the first
@@ -40,11 +40,9 @@ namespace Game.Tests
             Assert.Equal( 1, pages_opened() );
             Assert.Contains( "[steam] store page 3100020 Short Track Pack", Output );
 
-            // A blank row opens nothing, and the preview keeps the last product.
+            // Down from the last product stays on it: the blank rows are not selected.
             Press( KeyCode.DownArrow );
-            Press( KeyCode.Return );
-            Assert.Equal( 1, pages_opened() );
-            Assert.Contains( "$7.99", PlayerLoop.Screen() );
+            Assert.Contains( "Short Track Pack\n[Selected]\n[Disabled]", PlayerLoop.Screen() );
 
             Press( KeyCode.Escape );
             UntilStill( "QUICK RACE" );

@@ -62,15 +62,25 @@ namespace Game.Tests
             Assert.Equal( new[] { "QUICK RACE", "SPLIT SCREEN", "CHAMPIONSHIP", "CHALLENGES", "CAREER", "MULTIPLAYER", "NEWS FEED",
                 "MY DRIVER", "STORE", "OPTIONS" }, screen().Split( '\n' ).Where( l => !l.StartsWith( "[" ) ) );
             Assert.Equal( "QUICK RACE", selected() );
+            // No screen leads from CHALLENGES and NEWS FEED: they show disabled, and down passes them.
+            Assert.Contains( "CHALLENGES\n[Disabled]", screen() );
+            Assert.Contains( "NEWS FEED\n[Disabled]", screen() );
+            Assert.True( PlatformProxy.hasUserBegun );
 
             Press( KeyCode.UpArrow );
             Assert.Equal( "QUICK RACE", selected() );
             Press( KeyCode.DownArrow );
             Press( KeyCode.DownArrow );
             Assert.Equal( "CHAMPIONSHIP", selected() );
+            Press( KeyCode.DownArrow );
+            Assert.Equal( "CAREER", selected() );
+            Press( KeyCode.DownArrow );
+            Press( KeyCode.DownArrow );
+            Assert.Equal( "MY DRIVER", selected() );
 
             Press( KeyCode.Escape );
             Assert.True( RunUntilScreen( "PRESS ACCEPT TO START" ) );
+            Assert.False( PlatformProxy.hasUserBegun );
         }
 
         /// <summary>The label shown after the button whose animator says Selected.</summary>
@@ -159,15 +169,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Unknown_joystick_shows_where_its_template_profile_went_until_accept()
+        public void Unknown_joystick_shows_where_its_template_profile_went_until_accept_and_the_title_under_it_waits()
         {
-            boot_to_main_menu();
+            BootToTitle();
             UInput.ConnectJoystick( "X999" );
             Assert.True( RunUntilScreen( "UNKNOWN CONTROLLER" ) );
             Assert.True( RunUntilScreen( Path.Combine( DataDir, "DeviceProfiles", "X999.txt" ), 10 ) );
             Press( KeyCode.Return, 60 );
             Assert.DoesNotContain( "UNKNOWN CONTROLLER", screen() );
-            Assert.Equal( "QUICK RACE", selected() );
+            Assert.Contains( "PRESS ACCEPT TO START", screen() );
+            Assert.DoesNotContain( "QUICK RACE", screen() );
         }
 
         [Fact]

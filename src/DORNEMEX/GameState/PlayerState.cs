@@ -29,6 +29,10 @@ namespace DORNEMEX.GameState
 		public List<TrackRecord> trackRecords = new List<TrackRecord>();
 		public List<int> viewedTweets = new List<int>();
 		public List<int> unlockedScenarios = new List<int>();
+		/// <summary>
+		/// Set while the first start's profile screens run, until they are done.
+		/// </summary>
+		public bool profileInProgress;
 
 		/// <summary>
 		/// The record for the track in the series, made empty the first time it is asked for.

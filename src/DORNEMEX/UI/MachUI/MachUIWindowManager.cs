@@ -7,7 +7,8 @@ namespace DORNEMEX.UI.MachUI
 {
 	/// <summary>
 	/// Brings screens up and takes them down. A screen comes from the prefab named by its type's
-	/// full name; one brought up over another stacks on it, and only the top one reads input.
+	/// full name; one brought up over another stacks on it, and only the top one runs and reads
+	/// input: the ones under it wait.
 	/// </summary>
 	public static class MachUIWindowManager
 	{
@@ -37,7 +38,7 @@ namespace DORNEMEX.UI.MachUI
 			s_stack.Add(handler);
 			handler.Init(screen);
 			yield return handler.TransitionOn();
-			yield return handler.Update();
+			yield return update_on_top(handler);
 			s_stack.Remove(handler);
 			if (handler.TransitionOffWaitsForNextScreen())
 			{
@@ -50,6 +51,30 @@ namespace DORNEMEX.UI.MachUI
 			else
 			{
 				DORNEMEXCoroutine.StartCoroutine(take_off(handler, screen));
+			}
+		}
+
+		/// <summary>
+		/// The handler's update, stepped only while no screen is over it; one that it brings up
+		/// itself runs within its step.
+		/// </summary>
+		static IEnumerator update_on_top(IScreenHandler handler)
+		{
+			IEnumerator update = handler.Update();
+			while (true)
+			{
+				if (s_stack[s_stack.Count - 1] != handler)
+				{
+					yield return null;
+				}
+				else if (update.MoveNext())
+				{
+					yield return update.Current;
+				}
+				else
+				{
+					yield break;
+				}
 			}
 		}
 

@@ -89,20 +89,24 @@ namespace DORNEMEX.UI.UIStateMachine
 					Application.Quit();
 					yield break;
 				}
-				if (!MemCardSystem.SaveExists())
+				yield return PlatformProxy.UserBegin();
+				if (!MemCardSystem.SaveExists() || GSProxy.playerState.profileInProgress)
 				{
 					yield return first_start();
 				}
 				yield return main_menu();
+				yield return PlatformProxy.UserEnd();
 			}
 		}
 
 		/// <summary>
 		/// The player's profile on the game's first start: the controller or wheel, the driving
 		/// experience and what the career will show; then the save, so that later starts skip it.
+		/// A start cut short (the wheel setup saves) leaves the profile in progress, to do again.
 		/// </summary>
 		IEnumerator first_start()
 		{
+			GSProxy.playerState.profileInProgress = true;
 			var input = new Intro_InputSelectionHandler();
 			yield return MachUIWindowManager.DoScreen(input);
 			GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint = input.GetReturnValue().selection == Intro_InputSelectionReturn.ReturnValue.WHEEL;
@@ -110,11 +114,16 @@ namespace DORNEMEX.UI.UIStateMachine
 			yield return MachUIWindowManager.DoScreen(experience);
 			// The wheel's range set up just before stays.
 			int steering_range = GSProxy.playerState.GetSettingsData().steeringRange;
-			GSProxy.playerState.settings = Defaults.MakeDefaults((Experience)experience.GetReturnValue().selection);
+			Experience chosen = (Experience)experience.GetReturnValue().selection;
+			GSProxy.playerState.settings = Defaults.MakeDefaults(chosen);
 			GSProxy.playerState.settings.steeringRange = steering_range;
+			// Normal races the short default; Expert 25%, the shortest length that outlasts a full
+			// tank (the setups' 22 gallons over the AI's fuel per lap) at every track.
+			GSProxy.gameState.GetTrackSettingsData().raceLength = chosen == Experience.EXPERT ? TrackSettingsConfig.RaceLengthType.PERCENT_25 : TrackSettingsConfig.RaceLengthType.PERCENT_7;
 			yield return MachUIWindowManager.DoScreen(new Intro_MachWelcomeHandler());
 			yield return MachUIWindowManager.DoScreen(new Intro_MachShowDriverLicenseHandler());
 			yield return MachUIWindowManager.DoScreen(new Intro_MachShowSpeedPointsHandler());
+			GSProxy.playerState.profileInProgress = false;
 			yield return MemCardSystem.Save();
 		}
 
@@ -611,7 +620,13 @@ namespace DORNEMEX.UI.UIStateMachine
 			{
 				var selection = new Options_InputSelectionHandler();
 				yield return MachUIWindowManager.DoScreen(selection);
-				switch (selection.GetReturnValue().selection)
+				Options_InputSelectionReturn.ReturnValue device = selection.GetReturnValue().selection;
+				if (device == Options_InputSelectionReturn.ReturnValue.CONTROLLER || device == Options_InputSelectionReturn.ReturnValue.WHEEL)
+				{
+					GSProxy.playerState.GetSettingsAddenda().GetSettingsAddendum1Data().wheelHint = device == Options_InputSelectionReturn.ReturnValue.WHEEL;
+					yield return MemCardSystem.Save();
+				}
+				switch (device)
 				{
 					case Options_InputSelectionReturn.ReturnValue.EXIT:
 						yield break;

@@ -156,6 +156,11 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 
 		void refresh()
 		{
+			// A row that cannot be chosen keeps no selection: it goes to the first row that can.
+			if (!can_choose(m_rows[m_selected]))
+			{
+				m_selected = System.Math.Max(0, m_rows.FindIndex(can_choose));
+			}
 			for (int i = 0; i < m_rows.Count; ++i)
 			{
 				MachVListSubDataElement row = m_rows[i];

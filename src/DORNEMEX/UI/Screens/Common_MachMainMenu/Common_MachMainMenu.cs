@@ -10,7 +10,7 @@ namespace DORNEMEX.UI.Screens.Common_MachMainMenu
 {
     /// <summary>
     /// The main menu: one entry per MainMenuConstants label, each carrying its ReturnValue name as
-    /// its payload.
+    /// its payload. CHALLENGES and NEWS FEED lead to no screen: they show disabled.
     /// </summary>
     public class Common_MachMainMenu : AMachScreen
     {
@@ -39,7 +39,8 @@ namespace DORNEMEX.UI.Screens.Common_MachMainMenu
             new_button.transform.SetParent(m_button_attach_point);
             new_button.transform.localPosition = Vector3.zero;
             new_button.transform.localScale = Vector3.one;
-            MachBasicMenuDataElement data_elem = new MachBasicMenuDataElement(label);
+            bool has_screen = payload != Common_MachMainMenuReturn.ReturnValue.CHALLENGES && payload != Common_MachMainMenuReturn.ReturnValue.NEWS_FEED_LIVE;
+            MachBasicMenuDataElement data_elem = new MachBasicMenuDataElement(label, has_screen, has_screen, true);
             data_elem.SetPayload<String>(payload.ToString());
             return data_elem;
         }
