@@ -2,11 +2,12 @@
 // runs from its own inputs to its end: the laps come from the options hub, each AI car's pace is
 // drawn from the track's skill table for the set AI skill (through the series' tweaker), and each
 // player's pace is their THROTTLE minus BRAKE in every frame. The AI cars are a season's drivers, or
-// else the series' drivers (and a challenge's challenger) but those in the players' seats. Each car's laps and finish are timed, in race seconds, from the
-// distance it covers; the finishes, with their times and best laps, go to the game's race results
-// handler in the order the cars cross the line. The cars go into the game's car list, and
-// each car's pit box graphics are asked of the game's provider. A short replay ends the race: it
-// starts on the TV camera, cuts to the chase camera and back, and then the race is over.
+// else the series' drivers (and a challenge's challenger) but those in the players' seats. Each
+// car's laps and finish are timed, in race seconds, from the distance it covers; the finishes, with
+// their times and best laps, go to the game's race results handler in the order the cars cross the
+// line. The cars go into the game's car list, and each car's pit box graphics are asked of the
+// game's provider. A short replay ends the race: it starts on the TV camera, cuts to the chase
+// camera and back, and then the race is over.
 using System;
 using System.Collections.Generic;
 using System.Linq;
