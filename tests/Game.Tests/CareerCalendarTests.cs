@@ -10,7 +10,7 @@ namespace Game.Tests
 {
     public class CareerCalendarTests : Host
     {
-        /// <summary>A career signed with the truck series' Harbor team, its season not begun, and the calendar opened from the main menu.</summary>
+        /// <summary>A career signed with the truck series' Harbor team, its season not begun, the calendar opened from the main menu and its easy incentive contract taken.</summary>
         CareerProgress open_calendar()
         {
             BootToTitle();
@@ -23,6 +23,12 @@ namespace Game.Tests
             continue_career();
             UntilStill( "NEXT RACE" );
             Press( KeyCode.Escape );
+            UntilStill( "INCENTIVE CONTRACTS" );
+            Press( KeyCode.Return );
+            Press( KeyCode.Return );
+            UntilStill( "CHALLENGING" );
+            Press( KeyCode.Return );
+            UntilStill( "Race" );
             return career;
         }
 
@@ -41,12 +47,6 @@ namespace Game.Tests
         public void The_calendar_races_the_players_days_simulates_the_others_and_ends_the_season()
         {
             CareerProgress career = open_calendar();
-            UntilStill( "INCENTIVE CONTRACTS" );
-            Press( KeyCode.Return );
-            Press( KeyCode.Return );
-            UntilStill( "CHALLENGING" );
-            Press( KeyCode.Return );
-            UntilStill( "Race" );
             Assert.Contains( "FRI\n[Weekday_Today]", PlayerLoop.Screen() );
             Assert.Contains( "EASY: TOP 6 Finish 0/1 (0 OF 3 RACES)", PlayerLoop.Screen() );
 
@@ -122,6 +122,41 @@ namespace Game.Tests
             Press( KeyCode.Return );
             for ( int i = 0; i < 10 && !PlayerLoop.Screen().Contains( "New season, new team." ); ++i ) { Press( KeyCode.Return ); }
             Assert.Contains( "New season, new team.", PlayerLoop.Screen() );
+        }
+
+        [Fact]
+        public void A_guest_drive_kept_for_later_is_raced_after_a_restart_and_pays_out_by_its_goal()
+        {
+            CareerProgress career = open_calendar();
+            UInput.KeyDown( KeyCode.LeftControl );
+            Press( KeyCode.Return );
+            UntilStill( "YOU" );
+            UInput.KeyUp( KeyCode.LeftControl );
+            for ( int i = 0; i < 20 && !PlayerLoop.Screen().Contains( "OFFER RECEIVED" ); ++i ) { Press( KeyCode.Return ); }
+            UntilStill( "Race Later" );
+            Press( KeyCode.Escape );
+            Assert.NotNull( career.GetCareerPlayerState().GetActiveHotSeat() );
+            int money = career.GetCareerPlayerState().GetMoney();
+
+            PlayerLoop.Reset();
+            Example.Scenes.RegisterAll();
+            BootToUI();
+            UntilStill( "PRESS ACCEPT TO START" );
+            continue_career();
+            UntilStill( "NEXT RACE" );
+            Press( KeyCode.Escape );
+            UntilStill( "GUEST DRIVE" );
+            UInput.KeyDown( KeyCode.LeftControl );
+            Press( KeyCode.Return );
+            Assert.True( PlayerLoop.RunUntil( () => Output.Exists( l => l.StartsWith( "[race] IOWA_DAY" ) ) ) );
+            UntilStill( "YOU" );
+            UInput.KeyUp( KeyCode.LeftControl );
+            for ( int i = 0; i < 10 && !PlayerLoop.Screen().Contains( "Payout: $80,000" ); ++i ) { Press( KeyCode.Return ); }
+            Assert.Contains( "Payout: $80,000", PlayerLoop.Screen() );
+            Press( KeyCode.Return );
+            ICareerPlayerState player = GSProxy.gameState.career.GetCareerPlayerState();
+            Assert.Null( player.GetActiveHotSeat() );
+            Assert.True( player.GetMoney() >= money + 80000 );
         }
     }
 }

@@ -304,7 +304,7 @@ namespace DORNEMEX.GameState
 
 		HotSeatOfferDisplay hot_seat_display(LeagueType league, TeamDisplay team, int goal, int payout, HotSeatOfferType type)
 		{
-			IPersona driver = team.members[team.members.Count - 1];
+			IPersona driver = GameDataProvider.loaded.GetPersona(team.memberIds[team.memberIds.Count - 1]);
 			return new HotSeatOfferDisplay
 			{
 				offerType = type,
