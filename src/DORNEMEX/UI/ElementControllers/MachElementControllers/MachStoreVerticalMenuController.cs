@@ -23,7 +23,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 			{
 				idx += step;
 			}
-			return select(idx < 0 || idx >= m_data.Count ? 0 : idx - m_selected);
+			return select(idx - m_selected);
 		}
 
 		protected override void show(Mach_DLCButton row, MachStoreMenuDataElement data, bool is_selected)
