@@ -317,13 +317,13 @@ public class DORNEMEXAdditiveInputDevice : InputDevice
         }
 
         // Otherwise check the device and see if it has the control we want
-        if (ret_control == false && m_active_device.HasControl(control) == true)
+        if (ret_control.IsPressed == false && ret_control.HasChanged == false && m_active_device.HasControl(control) == true)
         {
             ret_control = m_active_device.GetControl(control);
         }
 
         // Or maybe its on the KB
-        if (ret_control == false && m_kb_device.HasControl(control) == true)
+        if (ret_control.IsPressed == false && ret_control.HasChanged == false && m_kb_device.HasControl(control) == true)
         {
             ret_control = m_kb_device.GetControl(control);
         }

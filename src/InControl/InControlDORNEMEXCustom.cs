@@ -147,7 +147,7 @@ namespace InControl
 				string[] parts = parse_line(line);
 				if (parts.Length == 2)
 				{
-					switch (parts[0].ToLower())
+					switch (parts[0].ToLowerInvariant())
 					{
 						case "name":
 							{

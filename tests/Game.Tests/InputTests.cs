@@ -125,6 +125,14 @@ namespace Game.Tests
             UInput.KeyUp( KeyCode.Return );
             PlayerLoop.RunFrames( 2 );
             Assert.False( Player0.ButtonDown( GameDigitalControlType.UI_ACCEPT ) );
+
+            // A scene run on its own: back at the track, the global update is let go as well.
+            AppManager.SetAppRunMode( AppManager.AppRunModeType.SCENE_ONLY );
+            InputSys.Global().SetUpdateMode( InputSystemUpdateModeType.AT_TRACK );
+            UInput.KeyDown( KeyCode.Return );
+            PlayerLoop.RunFrames( 3 );
+            AppManager.SetAppRunMode( AppManager.AppRunModeType.GAME_PROJECT );
+            Assert.False( Player0.ButtonDown( GameDigitalControlType.UI_ACCEPT ) );
         }
 
         static float analog( GameAnalogControlType c ) { return Player0.GetGameControllerState().GetAnalog( c ); }
@@ -212,6 +220,13 @@ namespace Game.Tests
             Assert.Equal( -1f, merged.DPadX.Value );
             Assert.True( merged.IsWheel );
 
+            // The pad's A let go is still the pad's control on that frame, so its release is seen.
+            UInput.SetJoystickButton( pad, 3, true );
+            PlayerLoop.RunFrames( 2 );
+            UInput.SetJoystickButton( pad, 3, false );
+            PlayerLoop.RunFrames( 1 );
+            Assert.Same( pad_device.GetControl( InputControlType.Action1 ), merged.GetControl( InputControlType.Action1 ) );
+
             DirectInputFFImport.DevicesPresent = 0;
             merged.Vibrate( 0.3f, 0.6f );
             Assert.Equal( 0.6f, wheel_device.RightMotor );
@@ -288,6 +303,13 @@ namespace Game.Tests
             Assert.Contains( "IsWheel: No", template );
             Assert.Null( CustomDORNEMEXUnityInputDeviceProfileLoader.LoadDeviceProfileFromFile( pad_profile_path( "X999" ) ) );
             Assert.Equal( new[] { "KeyboardAndMouse", "My Pad", "DORNEMEXAdditiveInputDevice" }, InputSys.Global().GetRegisteredDevices().Select( d => ( (InputDevice)d ).Name ) );
+
+            // On a Turkish machine "DeviceId" still names the device ("I" lowers to a dotless "ı" there).
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo( "tr-TR" );
+            var profile = (UnityInputDeviceProfile)CustomDORNEMEXUnityInputDeviceProfileLoader.LoadDeviceProfileFromFile( pad_profile_path( "PAD1" ) );
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            Assert.Equal( new[] { "PAD1" }, profile.JoystickNames );
         }
 
         [Fact]

@@ -85,11 +85,7 @@ namespace DORNEMEX.Input
         void IInputSystem.SetUpdateMode (InputSystemUpdateModeType mode) {
             this.m_update_mode = mode;
             if (this.m_update_mode == InputSystemUpdateModeType.AT_TRACK) {
-                if (AppManager.AppRunModeIsGameProject()) {
-                    // The unsubscribe is guarded by run mode, so outside a game project an earlier
-                    // global subscription from a later UI switch could stay attached.
-                    MessageRelay.Instance.e_OnFixedUpdate -= this.update_states;
-                }
+                MessageRelay.Instance.e_OnFixedUpdate -= this.update_states;
                 if (DORNEMEXRaceMessageRelayer.IsInstantiated) {
                     // If the race relayer does not exist yet, no update source is attached and
                     // player state stops refreshing.
