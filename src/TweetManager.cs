@@ -359,7 +359,7 @@ public class TweetManager : Singleton<TweetManager>
     private static bool check_for_season_finish(ITweetInfo info)
     {
         ISeasonProgress season_progress = GSProxy.gameState.GetCareerProgress()
-                                                  .GetSeasonProgressByLeague(info.league);
+                                                  .GetSeasonProgressByLeague(info.league == LeagueType.MAX ? Instance.m_current_league : info.league);
         if (season_progress != null)
         {
             return season_progress.IsSeasonFinished();

@@ -41,8 +41,8 @@ namespace Game.Tests
             Assert.Contains( "TOTAL RACES: 0", PlayerLoop.Screen() );
             OnlineServer.ReportRace( 1 );
             UntilStill( "TOTAL RACES: 1" );
-            var mode = GSProxy.playerState.GetSettingsData().stabilityHelp ? LeaderboardHelper.SimulationMode.NoStability : LeaderboardHelper.SimulationMode.SimulationStability;
-            OnlineServer.SubmitScore( LeaderboardHelper.GetWinsName( null, DORNEMEX.LeagueType.MAX, mode, null ), ScoreMode.SUM, "RIVAL", 1 );
+            // The default settings have stability help on, so the boards are those with stability help.
+            OnlineServer.SubmitScore( LeaderboardHelper.GetWinsName( null, DORNEMEX.LeagueType.MAX, LeaderboardHelper.SimulationMode.SimulationStability, null ), ScoreMode.SUM, "RIVAL", 1 );
             Press( KeyCode.F1 );
             UntilStill( "Races Completed - Today" );
             Assert.Contains( "NO ENTRIES", PlayerLoop.Screen() );

@@ -162,7 +162,7 @@ namespace DORNEMEX.GameState
 			OnlineServer.ReportRace(m_session);
 			string user = local_name();
 			int place = results.GetPlace(0);
-			var mode = GSProxy.playerState.GetSettingsData().stabilityHelp ? LeaderboardHelper.SimulationMode.NoStability : LeaderboardHelper.SimulationMode.SimulationStability;
+			var mode = GSProxy.playerState.GetSettingsData().stabilityHelp ? LeaderboardHelper.SimulationMode.SimulationStability : LeaderboardHelper.SimulationMode.NoStability;
 			PersonaId persona = GSProxy.playerState.GetFavoritePersonaId();
 			foreach (TrackId track in new[] { results.TrackId, null })
 			{

@@ -100,7 +100,7 @@ namespace DORNEMEX.UI.Screens.Career_ContractSelection {
 					set_moving_forward_return_value();
 					should_exit = true;
 				} else if (m_input_state.CANCEL_BTN) {
-					SetReturnValue(new Career_ContractSelectionReturn());
+					SetReturnValue(new Career_ContractSelectionReturn { selection = Career_ContractSelectionReturn.ReturnValue.BACK });
 					should_exit = true;
 				} else if (m_input_state.LEFT) {
 					yield return m_screen.DoAction("SelectLeft");

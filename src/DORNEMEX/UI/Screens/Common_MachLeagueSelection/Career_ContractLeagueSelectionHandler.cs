@@ -74,6 +74,7 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
 
             while(!should_exit) {
                 if(m_input_state.ACCEPT_BTN) {
+                    ClearInput();
                     bool continue_to_contracts = true;
                     Common_MachLeagueSelectionReturn return_value = new Common_MachLeagueSelectionReturn();
                     
@@ -99,8 +100,10 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
                     SetReturnValue(new Common_MachLeagueSelectionReturn());
                     should_exit = true;
                 } else if(m_input_state.UP) {
+                    ClearInput();
                     yield return m_screen.DoAction("SelectUp");
                 } else if(m_input_state.DOWN) {
+                    ClearInput();
                     yield return m_screen.DoAction("SelectDown");
                 } else {
                     yield return null;

@@ -22,9 +22,8 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
                 ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)playerL);
                 Sprite logo = info.logo;
                 string label = info.shortName;
-                // All three leagues are listed, and only those matching the current league are
-                // enabled. The fifth argument marks every button as start, so the last one, index
-                // 2, ends up as the initial selection.
+                // All three leagues are listed and enabled (the fifth argument); the fourth marks
+                // the current league's button as the start, so it is the initial selection.
                 bool is_enabled = LeagueManager.Instance.CurrentLeagueMatches((LeagueType)playerL);
 
                 list_of_buttons.Add(new ButtonInfo(logo, label, convert_league_to_return_value((LeagueType)playerL), is_enabled, true)); 

@@ -128,6 +128,7 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
                 {
                     m_selected_series = CareerProgressUtil.GetNextValidSeries(m_selected_series, true);
                     yield return set_series(m_selected_series);
+                    m_screen.DoImmediateAction("ShowAcceptButton", was_event_already_raced(m_screen.GetValue<EventId>("GetSelectedPayload")));
                 }
                 yield return null;
             }

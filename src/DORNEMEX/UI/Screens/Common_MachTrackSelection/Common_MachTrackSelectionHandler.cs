@@ -180,11 +180,10 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
 					if( null != challenge )
 					{
 						
-						// Saves before unlocking the scenario and showing the challenge popup.
-						yield return MemCardSystem.Save();
-						
 						IScenarioPack standard_pack = ScenarioWarehouse.GetDefaultPack();
 						standard_pack.UnlockScenario(challenge.unlockIdx);
+						// Saves the unlock before showing the challenge popup.
+						yield return MemCardSystem.Save();
 						DORNEMEXScenario scenario = standard_pack.GetScenario(challenge.unlockIdx);
 
 						var challenge_popup_handler = new MachChallenge_PopupHandler(scenario);

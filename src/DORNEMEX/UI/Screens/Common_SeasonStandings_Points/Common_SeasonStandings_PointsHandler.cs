@@ -53,11 +53,11 @@ public class Common_SeasonStandings_PointsHandler : AMachScreenHandler<Common_Se
 
 			if (m_input_state.UP)
 			{
+				ClearInput();
 				yield return update_yield(m_screen.DoAction("SelectUp"), ref did_yield);
 			}
 			else if (m_input_state.DOWN)
 			{
-				// Input is cleared before scrolling down only; the up path does not clear it.
 				ClearInput();
 				yield return update_yield(m_screen.DoAction("SelectDown"), ref did_yield);
 			}

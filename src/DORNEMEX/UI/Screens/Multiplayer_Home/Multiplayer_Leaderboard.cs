@@ -182,9 +182,9 @@ namespace DORNEMEX.UI.Screens.Multiplayer_Home
                         do
                         {
                             // Series switch for fastest-lap boards. The loop stops at the first
-                            // later option with the same track and timeframe.
+                            // later option of another series with the same track and timeframe.
                             m_leaderboard_search.IncrementSearch();
-                        }while( m_leaderboard_search.GetTrackId() != track || m_leaderboard_search.GetTimeFrame() != time );
+                        }while( m_leaderboard_search.GetSeries() == league || m_leaderboard_search.GetTrackId() != track || m_leaderboard_search.GetTimeFrame() != time );
                         
                         adjust_search_title();
                     }
@@ -527,7 +527,7 @@ namespace DORNEMEX.UI.Screens.Multiplayer_Home
 
             TrackId track_id = m_leaderboard_search.GetTrackId();            
 
-            LeaderboardHelper.SimulationMode sim_status = m_uses_sim_physics ? LeaderboardHelper.SimulationMode.SimulationStability : LeaderboardHelper.SimulationMode.NoStability;
+            LeaderboardHelper.SimulationMode sim_status = m_uses_sim_physics ? LeaderboardHelper.SimulationMode.NoStability : LeaderboardHelper.SimulationMode.SimulationStability;
 
             string lb_name = null;
             switch( m_leaderboard_search.GetLeaderBoardType() )

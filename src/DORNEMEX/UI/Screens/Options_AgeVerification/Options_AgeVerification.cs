@@ -215,10 +215,8 @@ namespace DORNEMEX.UI.Screens.Options_AgeVerification
 						// The save runs even when there is no settings data, in which case nothing
 						// has changed.
 						yield return MemCardSystem.Save ();
+						should_exit = exit_screen (Options_AgeVerificationReturn.ReturnValue.EXIT);
 					}
-					// The screen exits after a "No" answer too; only cancel lets the player stay
-					// after declining.
-					should_exit = exit_screen (Options_AgeVerificationReturn.ReturnValue.EXIT);
 				} else if (m_input_state.CANCEL_BTN) {
 					ClearInput ();
 

@@ -71,8 +71,8 @@ namespace DORNEMEX.UI.Screens.Options_MachSoundSettings
             // Defaults depend on the player's current experience setting; only the two volumes are
             // reset and the spotter stays as it is.
             DORNEMEX.GameState.Settings.Data defaults = DORNEMEX.GameState.Settings.Defaults.MakeDefaults(GSProxy.playerState.GetSettingsData().experience);
-            // Selection is by node id, the value as text, so the defaults must be multiples of 10
-            // within 0 to 100 to match a stop.
+            // Selection is by node id, the step as text, so the defaults must be steps from 0 to
+            // 10 to match a stop.
             m_sound_settings_controller.SetSubControlSelectedById(MUSIC_ID, defaults.musicVolume.ToString());
             m_sound_settings_controller.SetSubControlSelectedById(EFFECTS_ID, defaults.sfxVolume.ToString());
             yield break;
@@ -97,7 +97,8 @@ namespace DORNEMEX.UI.Screens.Options_MachSoundSettings
         {
             List<MachVListBasicControlNode> nodes = new List<MachVListBasicControlNode>();
             int i = 0;
-            // Ids are the values as text; for example 0,100,10 gives ids "0","10",…,"100". Values
+            // Ids and payloads are the steps (the mixer's 0 to 10), labels the values; for example
+            // 0,100,10 gives ids "0","1",…,"10" labelled "0","10",…,"100". Values
             // that do not land on max are skipped, and a step of zero or less would never end the
             // loop.
             for (int value = min_value; value <= max_value; value += step_value)
