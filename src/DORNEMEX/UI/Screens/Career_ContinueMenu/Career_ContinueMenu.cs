@@ -40,7 +40,7 @@ namespace DORNEMEX.UI.Screens.Career_ContinueMenu {
 		/// place the button at the attach point.
 		/// </summary>
 		private void instantiate_vertical_button() {
-			MachVerticalMenuButtonVisualElement elem = ((MachVerticalMenuButtonVisualElement)UnityEngine.Object.Instantiate(m_button_prefab));
+			MachVerticalMenuButtonVisualElement elem = UnityEngine.Object.Instantiate(m_button_prefab);
 			elem.transform.SetParent( m_button_attach_point );
 			elem.transform.localPosition = Vector3.zero;
 			elem.transform.localScale = Vector3.one;

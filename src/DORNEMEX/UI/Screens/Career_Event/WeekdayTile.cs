@@ -111,12 +111,12 @@ public class WeekdayTile : MonoBehaviour
 	/// </summary>
 	public IEnumerator Anim_Fire_Off_Close()
 	{
-		yield return m_anim_system.PlayTransition ( (DORNEMEXAnimator) this.Anim_Close() , ALLOWS_SKIPPING);
+		yield return m_anim_system.PlayTransition ( this.Anim_Close() , ALLOWS_SKIPPING);
 	}
 	
 	public IEnumerator Anim_Fire_Off_Open()
 	{
-		yield return m_anim_system.PlayTransition ( (DORNEMEXAnimator) this.Anim_Open() , ALLOWS_SKIPPING);
+		yield return m_anim_system.PlayTransition ( this.Anim_Open() , ALLOWS_SKIPPING);
 	}
 }
 }

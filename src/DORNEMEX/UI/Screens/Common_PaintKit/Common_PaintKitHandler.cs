@@ -142,7 +142,7 @@ public class Common_PaintKitHandler : AMachScreenHandler<Common_PaintKitReturn>
 								{
 										// The discard prompt is shown only when the screen reports
 										// unsaved changes; otherwise cancel exits at once.
-										if ((bool)(m_screen.GetValue<bool>("HaveMadeChanges")))
+										if (m_screen.GetValue<bool>("HaveMadeChanges"))
 										{
 												Popups.MachPopup.MachPopupHandler popupHandler = new Popups.MachPopup.MachPopupHandler (
 														"Discard Changes",

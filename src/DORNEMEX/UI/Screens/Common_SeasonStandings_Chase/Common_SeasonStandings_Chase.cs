@@ -38,7 +38,7 @@ public class Common_SeasonStandings_Chase : AMachScreen {
 	private const string ANIM_TRANSITION_OFF = "TransitionOff";
 
 	private MachVerticalResultsVisualElement instantiate_vertical_button() {
-		MachVerticalResultsVisualElement butt = Object.Instantiate(m_button_prefab) as MachVerticalResultsVisualElement;
+		MachVerticalResultsVisualElement butt = Object.Instantiate(m_button_prefab);
 		butt.transform.SetParent(m_button_attach_point);
 		butt.transform.localPosition = Vector3.zero;
 		butt.transform.localScale = Vector3.one;

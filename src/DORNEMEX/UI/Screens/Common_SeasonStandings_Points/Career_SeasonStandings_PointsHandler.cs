@@ -147,7 +147,7 @@ public class Career_SeasonStandings_PointsHandler : AMachScreenHandler<Career_Se
 		for (int i = ((int)LeagueType.CrateRacing); i <= ((int)LeagueType.NationalSeries); i++) {
 			LeagueType lt = (LeagueType)i;
 
-			if (SeasonStandingsUtil.IsPlayerInvolvedInLeague((LeagueType)i)) {
+			if (SeasonStandingsUtil.IsPlayerInvolvedInLeague(lt)) {
 				m_showable_leagues.Add(lt);
 			}
 		}

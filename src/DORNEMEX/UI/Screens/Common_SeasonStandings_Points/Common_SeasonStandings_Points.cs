@@ -26,11 +26,11 @@ public class Common_SeasonStandings_Points : AMachScreen {
 	private ParticipantId m_our_participant_id;
 
 	private MachVerticalResultsVisualElement instantiate_vertical_button() {
-		MachVerticalResultsVisualElement butt = Object.Instantiate(m_button_prefab) as MachVerticalResultsVisualElement;
+		MachVerticalResultsVisualElement butt = Object.Instantiate(m_button_prefab);
 		butt.transform.SetParent(m_button_attach_point);
 		butt.transform.localPosition = Vector3.zero;
 		butt.transform.localScale = Vector3.one;
-		return butt as MachVerticalResultsVisualElement;
+		return butt;
 	}
 
 	private MachResultsDataElement create_data_element(SPParticipantStandingsDisplayRow result_info) {
