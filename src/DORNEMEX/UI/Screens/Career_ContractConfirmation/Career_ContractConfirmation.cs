@@ -83,8 +83,7 @@ namespace DORNEMEX.UI.Screens.Career_ContractConfirmation {
 		#endregion
 
 		private ICareerProgress get_career_progress() {
-			ICareerProgress retval = GSProxy.gameState.GetCareerProgress();
-			return retval;
+			return GSProxy.gameState.GetCareerProgress();
 		}
 	}
 }

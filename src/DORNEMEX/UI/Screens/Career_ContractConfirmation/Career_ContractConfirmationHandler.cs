@@ -80,8 +80,7 @@ namespace DORNEMEX.UI.Screens.Career_ContractConfirmation {
 		#endregion
 		#region private methods
 		private IPersona get_persona_by_id( PersonaId p_id ) { 
-			IPersona returnval = this.m_persona_list.GetById(p_id);
-			return returnval; 
+			return this.m_persona_list.GetById(p_id);
 		}
 
 		/// <summary>

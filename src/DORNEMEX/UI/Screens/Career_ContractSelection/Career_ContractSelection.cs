@@ -149,8 +149,7 @@ namespace DORNEMEX.UI.Screens.Career_ContractSelection {
 		}
 		#endregion
 		static private ICareerProgress get_career_progress() {
-			ICareerProgress retval = GSProxy.gameState.GetCareerProgress();
-			return retval;
+			return GSProxy.gameState.GetCareerProgress();
 		}
 
 		private void set_preselected_persona( TeamJoinParams pre_selected ) {

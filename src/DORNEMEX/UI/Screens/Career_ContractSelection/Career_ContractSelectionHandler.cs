@@ -183,8 +183,7 @@ namespace DORNEMEX.UI.Screens.Career_ContractSelection {
 		}
 
 		private ICareerProgress get_career_progress() {
-			ICareerProgress retval = GSProxy.gameState.GetCareerProgress();
-			return retval;
+			return GSProxy.gameState.GetCareerProgress();
 		}
 
 		private void set_moving_forward_return_value() {
@@ -203,8 +202,7 @@ namespace DORNEMEX.UI.Screens.Career_ContractSelection {
 		}
 
 		private IPersona get_persona_by_id( PersonaId p_id ) { 
-			IPersona returnval = this.m_persona_list.GetById(p_id);
-			return returnval; 
+			return this.m_persona_list.GetById(p_id);
 		}
 		#endregion
 	}

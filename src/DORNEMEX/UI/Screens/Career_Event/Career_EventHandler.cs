@@ -465,14 +465,12 @@ namespace DORNEMEX.UI.Screens.Career_Event
 		
 		ICareerProgress get_career_progress()
 		{
-			var cp = GSProxy.gameState.GetCareerProgress();
-			return cp;
+			return GSProxy.gameState.GetCareerProgress();
 		}
 
         ICareerPlayerState get_career_player_progress()
         {
-        	var cpp = get_career_progress().GetCareerPlayerState();
-            return cpp;
+            return get_career_progress().GetCareerPlayerState();
         }
 
 		/// <summary>

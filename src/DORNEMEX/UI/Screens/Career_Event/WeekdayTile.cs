@@ -77,32 +77,27 @@ public class WeekdayTile : MonoBehaviour
 	
 	public IAnimatable Anim_SwitchToToday()
 	{
-		var anim = new DORNEMEXAnimator (this.m_anim, TODAY, IS_NOT_LOOPING);
-		return anim;
+		return new DORNEMEXAnimator (this.m_anim, TODAY, IS_NOT_LOOPING);
 	}
 	
 	public IAnimatable Anim_FadeToPast()
 	{
-		var anim = new DORNEMEXAnimator (this.m_anim, FADE, IS_NOT_LOOPING);
-		return anim;
+		return new DORNEMEXAnimator (this.m_anim, FADE, IS_NOT_LOOPING);
 	}	
 	
 	public IAnimatable Anim_Close()
 	{
-		var anim = new DORNEMEXAnimator (this.m_anim, CLOSE, IS_NOT_LOOPING);
-		return anim;
+		return new DORNEMEXAnimator (this.m_anim, CLOSE, IS_NOT_LOOPING);
 	}
 	
 	public IAnimatable Anim_Open()
 	{
-		var anim = new DORNEMEXAnimator (this.m_anim, OPEN, IS_NOT_LOOPING);
-		return anim;
+		return new DORNEMEXAnimator (this.m_anim, OPEN, IS_NOT_LOOPING);
 	}
 	
 	public IAnimatable Anim_Future()
 	{
-		var anim = new DORNEMEXAnimator (this.m_anim, FUTURE, IS_NOT_LOOPING);
-		return anim;
+		return new DORNEMEXAnimator (this.m_anim, FUTURE, IS_NOT_LOOPING);
 	}
 	
 	/// <summary>

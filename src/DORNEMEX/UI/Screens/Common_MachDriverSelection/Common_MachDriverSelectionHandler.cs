@@ -202,8 +202,7 @@ namespace DORNEMEX.UI.Screens.Common_MachDriverSelection {
         }
 
         private IDisconnectedControllerMonitor get_disconnect_controller() {
-            IDisconnectedControllerMonitor monitor = PlatformProxy.platformUserFeatures.GetDisconnectedControllerMonitor();
-            return monitor;
+            return PlatformProxy.platformUserFeatures.GetDisconnectedControllerMonitor();
         }
     }
 

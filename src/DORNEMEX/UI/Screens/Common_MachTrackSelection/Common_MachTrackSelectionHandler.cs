@@ -351,8 +351,7 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
 			{
 				if (m_track_list[ idx ].trackInfo.id == track_id )
 				{
-					EventId e = m_track_list[ idx ].GetEvent();
-					event_id = e;
+					event_id = m_track_list[ idx ].GetEvent();
 					break;
 				}
 			}

@@ -122,8 +122,7 @@ namespace DORNEMEX.UI.Screens.Common_SeasonStandings_Chase {
 		}
 
 		private ICareerProgress get_career_progress() {
-			ICareerProgress progress = GSProxy.gameState.GetCareerProgress();
-			return progress;
+			return GSProxy.gameState.GetCareerProgress();
 		}
 
 		private void initialize_showable_leagues() {

@@ -108,13 +108,11 @@ public class Career_SeasonStandings_PointsHandler : AMachScreenHandler<Career_Se
 	}
 
 	private ISeasonProgress get_season_progress(LeagueType league) {
-		ISeasonProgress season_progress = get_career_progress().GetSeasonProgressByLeague(league);
-		return season_progress;
+		return get_career_progress().GetSeasonProgressByLeague(league);
 	}
 
 	private ICareerProgress get_career_progress() {
-		ICareerProgress season_progress = GSProxy.gameState.GetCareerProgress();
-		return season_progress;
+		return GSProxy.gameState.GetCareerProgress();
 	}
 
 	/// <summary>

@@ -91,8 +91,7 @@ public class Common_SeasonStandings_PointsHandler : AMachScreenHandler<Common_Se
 	}
 
 	private ISeasonProgress get_season_progress() {
-		ISeasonProgress season_progress = GSProxy.gameState.GetSeasonProgress();
-		return season_progress;
+		return GSProxy.gameState.GetSeasonProgress();
 	}
 
 }

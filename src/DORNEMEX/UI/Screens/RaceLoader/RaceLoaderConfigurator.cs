@@ -33,7 +33,6 @@ namespace DORNEMEX.UI.Screens.RaceLoader
             m_loader.sceneName = "Dover_Trk";
 
             IEventInfo event_info = get_event_info();
-            TrackId track_id = event_info.track.id;
             if ( event_info.track.dayAssets.assetBundle != null &&
                 event_info.track.dayAssets.sceneName != null &&
                 event_info.track.dayAssets.assetBundle != string.Empty &&
