@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.GameState;
-using DORNEMEX.Types;
 using DORNEMEX.UI.MachUI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -83,7 +82,7 @@ namespace DORNEMEX.UI.Screens.Common_MachDriverSelection
 
 		IEnumerator set_driver_display(DriverDisplayStruct display)
 		{
-			IPersona persona = BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetPersonaFromAnyLeagueByPersonaId(display.persona_id);
+			IPersona persona = LeagueManager.Instance.GetPersonaFromAnyLeagueByPersonaId(display.persona_id);
 			m_driver_name.text = persona.driverName.ToUpper();
 			m_car_number.text = "#" + persona.carNumberString;
 			m_paintjob_prompt.SetButtonPromptText("Paint Scheme");

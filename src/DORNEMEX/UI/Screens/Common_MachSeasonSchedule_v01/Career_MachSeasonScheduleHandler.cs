@@ -63,7 +63,7 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
             // With no series passed in, the current league's series is used.
             if (m_selected_series == LeagueType.MAX)
             {
-                m_selected_series = BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
+                m_selected_series = LeagueManager.Instance.GetCurrentLeagueInfo().leagueType;
             }
             m_selected_series = CareerProgressUtil.ValidateSeries(m_selected_series, true);
             // If the next valid series is the same one, only one exists, and the switch prompt is
@@ -182,7 +182,7 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
             // use it.
             yield return m_screen.DoAction("SetSelectedSeason", new SeasonScheduleParams(selected_season, selected_season_progress, m_sp_player_viewer));
             // The title is the series short name in upper case, e.g. "CUP SEASON".
-            m_screen.DoImmediateAction("SetTitle", BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetLeagueInfo(selected_series).shortName.ToUpper() + " SEASON");
+            m_screen.DoImmediateAction("SetTitle", LeagueManager.Instance.GetLeagueInfo(selected_series).shortName.ToUpper() + " SEASON");
         }
     }
 }

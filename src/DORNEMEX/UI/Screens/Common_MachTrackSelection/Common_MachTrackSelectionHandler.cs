@@ -55,7 +55,7 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
 
 		static TrackRecord get_current_track_record(TrackId track_id)
 		{
-			LeagueType league_type = BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
+			LeagueType league_type = LeagueManager.Instance.GetCurrentLeagueInfo().leagueType;
 			return GSProxy.playerState.GetTrackRecord(league_type, track_id, 0);
 		}
 
