@@ -15,7 +15,7 @@ namespace DORNEMEX.UI.Shared
 		/// One entry a track, in the order the tracks first appear in the events; each holds the
 		/// track's events in their order.
 		/// </summary>
-		public static List<TrackSelectionInfo> ContstructTrackList(IReadOnlyList<IEventInfo> events)
+		public static List<TrackSelectionInfo> ConstructTrackList(IReadOnlyList<IEventInfo> events)
 		{
 			var list = new List<TrackSelectionInfo>();
 			foreach (IEventInfo e in events)

@@ -25,30 +25,30 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
 
             // Goes through league ids 0 to 2 as LeagueType, and assumes those are the three
             // series.
-            for (int playerL = 0; playerL < 3 ; playerL++)
+            for (int league_idx = 0; league_idx < 3 ; league_idx++)
             {
-                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)playerL);
+                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)league_idx);
                 Sprite logo = info.logo;
                 string label;
 
-                int team_count = get_career_progress().GetAvailableTeams((LeagueType)playerL).Count;
-                TeamDisplay joined_team = get_career_progress().GetCareerPlayerState().GetJoinedTeamByLeague((LeagueType)playerL);
+                int team_count = get_career_progress().GetAvailableTeams((LeagueType)league_idx).Count;
+                TeamDisplay joined_team = get_career_progress().GetCareerPlayerState().GetJoinedTeamByLeague((LeagueType)league_idx);
                 // A signed league stays selectable even with no open teams, so the player can
                 // still look at changing contract.
                 if (joined_team != null) {
                     label = "SIGNED WITH " + joined_team.teamName;
-                    list_of_buttons.Add(new ButtonInfo(logo, label, true, convert_league_to_return_value((LeagueType)playerL), is_start, is_enabled));
+                    list_of_buttons.Add(new ButtonInfo(logo, label, true, convert_league_to_return_value((LeagueType)league_idx), is_start, is_enabled));
                     // The first enabled button becomes the start selection; later buttons are
                     // never the start.
                     is_start = false;
                 } else if( team_count > 0 ) {
                     label = team_count.ToString() + (team_count == 1 ? " TEAM AVAILABLE" : " TEAMS AVAILABLE");
-                    list_of_buttons.Add(new ButtonInfo(logo, label, true, convert_league_to_return_value((LeagueType)playerL), is_start, is_enabled));
+                    list_of_buttons.Add(new ButtonInfo(logo, label, true, convert_league_to_return_value((LeagueType)league_idx), is_start, is_enabled));
                     is_start = false;
                 }
                 else
                 {
-                    league_without_teams.Add((LeagueType)playerL);
+                    league_without_teams.Add((LeagueType)league_idx);
                 }
             }
             
@@ -57,8 +57,8 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
             is_enabled = false;
             for (int index = 0 ; index < league_without_teams.Count ; ++index)
             {
-                ILeagueInfo info_2 = LeagueManager.Instance.GetLeagueInfo(league_without_teams[index]);
-                Sprite logo = info_2.logo;
+                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo(league_without_teams[index]);
+                Sprite logo = info.logo;
                 string label = "(NO CONTRACTS AVAILABLE)";
                 
                 list_of_buttons.Add(new ButtonInfo(logo, label, false, convert_league_to_return_value(league_without_teams[index]), is_start, is_enabled));

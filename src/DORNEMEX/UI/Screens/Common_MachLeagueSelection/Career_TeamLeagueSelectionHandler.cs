@@ -24,30 +24,30 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
 
             // Same ordering as the contract screen: interested leagues first, then disabled ones
             // at the end.
-            for (int playerL = 0; playerL < 3 ; playerL++)
+            for (int league_idx = 0; league_idx < 3 ; league_idx++)
             {
-                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)playerL);
+                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)league_idx);
                 Sprite logo = info.logo;
                 string label;
 
-                int team_count = get_career_progress().GetAvailableTeams((LeagueType)playerL).Count;
+                int team_count = get_career_progress().GetAvailableTeams((LeagueType)league_idx).Count;
                 if( team_count > 0 ) {
                     // The plural wording is used even for a count of 1.
                     label = team_count.ToString() + " TEAMS INTERESTED";
-                    list_of_buttons.Add(new ButtonInfo(logo, label, true, convert_league_to_return_value((LeagueType)playerL), is_start, is_enabled));
+                    list_of_buttons.Add(new ButtonInfo(logo, label, true, convert_league_to_return_value((LeagueType)league_idx), is_start, is_enabled));
                     is_start = false;
                 }
                 else
                 {
-                    league_without_teams.Add((LeagueType)playerL);
+                    league_without_teams.Add((LeagueType)league_idx);
                 }
             }
             
             is_enabled = false;
             for (int index = 0 ; index < league_without_teams.Count ; ++index)
             {
-                ILeagueInfo info_2 = LeagueManager.Instance.GetLeagueInfo(league_without_teams[index]);
-                Sprite logo = info_2.logo;
+                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo(league_without_teams[index]);
+                Sprite logo = info.logo;
                 string label = "(NOT AVAILABLE)";
                 
                 list_of_buttons.Add(new ButtonInfo(logo, label, false, convert_league_to_return_value(league_without_teams[index]), is_start, is_enabled));

@@ -68,14 +68,14 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
             List<MachLeagueDataElement> league_elements = new List<MachLeagueDataElement>();
 
             string starting_id = null;
-            for (int playerL = 0; playerL < list_of_buttons.Count ; playerL++) {
+            for (int button_idx = 0; button_idx < list_of_buttons.Count ; button_idx++) {
                 // is_enabled also sets is_selectable, so disabled leagues cannot be highlighted.
-                league_elements.Add(make_data_element(list_of_buttons[playerL].label, list_of_buttons[playerL].logo, list_of_buttons[playerL].is_contract, list_of_buttons[playerL].payload, 
-                                                      list_of_buttons[playerL].is_enabled, list_of_buttons[playerL].is_enabled, true));
-                if( list_of_buttons[playerL].is_start ) {
-                    // Both lists grow together, so playerL indexes the element that was just
+                league_elements.Add(make_data_element(list_of_buttons[button_idx].label, list_of_buttons[button_idx].logo, list_of_buttons[button_idx].is_contract, list_of_buttons[button_idx].payload, 
+                                                      list_of_buttons[button_idx].is_enabled, list_of_buttons[button_idx].is_enabled, true));
+                if( list_of_buttons[button_idx].is_start ) {
+                    // Both lists grow together, so button_idx indexes the element that was just
                     // built. If several buttons are flagged as start, the last one wins.
-                    starting_id = league_elements[playerL].GetId();
+                    starting_id = league_elements[button_idx].GetId();
                 }
             }
 

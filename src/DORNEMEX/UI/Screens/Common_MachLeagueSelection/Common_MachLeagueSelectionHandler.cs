@@ -17,16 +17,16 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
         protected override void mach_init()
         {
             List<ButtonInfo> list_of_buttons = new List<ButtonInfo>();
-            for (int playerL = 0; playerL < 3 ; playerL++)
+            for (int league_idx = 0; league_idx < 3 ; league_idx++)
             {
-                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)playerL);
+                ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)league_idx);
                 Sprite logo = info.logo;
                 string label = info.shortName;
                 // All three leagues are listed and enabled (the fifth argument); the fourth marks
                 // the current league's button as the start, so it is the initial selection.
-                bool is_enabled = LeagueManager.Instance.CurrentLeagueMatches((LeagueType)playerL);
+                bool is_enabled = LeagueManager.Instance.CurrentLeagueMatches((LeagueType)league_idx);
 
-                list_of_buttons.Add(new ButtonInfo(logo, label, convert_league_to_return_value((LeagueType)playerL), is_enabled, true)); 
+                list_of_buttons.Add(new ButtonInfo(logo, label, convert_league_to_return_value((LeagueType)league_idx), is_enabled, true)); 
             }
             m_screen.DoImmediateAction("SetButtons", list_of_buttons);
         }

@@ -59,8 +59,8 @@ namespace DORNEMEX.UI.Screens.Common_MachRaceResults
 
         protected override IEnumerator mach_update()
         {
-            bool m_should_exit = false;
-            while (!m_should_exit)
+            bool should_exit = false;
+            while (!should_exit)
             {
                 // Input is cleared before the action runs so one press moves the list only one
                 // step.
@@ -78,13 +78,13 @@ namespace DORNEMEX.UI.Screens.Common_MachRaceResults
                 if (m_input_state.CANCEL_BTN)
                 {
                     ClearInput();
-                    m_should_exit = true;
+                    should_exit = true;
                 }
                 // Accept and cancel both just leave the screen.
                 if (m_input_state.ACCEPT_BTN)
                 {
                     ClearInput();
-                    m_should_exit = true;
+                    should_exit = true;
                 }
                 // Waits a frame so the loop polls input once per frame.
                 yield return null;

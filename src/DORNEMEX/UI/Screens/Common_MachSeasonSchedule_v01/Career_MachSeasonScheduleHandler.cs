@@ -87,8 +87,8 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
 
         protected override IEnumerator mach_update()
         {
-            bool m_should_exit = false;
-            while (!m_should_exit)
+            bool should_exit = false;
+            while (!should_exit)
             {
                 if (m_input_state.LEFT)
                 {
@@ -108,7 +108,7 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
                     returnResult.selection = Career_SeasonScheduleReturn.ReturnValue.EXIT;
 
                     SetReturnValue(returnResult);
-                    m_should_exit = true;
+                    should_exit = true;
                 }
                 // Accept is ignored on events not yet raced, so a return always names a finished
                 // event.
@@ -121,7 +121,7 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
                     returnResult.series_selected = m_selected_series;
 
                     SetReturnValue(returnResult);
-                    m_should_exit = true;
+                    should_exit = true;
                 }
                 // Switching series reloads the whole schedule and title.
                 if (m_input_state.ALT2_BTN && m_has_multiple_series)

@@ -88,8 +88,8 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
 
         protected override IEnumerator mach_update()
         {
-            bool m_should_exit = false;
-            while (!m_should_exit)
+            bool should_exit = false;
+            while (!should_exit)
             {
                 if (m_input_state.LEFT)
                 {
@@ -111,7 +111,7 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
                     returnResult.selection = Common_MachSeasonScheduleReturn.ReturnValue.EXIT;
 
                     SetReturnValue(returnResult);
-                    m_should_exit = true;
+                    should_exit = true;
                 }
                 // Accept on an unraced event only clears input and keeps the screen open.
                 if (m_input_state.ACCEPT_BTN)
@@ -125,7 +125,7 @@ namespace DORNEMEX.UI.Screens.Common_MachSeasonSchedule_v01
                         returnResult.event_index = find_event_index(m_screen.GetValue<EventId>("GetSelectedPayload"));
 
                         SetReturnValue(returnResult);
-                        m_should_exit = true;
+                        should_exit = true;
                     }
                 }
                 yield return null;

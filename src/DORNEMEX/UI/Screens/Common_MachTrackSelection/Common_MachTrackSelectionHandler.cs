@@ -48,8 +48,8 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
 			int end_track_rating = m_race_return.GetPlayerResult().TrackRating;
 			// Starts from the cached pre-race record when there is one, since the current record
 			// may already hold the new rating.
-			int intial_track_rating = get_cached_or_current_track_record(track_id).rating;
-			CountTrackRatingParams count_track_rating_info = new CountTrackRatingParams(intial_track_rating, end_track_rating);
+			int initial_track_rating = get_cached_or_current_track_record(track_id).rating;
+			CountTrackRatingParams count_track_rating_info = new CountTrackRatingParams(initial_track_rating, end_track_rating);
 			yield return m_screen.DoAction<CountTrackRatingParams>( "CountUpTrackRating", count_track_rating_info );
 		}
 
@@ -106,7 +106,7 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
 			}
 			
 			TrackId track_id = starting_track;
-			m_track_list = TrackSelectionInfo.ContstructTrackList( GSProxy.gameState.GetGameDataProvider().eventList );
+			m_track_list = TrackSelectionInfo.ConstructTrackList( GSProxy.gameState.GetGameDataProvider().eventList );
 			TrackButtonCreationParams tbc = new TrackButtonCreationParams(m_track_list, starting_track );
 			
 			if ( m_is_split_screen )

@@ -51,8 +51,8 @@ namespace DORNEMEX.UI.Screens.Common_SeasonStandings_Chase {
 			// screen, and ALT1 goes to the first in the list.
 			int current_league_idx = m_showable_leagues.FindIndex((x) => (x == m_current_league));
 
-			bool m_should_exit = false;
-			while (!m_should_exit) {
+			bool should_exit = false;
+			while (!should_exit) {
 				bool did_yield = false;
 
 				if (m_input_state.UP)
@@ -64,17 +64,17 @@ namespace DORNEMEX.UI.Screens.Common_SeasonStandings_Chase {
 				    yield return update_yield(m_screen.DoAction("SelectDown"), ref did_yield);
 				}
 				else if (m_input_state.CANCEL_BTN) {
-					m_should_exit = true;
+					should_exit = true;
 				}
 				else if (m_input_state.ACCEPT_BTN) {
-					m_should_exit = true;
+					should_exit = true;
 				}
 				else if (m_input_state.ALT2_BTN) {
 					retVal.next_state = Career_SeasonStandings_ChaseReturn.STATE.POINTS;
 					retVal.league_selected = current_league_idx < 0 ? m_current_league : m_showable_leagues[current_league_idx];
 					SetReturnValue(retVal);
 
-					m_should_exit = true;
+					should_exit = true;
 				}
 				else if (m_input_state.ALT1_BTN && m_showable_leagues.Count > 1) {
 					current_league_idx++;

@@ -50,8 +50,8 @@ public class Common_SeasonStandings_ChaseHandler : AMachScreenHandler<Common_Sea
 
 	protected override IEnumerator mach_update()
 	{
-		bool m_should_exit = false;
-		while (!m_should_exit) {
+		bool should_exit = false;
+		while (!should_exit) {
 			bool did_yield = false;
 
 			if (m_input_state.UP)
@@ -63,16 +63,16 @@ public class Common_SeasonStandings_ChaseHandler : AMachScreenHandler<Common_Sea
 			    yield return update_yield(m_screen.DoAction("SelectDown"), ref did_yield);
 			}
 			else if (m_input_state.CANCEL_BTN) {
-				m_should_exit = true;
+				should_exit = true;
 			}
 			else if (m_input_state.ACCEPT_BTN) {
-				m_should_exit = true;
+				should_exit = true;
 			}
 			else if (m_input_state.ALT2_BTN) {
 				retVal.next_state = Common_SeasonStandings_ChaseReturn.STATE.POINTS;
 				SetReturnValue(retVal);
 
-				m_should_exit = true;
+				should_exit = true;
 			}
 
 			if (!did_yield) {

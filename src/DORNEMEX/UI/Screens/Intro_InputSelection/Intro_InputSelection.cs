@@ -15,7 +15,7 @@ namespace DORNEMEX.UI.Screens.Intro_InputSelection
 	{
 		private const string TITLE = "CHOOSE YOUR INPUT DEVICE";
 
-		private const string CONTOLLER_TITLE = "CONTROLLER";
+		private const string CONTROLLER_TITLE = "CONTROLLER";
 
 		private const string WHEEL_TITLE = "WHEEL";
 
@@ -61,7 +61,7 @@ namespace DORNEMEX.UI.Screens.Intro_InputSelection
 			var input_cards_list = new System.Collections.Generic.List< InputListDataElement >();
 			// Payload 0 is controller and 1 is wheel; the handler maps these to
 			// Intro_InputSelectionReturn.ReturnValue, so the order and values must stay in step.
-			input_cards_list.Add( make_input_card_data( CONTOLLER_TITLE, m_controller_logo, 0 ) );	
+			input_cards_list.Add( make_input_card_data( CONTROLLER_TITLE, m_controller_logo, 0 ) );	
 			input_cards_list.Add( make_input_card_data( WHEEL_TITLE, m_wheel_logo, 1 ) );
 
 			// The first card, controller, starts selected.

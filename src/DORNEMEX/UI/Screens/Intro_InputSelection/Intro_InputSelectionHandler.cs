@@ -27,9 +27,9 @@ namespace DORNEMEX.UI.Screens.Intro_InputSelection
 		/// </summary>
 		protected override IEnumerator mach_update()
 		{
-			bool	m_should_exit = false;
+			bool	should_exit = false;
 
-			while( !m_should_exit )
+			while( !should_exit )
 			{
 				if( m_input_state.LEFT )
 				{
@@ -48,7 +48,7 @@ namespace DORNEMEX.UI.Screens.Intro_InputSelection
 					{
 						ret_val.selection = Intro_InputSelectionReturn.ReturnValue.CONTROLLER;
 						SetReturnValue( ret_val );
-						m_should_exit = true;
+						should_exit = true;
 					}
 					else
 					{
@@ -61,7 +61,7 @@ namespace DORNEMEX.UI.Screens.Intro_InputSelection
 						Intro_WheelSetupReturn wheel_setup_return = wheel_setup_handler.GetReturnValue();
 						if( wheel_setup_return.accept == true ) {
 							SetReturnValue( ret_val );
-							m_should_exit = true;
+							should_exit = true;
 						}
 					}
 				}

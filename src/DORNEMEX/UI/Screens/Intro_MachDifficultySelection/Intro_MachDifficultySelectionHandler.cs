@@ -22,9 +22,9 @@ namespace DORNEMEX.UI.Screens.Intro_MachDifficultySelection
 
 		protected override IEnumerator mach_update()
 		{
-			bool	m_should_exit = false;
+			bool	should_exit = false;
 
-			while( !m_should_exit )
+			while( !should_exit )
 			{
 				if( m_input_state.LEFT )
 				{
@@ -49,7 +49,7 @@ namespace DORNEMEX.UI.Screens.Intro_MachDifficultySelection
 
 					// Accept always finishes this screen; there is no cancel path.
 					SetReturnValue( ret_val );
-					m_should_exit = true;
+					should_exit = true;
 				}
 
 				yield return null;

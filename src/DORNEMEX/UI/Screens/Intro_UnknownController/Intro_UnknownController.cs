@@ -22,9 +22,9 @@ namespace DORNEMEX.UI.Screens.Intro_UnknownController
             base.SS_Start();
         }
 
-        protected override void SS_HandleButton( string obj )
+        protected override void SS_HandleButton( string id )
         {
-            switch ( obj )
+            switch ( id )
             {
                 default:
                     break;

@@ -24,7 +24,7 @@ namespace DORNEMEX.UI.Screens.Options_InputSelection
         [SerializeField] Sprite m_config_logo;
 
         const string TITLE = "CHOOSE YOUR INPUT DEVICE";
-        const string CONTOLLER_TITLE = "CONTROLLER";
+        const string CONTROLLER_TITLE = "CONTROLLER";
         const string WHEEL_TITLE = "WHEEL";
         const string CONFIG_TITLE = "LAUNCH CONFIG TOOL";
 
@@ -58,7 +58,7 @@ namespace DORNEMEX.UI.Screens.Options_InputSelection
             // The payloads must match the values checked in
             // Options_InputSelectionHandler.mach_update; changing order here means changing it
             // there too.
-            data.Add(make_input_card_data(CONTOLLER_TITLE, m_controller_logo, 0));
+            data.Add(make_input_card_data(CONTROLLER_TITLE, m_controller_logo, 0));
             data.Add(make_input_card_data(WHEEL_TITLE, m_wheel_logo, 1));
             data.Add(make_input_card_data(CONFIG_TITLE, m_config_logo, 2));
 
