@@ -25,7 +25,7 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
 
             // Goes through league ids 0 to 2 as LeagueType, and assumes those are the three
             // series.
-            for (int league_idx = 0; league_idx < 3 ; league_idx++)
+            for (int league_idx = 0; league_idx < (int)LeagueType.MAX ; league_idx++)
             {
                 ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)league_idx);
                 Sprite logo = info.logo;

@@ -24,7 +24,7 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
 
             // Same ordering as the contract screen: interested leagues first, then disabled ones
             // at the end.
-            for (int league_idx = 0; league_idx < 3 ; league_idx++)
+            for (int league_idx = 0; league_idx < (int)LeagueType.MAX ; league_idx++)
             {
                 ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)league_idx);
                 Sprite logo = info.logo;

@@ -17,7 +17,7 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection {
         protected override void mach_init()
         {
             List<ButtonInfo> list_of_buttons = new List<ButtonInfo>();
-            for (int league_idx = 0; league_idx < 3 ; league_idx++)
+            for (int league_idx = 0; league_idx < (int)LeagueType.MAX ; league_idx++)
             {
                 ILeagueInfo info = LeagueManager.Instance.GetLeagueInfo((LeagueType)league_idx);
                 Sprite logo = info.logo;

@@ -99,7 +99,7 @@ namespace DORNEMEX.UI.Screens.Common_PlayoffGrid
         private void initialize_showable_leagues()
         {
             var playerState = this.m_career_progress.GetCareerPlayerState();
-            for (int cursor = 0; cursor < 3; cursor++)
+            for (int cursor = 0; cursor < (int)LeagueType.MAX; cursor++)
             {
                 var currLeague = (LeagueType)cursor;
                 
