@@ -472,7 +472,7 @@ namespace DORNEMEX.UI.Screens.Multiplayer_Home
                                                                                     LeaderboardHelper.GetKindPublicString( m_leaderboard_search.GetTimeFrame() ),
                                                                                     convert_track_id_to_string(m_leaderboard_search.GetTrackId()),
                                                                                     m_uses_sim_physics,
-                                                                                    league == LeagueType.MAX ? null : BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetLeagueInfo( league ).logo,
+                                                                                    league == LeagueType.MAX ? null : LeagueManager.Instance.GetLeagueInfo( league ).logo,
                                                                                     m_leaderboard_search.GetCurrentPageCount() ) );
 
             m_screen.DoImmediateAction( "DisplayBumperButtons", m_state == ScreenState.LEADERBOARD && m_leaderboard_search.GetLeaderBoardType() == LeaderboardSearchParams.LeaderboardType.FASTESTLAP );

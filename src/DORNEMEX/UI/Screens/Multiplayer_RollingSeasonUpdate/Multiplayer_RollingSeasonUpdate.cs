@@ -49,8 +49,7 @@ namespace DORNEMEX.UI.Screens.Multiplayer_RollingSeasonUpdate
 				data.SetPayload<int> (event_data.Points);
 				return data;
 			} else {
-				MachElements.RollingSeasonDataElement data = new MachElements.RollingSeasonDataElement ();
-				return data;
+				return new MachElements.RollingSeasonDataElement ();
 			}
 		}
 

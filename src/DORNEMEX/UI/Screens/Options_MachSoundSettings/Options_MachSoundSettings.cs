@@ -111,8 +111,7 @@ namespace DORNEMEX.UI.Screens.Options_MachSoundSettings
 
         private MachVListSubDataElement make_data_element(String title, List<MachVListBasicControlNode> values, String selected_id)
         {
-            MachVListSubDataElement control = new MachVListSubDataElement(title, title, values, selected_id);
-            return control;
+            return new MachVListSubDataElement(title, title, values, selected_id);
         }
 
         private MachVListCategory make_category(String title)

@@ -83,8 +83,7 @@ namespace DORNEMEX.UI.Screens.Options_MachVisualSettings
 
         private MachVListSubDataElement make_data_element<TPayload>(string title, List<MachVListBasicControlNode> values, String selected_id)
         {
-            MachVListSubDataElement control = new MachVListSubDataElement(title, title, values, selected_id);
-            return control;
+            return new MachVListSubDataElement(title, title, values, selected_id);
         }
 
         private MachVListCategory make_category(String title)

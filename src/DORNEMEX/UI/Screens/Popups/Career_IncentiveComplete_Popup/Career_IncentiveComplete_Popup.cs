@@ -71,7 +71,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveComplete_Popup
         {
             var incentive_result = display_params.incentiveResultDisplay;
             m_title_image.sprite = incentive_result.teamLogo;
-            ((IMachListable<IMachMenuButtonDisplayable>)m_incentive_display).SetData(make_incentive_card(incentive_result));
+            m_incentive_display.SetData(make_incentive_card(incentive_result));
 
             // The contract payout line shows the full payout only on success and a cash string for
             // 0 on failure. The payout text below always shows the full contract value.

@@ -62,8 +62,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveComplete_Popup
 
         private ICareerProgress get_career_progress()
         {
-            var career_progress = GSProxy.gameState.GetCareerProgress();
-            return career_progress;
+            return GSProxy.gameState.GetCareerProgress();
         }
     }
 }

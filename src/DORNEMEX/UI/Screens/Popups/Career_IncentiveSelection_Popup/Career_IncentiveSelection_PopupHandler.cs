@@ -100,8 +100,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveSelection_Popup {
 		}
 
 		private ICareerProgress get_career_progress() {
-			ICareerProgress career_progress = GSProxy.gameState.GetCareerProgress();
-			return career_progress;
+			return GSProxy.gameState.GetCareerProgress();
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_Tweet_Popup {
 			m_close_darkener = is_last_popup;
 		}
 		protected override IEnumerator mach_transition_on() {
-			IPersona driver = DORNEMEX.Types.BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetPersonaFromAnyLeagueByPersonaId( m_tweet_info.personaId );
+			IPersona driver = LeagueManager.Instance.GetPersonaFromAnyLeagueByPersonaId( m_tweet_info.personaId );
 			
 			string body = m_tweet_info.message;
 

@@ -68,7 +68,7 @@ namespace DORNEMEX.UI.Screens.Popups.MachChallenge_Popup
 				obj.text = scenario.m_display.friendlyName;
 
             foreach (Text obj in subTitle)
-                obj.text = DORNEMEX.Types.BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetPersonaFromAnyLeagueByPersonaId(scenario.m_challengingDriver).driverName.ToUpper() + " CHALLENGES YOU";
+                obj.text = LeagueManager.Instance.GetPersonaFromAnyLeagueByPersonaId(scenario.m_challengingDriver).driverName.ToUpper() + " CHALLENGES YOU";
 
             // Only the no-image title layout is used; the image layout is always turned off here.
             titleDisplayWithImage.SetActive(false);
@@ -98,7 +98,7 @@ namespace DORNEMEX.UI.Screens.Popups.MachChallenge_Popup
             driverHeadshot.sprite = PersonaAssetWarehouse.GetHeadshotImageByPersonaId(scenario.m_challengingDriver);
             // The track logo comes from the event info found by the scenario's event id in any
             // league.
-            trackLogo.sprite = DORNEMEX.Types.BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetEventInfoFromAnyLeagueByEventId(scenario.GetEventId()).track.logoTexture;
+            trackLogo.sprite = LeagueManager.Instance.GetEventInfoFromAnyLeagueByEventId(scenario.GetEventId()).track.logoTexture;
             yield break;
         }
     }
