@@ -9,10 +9,10 @@ namespace DORNEMEX.UI.Screens.Options_ControllerGamepadOrWheel
         /// Both capitalisations are accepted for each button id; any other id is ignored and the
         /// screen stays open.
         /// </summary>
-        protected override void SS_HandleButton(string obj)
+        protected override void SS_HandleButton(string id)
         {
             Options_ControllerGamepadOrWheelScreenExitNotification exit_notif = null;
-            switch ( obj )
+            switch ( id )
             {
                 case "Gamepad":
                 case "gamepad":

@@ -123,8 +123,8 @@ namespace DORNEMEX.UI.Screens.Options_InputSelection
 
         protected override IEnumerator mach_update()
         {
-            bool m_should_exit = false;
-            while (!m_should_exit)
+            bool should_exit = false;
+            while (!should_exit)
             {
                 if (m_input_state.LEFT)
                 {
@@ -147,7 +147,7 @@ namespace DORNEMEX.UI.Screens.Options_InputSelection
                             Options_InputSelectionReturn.ReturnValue.CONTROLLER;
 
                         // Exit from Input Selection
-                        m_should_exit = true;
+                        should_exit = true;
                     }
                     else if (selection == 1)
                     {
@@ -158,7 +158,7 @@ namespace DORNEMEX.UI.Screens.Options_InputSelection
                         if (wheel_setup_handler.GetReturnValue().accept)
                         {
                             ret_val.selection = Options_InputSelectionReturn.ReturnValue.WHEEL;
-                            m_should_exit = true;
+                            should_exit = true;
                         }
 
                     }
@@ -166,11 +166,11 @@ namespace DORNEMEX.UI.Screens.Options_InputSelection
                     {
                         ret_val.selection =
                             Options_InputSelectionReturn.ReturnValue.CONFIG;
-                        m_should_exit = true;
+                        should_exit = true;
                     }
 
                     // if everything's ok...
-                    if (m_should_exit)
+                    if (should_exit)
                     {
                         // set the return value
                         SetReturnValue(ret_val);
@@ -186,7 +186,7 @@ namespace DORNEMEX.UI.Screens.Options_InputSelection
                     SetReturnValue(ret_val);
 
                     // exit from Input Selection
-                    m_should_exit = true;
+                    should_exit = true;
                 }
                 // Input is not cleared here, so the next frame sees whatever the input system
                 // reports then.

@@ -40,7 +40,7 @@ namespace DORNEMEX.UI.Screens.Popups.Multiplayer_MachCreateLobby
             // Set the initial values for the displays.
             //
             var start_params = get_default_settings();
-            start_params.league = BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
+            start_params.league = LeagueManager.Instance.GetCurrentLeagueInfo().leagueType;
             // Every option must be populated before the dependency checks below read values back
             // from the screen.
             m_screen.DoImmediateAction("InitializeButtons", start_params);
@@ -143,16 +143,16 @@ namespace DORNEMEX.UI.Screens.Popups.Multiplayer_MachCreateLobby
          */
         private IEnumerator test_and_adjust_league()
         {
-            var choosen_league = m_screen.GetValue<string, LeagueType>("GetLeagueById", Multiplayer_MachCreateLobbyConstants.LEAGUE_ID);
+            var chosen_league = m_screen.GetValue<string, LeagueType>("GetLeagueById", Multiplayer_MachCreateLobbyConstants.LEAGUE_ID);
             // The saved league is updated before the switch, so a repeat check in the same pass
             // does nothing.
-            if (choosen_league != m_saved_params.league)
+            if (chosen_league != m_saved_params.league)
             {
-                m_saved_params.league = choosen_league;
+                m_saved_params.league = chosen_league;
                 // Triggers league change.
-                if (!BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.CurrentLeagueMatches(choosen_league))
+                if (!LeagueManager.Instance.CurrentLeagueMatches(chosen_league))
                 {
-                    yield return BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.SetCurrentLeague(choosen_league);
+                    yield return LeagueManager.Instance.SetCurrentLeague(chosen_league);
                     // Refresh the values for the track catagories
                     m_screen.DoImmediateAction("RefreshTrackCategories");
                     // Reset the defaults for event categories.
@@ -161,7 +161,7 @@ namespace DORNEMEX.UI.Screens.Popups.Multiplayer_MachCreateLobby
                 }
                 // The player cap follows the league: CUP and XFINITY 40, TRUCK 32. MAX leaves the
                 // current cap as it is.
-                switch (choosen_league)
+                switch (chosen_league)
                 {
                     case LeagueType.CUP:
                     case LeagueType.XFINITY:
@@ -307,11 +307,11 @@ namespace DORNEMEX.UI.Screens.Popups.Multiplayer_MachCreateLobby
         {
             // The event set decides the track row. A set locked to one event shows the selectable
             // "Select:" row. Any other set shows the "Includes:" row with its description.
-            var choosen_category = m_screen.GetValue<string, EventSetId>("GetTrackCategoryById",
+            var chosen_category = m_screen.GetValue<string, EventSetId>("GetTrackCategoryById",
                                     Multiplayer_MachCreateLobbyConstants.TRACK_CATEGORY_ID);
-            if (choosen_category != m_saved_params.eventSetId)
+            if (chosen_category != m_saved_params.eventSetId)
             {
-                var event_set_data = MultiplayerUtil.FindEventSetGivenId(choosen_category);
+                var event_set_data = MultiplayerUtil.FindEventSetGivenId(chosen_category);
                 if (!event_set_data.lockToSingleEvent)
                 {
                     // The two rows are swapped only when the wrong one is visible, so repeat calls
@@ -338,7 +338,7 @@ namespace DORNEMEX.UI.Screens.Popups.Multiplayer_MachCreateLobby
                     }
                     m_screen.DoImmediateAction("SetTrackSelection", event_set_data.eventList);
                 }
-                m_saved_params.eventSetId = choosen_category;
+                m_saved_params.eventSetId = chosen_category;
             }
         }
 
