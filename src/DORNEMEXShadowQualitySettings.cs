@@ -110,8 +110,7 @@ public class DORNEMEXShadowQualitySettings : MonoPersistentLazySingleton<DORNEME
     private static DORNEMEXQualitySettings get_settings_from_player_state()
     {
         DORNEMEX.GameState.Settings.Data settingsData = GSProxy.playerState.GetSettingsData();
-        DORNEMEXQualitySettings s = get_settings(settingsData.shadowQuality);
-        return s;
+        return get_settings(settingsData.shadowQuality);
     }
 
 

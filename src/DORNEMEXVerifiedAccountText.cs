@@ -116,7 +116,7 @@ public class DORNEMEXVerifiedAccountText : MonoBehaviour
 
             if (m_verified_icon == null)
             {
-                GameObject go = (GameObject)Instantiate(m_verified_icon_prefab);
+                GameObject go = Instantiate(m_verified_icon_prefab);
                 m_verified_icon = go.GetComponent<Image>();
                 // The icon is parented to the text with worldPositionStays false, so it follows
                 // the text's scale and position.

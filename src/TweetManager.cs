@@ -68,7 +68,7 @@ public class TweetManager : Singleton<TweetManager>
     /// </summary>
     public static ITweetInfo CheckForTweet()
     {
-        Instance.m_current_league = BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.
+        Instance.m_current_league = LeagueManager.Instance.
             GetCurrentLeagueInfo().
             leagueType;
 
@@ -686,7 +686,7 @@ public class TweetManager : Singleton<TweetManager>
     private static bool check_for_incidents_with(ITweetInfo info)
     {
         ICareerProgress career  = GSProxy.gameState.GetCareerProgress();
-        IPersona        persona = BaseMonoSingleton<LeagueManager, ILeagueManager>.Instance.
+        IPersona        persona = LeagueManager.Instance.
             GetPersonaFromAnyLeagueByPersonaId(info.personaId);
 
         if (career != null)
@@ -951,7 +951,7 @@ public class TweetManager : Singleton<TweetManager>
 
             // With no league set, checks the first three league types and passes on the first
             // change found.
-            for (var i = 0; i < 3; i++)
+            for (var i = 0; i < (int)LeagueType.MAX; i++)
             {
                 var         leagueType           = (LeagueType)i;
                 TeamDisplay recentSeasonTeam = careerPlayerState.

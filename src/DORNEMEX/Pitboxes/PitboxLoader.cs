@@ -276,8 +276,7 @@ namespace DORNEMEX.Pitboxes
         {
             // car_idx indexes the global car list directly.
             CarAppearanceId appearance_id = CarList.GetGlobal()[car_idx].passport.appearance_id;
-            ICarAppearance appearance = CarAppearanceManager.GetCarAppearance( appearance_id );
-            return appearance;
+            return CarAppearanceManager.GetCarAppearance( appearance_id );
         }
     }
 }
