@@ -113,12 +113,12 @@ namespace DORNEMEX.Input
             /// Pedal outputs below this are snapped to zero, so the eased value reaches rest
             /// instead of creeping towards it forever.
             /// </summary>
-            public const float THROTTLE_EPSOLON = 0.005f;
+            public const float THROTTLE_EPSILON = 0.005f;
 
             public const float BRAKE_K_MIN = 0.02f;
             public const float BRAKE_K_MID = 0.1f;
             public const float BRAKE_K_MAX = 0.4f;
-            public const float BRAKE_EPSOLON = 0.005f;
+            public const float BRAKE_EPSILON = 0.005f;
 
             public const float WHEEL_BRAKE_MIN = 0.4f;
             public const float WHEEL_BRAKE_MID = 0.8f;
@@ -163,9 +163,7 @@ namespace DORNEMEX.Input
             // Moves a fraction k of the way from last frame's value toward the raw value. For
             // example, old 0, raw 1, k 0.1 gives 0.1, then 0.19 the next step, so keyboards ramp
             // in instead of jumping to full lock.
-            float new_val = (val-old_val)*k + old_val;
-
-            return new_val;
+            return (val-old_val)*k + old_val;
         }
 
         /* STEERING CONTROL ADJUSTMENT
@@ -196,8 +194,7 @@ namespace DORNEMEX.Input
             // clamps to [-1, 1]. For example, a 900 degree wheel with a 180 degree setting gives a
             // factor of 5, so a raw 0.1 gives 0.5 and anything past 0.2 is full lock. If
             // steering_range is 0, as when no wheel was found, the output is always 0.
-            float new_val = DORNEMEXMath.Bound ((steering_range/max_degrees_out)*val, -1.0f, 1.0f);
-            return new_val;
+            return DORNEMEXMath.Bound ((steering_range/max_degrees_out)*val, -1.0f, 1.0f);
         }
 
         static float tweak_pedal_for_nonwheel (float val, float sensitivity, float min, float mid, float max, float old_val)
@@ -224,8 +221,8 @@ namespace DORNEMEX.Input
                 tmp_val = ((val-old_val)*((1f+scale)/2f)) + old_val;
             }
 
-            // THROTTLE_EPSOLON applies to brake as well, since both go through this helper.
-            if (tmp_val < Consts.THROTTLE_EPSOLON) {
+            // THROTTLE_EPSILON applies to brake as well, since both go through this helper.
+            if (tmp_val < Consts.THROTTLE_EPSILON) {
                 tmp_val = 0f;
             }
             return tmp_val;

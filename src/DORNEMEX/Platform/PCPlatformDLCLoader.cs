@@ -19,8 +19,7 @@ namespace DORNEMEX.Platform
 		private static string get_dlc_dir()
 		{
 			var dir_path = AppManager.GetApplicationUserDirectoryPath();
-			var dlc_dir_path = Path.Combine(dir_path, "DLC");
-			return dlc_dir_path;
+			return Path.Combine(dir_path, "DLC");
 		}
 
 		private static string[] get_dlc_files()
@@ -31,8 +30,7 @@ namespace DORNEMEX.Platform
 				// A missing DLC directory counts as no DLC, not an error.
 				return new string[0];
 			}
-			var dlc_files = Directory.GetFiles(dlc_dir_path);
-			return dlc_files;
+			return Directory.GetFiles(dlc_dir_path);
 		}
 
 		IEnumerator IPlatformDLCLoader.MountAllDLC()
